@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Xml.XPath;
 
-using CallaTor.IP_DeviceLib.CydeLia;
 
 namespace CydeLia
 {

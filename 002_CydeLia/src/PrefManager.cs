@@ -7,14 +7,13 @@ using System.Xml.XPath;
 using System.Threading;
 using System.Reflection;
 
-using CallaTor.IP_DeviceLib;
 
 namespace CydeLia
 {
 	public class PrefManager : IPrefManagerEx
 	{
 		public	const	string	XML_ROOT_KEY	  = "Config";   ///< The root node of the preferences xml file
-		public  const   string	APPDATA_FOLDER    = "CallaTor\\CallaTor 8602";   ///< The name of the folder given 8602 app access to set prefs
+		public  static readonly string	APPDATA_FOLDER    = Path.Combine("CallaTor", "CallaTor 8602");   ///< The name of the folder given 8602 app access to set prefs
 		private const int  COPY_BUF_SIZE = 2048;   ///< default copy buffer size
 		private const string EXPR_NAME	  = "idle";   ///< Xpath expression
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using CallaTor.IP_DeviceLib;
 
 namespace CydeLia
 {

@@ -62,5 +62,14 @@ namespace PlantronicsDevice {
         extern bool PlantronicsDevice.IDevice1.Ringer { [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
 
         extern ushort PlantronicsDevice.IDevice1.VendorID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        public virtual extern event IDeviceEvents_DeviceAttachedEventHandler DeviceAttached;
+        public virtual extern event IDeviceEvents_DeviceDetachedEventHandler DeviceDetached;
+        public virtual extern event IDeviceEvents_AudioEnabledChangedEventHandler AudioEnabledChanged;
+        public virtual extern event IDeviceEvents_TalkPressedEventHandler TalkPressed;
+        public virtual extern event IDeviceEvents_FlashPressedEventHandler FlashPressed;
+        public virtual extern event IDeviceEvents_SmartPressedEventHandler SmartPressed;
+        public virtual extern event IDeviceEvents_ButtonPressedEventHandler ButtonPressed;
+        public virtual extern event IDeviceEvents_MuteChangedEventHandler MuteChanged;
     }
 }

@@ -1,4 +1,4 @@
-namespace LogErrEnum2
+namespace LogErrEnum
 {
 	/// <summary>
 	/// Summary description for LogErrEnum.

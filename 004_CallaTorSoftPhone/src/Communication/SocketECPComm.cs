@@ -260,7 +260,7 @@ namespace CallaTor.SoftPhone.Communication {
             this.mReader.IsBackground = true;
 
             // set the command delegate
-            this.commandDelegate = new LocalComm.CommandCallback(SendCommand);
+            this.commandDelegate = new CommandCallback(SendCommand);
         }
 
         // finalizer A.K.A. destructor
@@ -312,7 +312,13 @@ namespace CallaTor.SoftPhone.Communication {
                 return false;
             }
 
-            this.mSocket.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 1);
+            try {
+                this.mSocket.SetSocketOption(SocketOptionLevel.Udp, SocketOptionName.Debug, 1);
+            }
+            catch (System.Net.Sockets.SocketException e) {
+                // Not every platform has the debug option for UDP; the link works without it.
+                LogMsg(LogErrEnum.ErrorLogType.WRN, String.Format("UDP debug option not set: {0}", e.Message));
+            }
             // Must be set before Start, because ReadThread checks connected as its loop condition
             // and would exit at once if it were still false.
             this.connected = true;
@@ -1504,7 +1510,7 @@ namespace CallaTor.SoftPhone.Communication {
                     // Re-entering through the marshal puts every socket write on the interface
                     // thread, so sends never overlap. The re-posted call passes the connected
                     // check again before sending.
-                    this.mSyncMarshal.BeginInvoke(new LocalComm.CommandCallback(SendCommand), new object[1] { command });
+                    this.mSyncMarshal.BeginInvoke(new CommandCallback(SendCommand), new object[1] { command });
                 }
                 else {
 

@@ -6,9 +6,6 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using Interop.PlantronicsDevice;
-using CallaTor.CydeLia;
-using supConstants = CallaTor.SoftPhone.SupportConstants;
 
 namespace CallaTor.SoftPhone.GUI
 {

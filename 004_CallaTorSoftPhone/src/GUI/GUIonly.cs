@@ -14,9 +14,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Resources;
-using Interop.PlantronicsDevice;
-using CallaTor.CydeLia;
-using supConstants = CallaTor.SoftPhone.SupportConstants;
 
 namespace CallaTor.SoftPhone.GUI {
 	/// <summary>

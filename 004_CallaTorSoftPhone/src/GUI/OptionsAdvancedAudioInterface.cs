@@ -14,7 +14,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CydeLia;
 using CallaTor.Win32;
-using CallaTor.Diagnostics;
 using CallaTor.SoftPhone.GUI.ConfigurationWizard;
 using AudioCandidateList;
 using System.Runtime.InteropServices;

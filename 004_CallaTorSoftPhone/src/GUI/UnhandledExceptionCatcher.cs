@@ -13,7 +13,6 @@ namespace CallaTor.SoftPhone.GUI
 	using System.Windows.Forms;
 	using System.Drawing.Drawing2D;
 	using System.IO;
-	using CallaTor.SoftPhone.Utilities;
 	using CallaTor.SoftPhone.GUI;
 
 	public class UnhandledExceptionCatcher : System.Windows.Forms.Form

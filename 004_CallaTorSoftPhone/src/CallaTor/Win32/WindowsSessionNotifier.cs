@@ -9,7 +9,6 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using CallaTor.Diagnostics;
 
 namespace CallaTor.Win32
 {

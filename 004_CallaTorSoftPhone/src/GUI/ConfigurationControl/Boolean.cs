@@ -10,7 +10,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using IT8602_eal;
 
 namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 {

@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using CallaTor.CydeLia;
 
 namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 {

@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using CallaTor.SoftPhone.util;
 
 namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 {

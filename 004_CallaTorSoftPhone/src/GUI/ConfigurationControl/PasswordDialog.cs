@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using IT8602_eal;
 
 namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 {

@@ -1,0 +1,67 @@
+/*
+ * The preferences file: values round-trip through it, defaults come back, and the rules of the
+ * manager beneath (defaults written on first read, bools stored as text).
+ */
+using System.IO;
+using CydeLia;
+using Xunit;
+
+namespace Tests
+{
+	public class PreferencesTests
+	{
+		private static AppPref Open()
+		{
+			AppPref pref = new AppPref();
+			pref.openPreferences();
+			return pref;
+		}
+
+		[Fact]
+		public void AValueRoundTripsThroughTheFile()
+		{
+			AppPref pref = Open();
+			pref.techSupportEmail = "help@example.com";
+			pref.transparencyPercentage = 35;
+			pref.savePreferences();
+
+			AppPref reread = Open();
+			Assert.Equal("help@example.com", reread.techSupportEmail);
+			Assert.Equal(35, reread.transparencyPercentage);
+		}
+
+		[Fact]
+		public void DefaultPreferencesRestoresTheDefaults()
+		{
+			AppPref pref = Open();
+			pref.alwaysOnTop = true;
+			pref.dndIdleTimeout = 99;
+			pref.savePreferences();
+
+			pref.defaultPreferences();
+			Assert.False(pref.alwaysOnTop);
+			Assert.Equal(15, pref.dndIdleTimeout);
+			Assert.False(Open().alwaysOnTop);
+		}
+
+		[Fact]
+		public void ManagerRules()
+		{
+			IPrefManager pm = new PrefManager();
+			pm.Open();
+			Assert.True(pm.IsOpen);
+			// A missing key is created with its default on first read.
+			Assert.Equal("x", pm.GetFirstOption("Config/New/Key", "x"));
+			Assert.Equal("x", pm.GetFirstOption("Config/New/Key", "y"));
+			// Bools are stored as text and read back either way round.
+			pm.SetOption("Config/Flag", true.ToString(), true);
+			Assert.True(pm.GetOptionBool("Config/Flag", "false"));
+			// Without allowCreate nothing is written.
+			pm.SetOption("Config/Absent", "1", false);
+			Assert.Null(pm.GetFirstOption("Config/Absent", null));
+			pm.Delete();
+			Assert.False(pm.IsOpen);
+			Assert.False(File.Exists(pm.GetFileName()));
+		}
+	}
+}

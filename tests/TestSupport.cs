@@ -1,0 +1,92 @@
+/*
+ * Helpers shared by the tests: a private preferences folder, a message pump for window tests, a
+ * synchronous ISynchronizeInvoke, and a UDP peer on 127.0.0.1 that plays the engine's side.
+ */
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method)]
+	internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
+namespace Tests
+{
+	public static class TestEnv
+	{
+		public static readonly string ConfigHome = Path.Combine(Path.GetTempPath(), "softphone-tests-" + Guid.NewGuid().ToString("N"));
+
+		/// <summary>
+		/// Points the preferences folder (the user's application data) at a fresh temporary
+		/// folder before any test opens the preferences.
+		/// </summary>
+		static TestEnv()
+		{
+			Directory.CreateDirectory(ConfigHome);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+		}
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void BeforeAnyTest() { }
+
+		public static string PrefDir { get { return Path.Combine(ConfigHome, "CallaTor", "CallaTor 8602"); } }
+
+		/// <summary>Runs the window message loop until the condition holds or the time is up.</summary>
+		public static bool PumpUntil(Func<bool> condition, int ms = 3000)
+		{
+			DateTime end = DateTime.Now.AddMilliseconds(ms);
+			while (!condition())
+			{
+				if (DateTime.Now > end) return false;
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(5);
+			}
+			return true;
+		}
+	}
+
+	/// <summary>Runs every posted delegate at once on the posting thread.</summary>
+	public class SyncInvoke : ISynchronizeInvoke
+	{
+		public bool InvokeRequired { get { return false; } }
+		public IAsyncResult BeginInvoke(Delegate method, object[] args) { method.DynamicInvoke(args); return null; }
+		public object EndInvoke(IAsyncResult result) { return null; }
+		public object Invoke(Delegate method, object[] args) { return method.DynamicInvoke(args); }
+	}
+
+	/// <summary>The engine's end of the link: receives commands and answers the last sender.</summary>
+	public class UdpPeer : IDisposable
+	{
+		public readonly UdpClient Client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+		private IPEndPoint last;
+
+		public UdpPeer() { Client.Client.ReceiveTimeout = 3000; }
+
+		public int Port { get { return ((IPEndPoint)Client.Client.LocalEndPoint).Port; } }
+
+		public string Receive()
+		{
+			IPEndPoint from = null;
+			byte[] data = Client.Receive(ref from);
+			last = from;
+			return Encoding.ASCII.GetString(data);
+		}
+
+		public void Send(string message)
+		{
+			byte[] data = Encoding.ASCII.GetBytes(message);
+			Client.Send(data, data.Length, last);
+		}
+
+		public void Dispose() { Client.Close(); }
+	}
+}
