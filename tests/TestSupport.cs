@@ -66,10 +66,17 @@ namespace Tests
 	/// <summary>The engine's end of the link: receives commands and answers the last sender.</summary>
 	public class UdpPeer : IDisposable
 	{
-		public readonly UdpClient Client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+		public readonly UdpClient Client;
 		private IPEndPoint last;
 
-		public UdpPeer() { Client.Client.ReceiveTimeout = 3000; }
+		public UdpPeer(int port = 0)
+		{
+			Client = new UdpClient(new IPEndPoint(IPAddress.Loopback, port));
+			Client.Client.ReceiveTimeout = 3000;
+		}
+
+		/// <summary>The port the program's configuration names for the engine.</summary>
+		public static int ConfiguredPort { get { return Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["EnginePort"]); } }
 
 		public int Port { get { return ((IPEndPoint)Client.Client.LocalEndPoint).Port; } }
 

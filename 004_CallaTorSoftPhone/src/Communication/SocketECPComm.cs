@@ -783,8 +783,8 @@ namespace CallaTor.SoftPhone.Communication {
         /// <summary>
         /// All three attributes are required and passed on as raw text, with no check of their
         /// values. Each quote search is bounded: id can be at most three characters, ipm at most
-        /// six, and color at most five. A longer value makes IndexOf return -1, and the message is
-        /// reported as malformed.
+        /// six, and color at most six (yellow). A longer value makes IndexOf return -1, and the
+        /// message is reported as malformed.
         /// </summary>
         protected bool HandleLampEvent(string lampEvent) {
             string temp;
@@ -815,7 +815,7 @@ namespace CallaTor.SoftPhone.Communication {
                     return false;
                 }
                 i += "color=\"".Length;
-                color = lampEvent.Substring(i, lampEvent.IndexOf('"', i, 6) - i);
+                color = lampEvent.Substring(i, lampEvent.IndexOf('"', i, Math.Min(7, lampEvent.Length - i)) - i);
             }
             catch(ArgumentNullException e) {
                 Console.WriteLine(e.ToString());
@@ -881,9 +881,8 @@ namespace CallaTor.SoftPhone.Communication {
 
         /// <summary>
         /// Each search pattern starts with a space, so an attribute whose name merely ends in type,
-        /// mode, fw_ver or dsp_ver is not matched. All four attributes are required. The quote
-        /// search for mode has count 6, so its value can be at most five characters, while the
-        /// other values run to the next quote.
+        /// mode, fw_ver or dsp_ver is not matched. All four attributes are required, and each
+        /// value runs to the next quote.
         /// </summary>
         protected bool HandleEndpointEvent(string epEvent) {
             string temp;
@@ -907,7 +906,7 @@ namespace CallaTor.SoftPhone.Communication {
                     return false;
                 }
                 i += " mode=\"".Length;
-                mode = epEvent.Substring(i, epEvent.IndexOf('"', i, 6) - i);
+                mode = epEvent.Substring(i, epEvent.IndexOf('"', i) - i);
 
                 i = epEvent.IndexOf(" fw_ver=\"");
                 if (i == -1) {

@@ -60,6 +60,7 @@ namespace CallaTor.SoftPhone.GUI {
 			this.choiceLL.LostFocus += new EventHandler(choiceLL_LostFocus);
 			this.choiceLL.Click += new EventHandler(choiceLL_Click);
 			this.choiceLL.SizeChanged += new EventHandler(choiceLL_SizeChanged);
+			this.choiceLL.LocationChanged += new EventHandler(choiceLL_LocationChanged);
 
 			this.PlayAudio = true;
 		}
@@ -149,6 +150,15 @@ namespace CallaTor.SoftPhone.GUI {
 				this.PositionChoiceLL();
 
 			lastChoiceArea = this.choiceLL.Bounds;
+		}
+
+		/// <summary>
+		/// Mono can move an auto-sized label back to where it stood before its last resize; a
+		/// right-justified label is then placed again.
+		/// </summary>
+		private void choiceLL_LocationChanged(object sender, EventArgs e) {
+			if (rightJustified && this.choiceLL.Left != choiceLocation.X - this.choiceLL.Width)
+				this.PositionChoiceLL();
 		}
 
 		private void choiceLL_GotFocus(object sender, EventArgs e) {

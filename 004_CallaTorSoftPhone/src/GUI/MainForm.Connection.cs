@@ -1,0 +1,180 @@
+/*
+ * The main window's connection to the phone engine (IServerConnection). Connect opens a new link
+ * to the engine named in the program's configuration and walks its states: readyForConfigQuery,
+ * waitingForConfigOK (<get_is_configured/>), waitingForConnectComplete (<connect/>), and connected
+ * once progress says complete. Disconnect sends <disconnect/>. A one-second check finds a link
+ * whose reader has ended (disconnectingByCore) and an engine that does not answer, which is tried
+ * again after a pause (waitingForRetryTimer).
+ */
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+using CallaTor.SoftPhone.Communication;
+
+namespace CallaTor.SoftPhone.GUI
+{
+	public partial class MainForm : IServerConnection
+	{
+		private const int AnswerTimeoutSeconds = 5;
+		private const int RetrySeconds = 10;
+
+		private SocketECPComm link;
+		private ConnectionState status = ConnectionState.waitingForUser;
+		private string details = "";
+		private string contextID = "";
+		private Timer linkCheck;
+		private DateTime deadline;
+
+		public event EventHandler StatusChanged;
+		public event EventHandler DetailsChanged;
+
+		public ConnectionState Status { get { return status; } }
+		public string Details { get { return details; } }
+		public string ContextID { get { return contextID; } }
+
+		public void Connect()
+		{
+			if (link != null) return;
+			if (linkCheck == null)
+			{
+				linkCheck = new Timer();
+				linkCheck.Interval = 1000;
+				linkCheck.Tick += new EventHandler(linkCheck_Tick);
+				linkCheck.Start();
+			}
+			SetStatus(ConnectionState.readyForConfigQuery);
+			link = new SocketECPComm(ConfigurationManager.AppSettings["EngineAddress"], Convert.ToInt32(ConfigurationManager.AppSettings["EnginePort"]), this);
+			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
+			link.LampEvent += new LampEventHandler(link_LampEvent);
+			link.IsConfiguredEvent += new IsConfiguredEventHandler(link_IsConfiguredEvent);
+			link.ProgressEvent += new ProgressEventHandler(link_ProgressEvent);
+			Key.Link = link;
+			if (!link.Connect())
+			{
+				CloseLink("The link to the phone engine could not be opened.");
+				Retry();
+				return;
+			}
+			link.Command("<get_is_configured/>");
+			deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
+			SetStatus(ConnectionState.waitingForConfigOK);
+		}
+
+		public void Disconnect()
+		{
+			if (link == null)
+			{
+				if (status == ConnectionState.waitingForRetryTimer) SetStatus(ConnectionState.waitingForUser);
+				return;
+			}
+			SetStatus(ConnectionState.disconnectingByUser);
+			link.Command("<disconnect/>");
+			CloseLink("Disconnected.");
+			SetStatus(ConnectionState.waitingForUser);
+		}
+
+		/// <summary>Ends the link, if there is one, and notes why in the details.</summary>
+		private void CloseLink(string why)
+		{
+			if (link == null) return;
+			link.Dispose();
+			link = null;
+			Key.Link = null;
+			if (why != null) SetDetails(why, "");
+		}
+
+		private void Retry()
+		{
+			deadline = DateTime.Now.AddSeconds(RetrySeconds);
+			SetStatus(ConnectionState.waitingForRetryTimer);
+		}
+
+		private void SetStatus(ConnectionState newStatus)
+		{
+			if (status == newStatus) return;
+			status = newStatus;
+			ShowConnectionState();
+			if (StatusChanged != null) StatusChanged(this, EventArgs.Empty);
+			if (ConnectionStatusChanged != null) ConnectionStatusChanged(this, EventArgs.Empty);
+		}
+
+		private void SetDetails(string info, string context)
+		{
+			details = info != null ? info : "";
+			contextID = context != null ? context : "";
+			if (DetailsChanged != null) DetailsChanged(this, EventArgs.Empty);
+		}
+
+		private void linkCheck_Tick(object sender, EventArgs e)
+		{
+			bool waiting = status == ConnectionState.waitingForConfigOK || status == ConnectionState.waitingForConnectComplete;
+			if (link != null && !link.IsConnected && (waiting || status == ConnectionState.connected))
+			{
+				SetStatus(ConnectionState.disconnectingByCore);
+				CloseLink("The phone engine closed the link.");
+				SetStatus(ConnectionState.waitingForUser);
+			}
+			else if (waiting && DateTime.Now > deadline)
+			{
+				CloseLink("The phone engine does not answer.");
+				Retry();
+			}
+			else if (status == ConnectionState.waitingForRetryTimer && DateTime.Now > deadline)
+			{
+				Connect();
+			}
+		}
+
+		private void link_IsConfiguredEvent(object sender, IsConfiguredEventArgs e)
+		{
+			if (sender != link || status != ConnectionState.waitingForConfigOK) return;
+			if (e.IsConfigured)
+			{
+				link.Command("<connect/>");
+				deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
+				SetStatus(ConnectionState.waitingForConnectComplete);
+			}
+			else
+			{
+				CloseLink("The phone is not configured.");
+				SetStatus(ConnectionState.waitingForUser);
+			}
+		}
+
+		private void link_ProgressEvent(object sender, ProgressEventArgs e)
+		{
+			if (sender != link) return;
+			SetDetails(e.Info, e.ContextID);
+			if (e.Status == "complete" && status == ConnectionState.waitingForConnectComplete)
+			{
+				SetStatus(ConnectionState.connected);
+			}
+			else if (e.Status == "failed")
+			{
+				CloseLink(null);
+				SetStatus(ConnectionState.waitingForUser);
+			}
+		}
+
+		private void link_DisplayEvent(object sender, DisplayEventArgs e)
+		{
+			if (sender != link) return;
+			if (e.Cls) display.ClearScreen();
+			try
+			{
+				// The wire counts rows 1-6; the display writes rows 0-5.
+				display.Write(e.DisplayText, e.Row - 1, e.Col);
+			}
+			catch (ArgumentOutOfRangeException ex)
+			{
+				SocketECPComm.LogMsg(LogErrEnum.ErrorLogType.ERR, "Display message out of range: " + ex.Message);
+			}
+		}
+
+		private void link_LampEvent(object sender, LampEventArgs e)
+		{
+			if (sender != link) return;
+			ApplyLamp(e.Id, e.Cadence, e.Color);
+		}
+	}
+}
