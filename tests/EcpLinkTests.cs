@@ -56,9 +56,15 @@ namespace Tests
 			Assert.Equal(10, d.Col);
 			Assert.True(d.Cls);
 
-			LampEventArgs l = Next<LampEventArgs>("<lamp id=\"F1\" ipm=\"B\" color=\"green\"/>");
+			LampEventArgs l = Next<LampEventArgs>("<lamp id=\"F1\" ipm=\"B\" color=\"yellow\"/>");
 			Assert.Equal("F1", l.Id);
 			Assert.Equal("B", l.Cadence);
+			Assert.Equal("yellow", l.Color);
+			Assert.Equal("red", Next<LampEventArgs>("<lamp id=\"F7\" ipm=\"N\" color=\"red\"/>").Color);
+
+			EndpointEventArgs ep = Next<EndpointEventArgs>("<endpoint type=\"IT8602\" mode=\"attached\" fw_ver=\"8.2(1.0.0)\" dsp_ver=\"DSP-1.(9.0.0)\"/>");
+			Assert.Equal("attached", ep.Mode);
+			Assert.Equal("8.2(1.0.0)", ep.Firmware);
 
 			ProgressEventArgs p = Next<ProgressEventArgs>("<progress status=\"complete\" info=\"Connected\" pct_complete=\"100\" context_id=\"7\"/>");
 			Assert.Equal("complete", p.Status);

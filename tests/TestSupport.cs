@@ -40,6 +40,12 @@ namespace Tests
 
 		public static string PrefDir { get { return Path.Combine(ConfigHome, "CallaTor", "CallaTor 8602"); } }
 
+		/// <summary>A private field of the program's own objects, for looking at what they show.</summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
 		/// <summary>Runs the window message loop until the condition holds or the time is up.</summary>
 		public static bool PumpUntil(Func<bool> condition, int ms = 3000)
 		{

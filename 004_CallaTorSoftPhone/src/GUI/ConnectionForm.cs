@@ -347,8 +347,9 @@ namespace CallaTor.SoftPhone.GUI {
         failureMessage.Text = "";
         helpProvider.SetHelpKeyword(failureMessage, "");
         // OnClosing turns this Close into a hide; the early return skips the animation update
-        // below.
-        if(autoClose.Checked) {
+        // below. Only a change of the connection hides it: the form re-applies the status itself
+        // when activated, and a form opened while connected stays open.
+        if(autoClose.Checked && sender != this) {
           Close();
           return;
         }

@@ -4,7 +4,8 @@
  * waitingForConfigOK (<get_is_configured/>), waitingForConnectComplete (<connect/>), and connected
  * once progress says complete. Disconnect sends <disconnect/>. A one-second check finds a link
  * whose reader has ended (disconnectingByCore) and an engine that does not answer, which is tried
- * again after a pause (waitingForRetryTimer).
+ * again after a pause (waitingForRetryTimer). A locked session disconnects by OS (disconnectingByOS,
+ * then waitingForOSOnly).
  */
 using System;
 using System.Configuration;
@@ -24,6 +25,9 @@ namespace CallaTor.SoftPhone.GUI
 		private string contextID = "";
 		private Timer linkCheck;
 		private DateTime deadline;
+		/// <summary>The versions that the engine's endpoint message gave.</summary>
+		private string coreVersion = "";
+		private string dspVersion = "";
 
 		public event EventHandler StatusChanged;
 		public event EventHandler DetailsChanged;
@@ -43,7 +47,8 @@ namespace CallaTor.SoftPhone.GUI
 				linkCheck.Start();
 			}
 			SetStatus(ConnectionState.readyForConfigQuery);
-			link = new SocketECPComm(ConfigurationManager.AppSettings["EngineAddress"], Convert.ToInt32(ConfigurationManager.AppSettings["EnginePort"]), this);
+			link = NewLink();
+			link.EndpointEvent += new EndpointEventHandler(link_EndpointEvent);
 			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
 			link.LampEvent += new LampEventHandler(link_LampEvent);
 			link.IsConfiguredEvent += new IsConfiguredEventHandler(link_IsConfiguredEvent);
@@ -51,13 +56,33 @@ namespace CallaTor.SoftPhone.GUI
 			Key.Link = link;
 			if (!link.Connect())
 			{
-				CloseLink("The link to the phone engine could not be opened.");
+				CloseLink("Connecting failed@The link to the phone engine could not be opened.");
 				Retry();
 				return;
 			}
 			link.Command("<get_is_configured/>");
 			deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
 			SetStatus(ConnectionState.waitingForConfigOK);
+		}
+
+		/// <summary>A link to the engine that the program's configuration names, not yet open.</summary>
+		private SocketECPComm NewLink()
+		{
+			return new SocketECPComm(ConfigurationManager.AppSettings["EngineAddress"], Convert.ToInt32(ConfigurationManager.AppSettings["EnginePort"]), this);
+		}
+
+		/// <summary>
+		/// The session is locked or ends: the link is closed until the session is unlocked.
+		/// </summary>
+		private void DisconnectByOS()
+		{
+			if (link != null)
+			{
+				SetStatus(ConnectionState.disconnectingByOS);
+				link.Command("<disconnect/>");
+				CloseLink("Disconnected while the session is locked.");
+			}
+			SetStatus(ConnectionState.waitingForOSOnly);
 		}
 
 		public void Disconnect()
@@ -111,18 +136,24 @@ namespace CallaTor.SoftPhone.GUI
 			if (link != null && !link.IsConnected && (waiting || status == ConnectionState.connected))
 			{
 				SetStatus(ConnectionState.disconnectingByCore);
-				CloseLink("The phone engine closed the link.");
+				CloseLink("Connection lost@The phone engine closed the link.");
 				SetStatus(ConnectionState.waitingForUser);
 			}
 			else if (waiting && DateTime.Now > deadline)
 			{
-				CloseLink("The phone engine does not answer.");
+				CloseLink("Connecting failed@The phone engine does not answer.");
 				Retry();
 			}
 			else if (status == ConnectionState.waitingForRetryTimer && DateTime.Now > deadline)
 			{
 				Connect();
 			}
+		}
+
+		private void link_EndpointEvent(object sender, EndpointEventArgs e)
+		{
+			coreVersion = e.Firmware;
+			dspVersion = e.DSP;
 		}
 
 		private void link_IsConfiguredEvent(object sender, IsConfiguredEventArgs e)

@@ -3,12 +3,16 @@
  * reads them, shows the six-line display with its soft keys, the call keys and the feature keys,
  * and places itself where it was last closed. It is the phone's connection to the engine
  * (MainForm.Connection.cs) and the phone status that the lamps drive (MainForm.PhoneStatus.cs).
- * Closing it saves the preferences with its location.
+ * Its tray icon opens the Status, Server Connection and About dialogs and the help; minimizing
+ * goes to the tray, and a new ringing call brings the window back. A locked session disconnects
+ * until it is unlocked. Closing it saves the preferences with its location.
  */
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using CallaTor.Win32;
 using CydeLia;
 
 namespace CallaTor.SoftPhone.GUI
@@ -25,6 +29,11 @@ namespace CallaTor.SoftPhone.GUI
 		/// <summary>The keys of this window by their key id, for the lamps.</summary>
 		private Dictionary<string, Key> keys = new Dictionary<string, Key>();
 		private Key[] callKeys;
+		private TrayPresence tray;
+		private ConnectionForm connectionForm;
+		private WindowsSessionNotifier sessionNotifier;
+		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
+		private CallKeyFlags lastRingingCalls;
 
 		private static readonly Rectangle displayArea = new Rectangle(150, 74, 350, 132);
 
@@ -45,6 +54,10 @@ namespace CallaTor.SoftPhone.GUI
 			tip = new ToolTip();
 			display = new SixLineDisplay();
 			Controls.Add(display);
+			// A right soft key reaches under its right-justified choice with the clear part of its
+			// image; the choices are kept on top so that part does not hide them.
+			foreach (Control c in Controls)
+				if (c is LinkLabel) c.BringToFront();
 
 			Image[] images = LoadKeyImages();
 			callKeys = new Key[] {
@@ -63,6 +76,102 @@ namespace CallaTor.SoftPhone.GUI
 
 			MakeSureFormIsOnScreen();
 			ShowConnectionState();
+
+			tray = new TrayPresence(this, this, display, this);
+			tray.Status = new EventHandler(tray_Status);
+			tray.Connection = new EventHandler(tray_Connection);
+			tray.About = new EventHandler(tray_About);
+			tray.Help = new EventHandler(tray_Help);
+			tray.Show();
+			connectionForm = new ConnectionForm(this);
+			// The form hides itself with Close() once connected; a form without a window would be
+			// disposed by Close() instead, so its window is made now.
+			IntPtr connectionWindow = connectionForm.Handle;
+			RingingCallsChanged += new EventHandler(MainForm_RingingCallsChanged);
+
+			sessionNotifier = new WindowsSessionNotifier();
+			sessionNotifier.SessionChange += new WindowsSessionEventHandler(sessionNotifier_SessionChange);
+		}
+
+		private void tray_Status(object sender, EventArgs e)
+		{
+			Status statusForm = new Status(link != null ? link : NewLink());
+			statusForm.Show();
+			statusForm.getStatusInfo();
+		}
+
+		private void tray_Connection(object sender, EventArgs e)
+		{
+			connectionForm.Show();
+			connectionForm.Activate();
+		}
+
+		private void tray_About(object sender, EventArgs e)
+		{
+			using (About about = new About())
+			{
+				about.SetGUIVersion(Application.ProductVersion);
+				about.SetCoreVersion(coreVersion);
+				about.SetDSPVersion(dspVersion);
+				about.ShowDialog(this);
+			}
+		}
+
+		private void tray_Help(object sender, EventArgs e)
+		{
+			try
+			{
+				HH1Interop.HtmlHelp_HelpContext(0, Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "CallaTor_Model_8602_Softphone.chm"), 0);
+			}
+			catch (Exception ex)
+			{
+				TrayPresence.LogMsg(LogErrEnum.ErrorLogType.WRN, "Help could not be shown: " + ex.Message);
+			}
+		}
+
+		/// <summary>
+		/// A line that starts ringing brings the window back when showAppOnRing is set, and makes
+		/// it the active window when makeActive is set. The hidden DummyForm takes the focus first,
+		/// which lets this window take it from there.
+		/// </summary>
+		private void MainForm_RingingCallsChanged(object sender, EventArgs e)
+		{
+			bool newRing = (ringingCalls & ~lastRingingCalls) != 0;
+			lastRingingCalls = ringingCalls;
+			if (!newRing || !appPref.showAppOnRing) return;
+			if (tray.MinimizedToTray)
+				tray.RestoreFromTray();
+			else if (WindowState == FormWindowState.Minimized)
+				WindowState = FormWindowState.Normal;
+			if (appPref.makeActive)
+			{
+				new DummyForm().Show();
+				Activate();
+			}
+		}
+
+		private void sessionNotifier_SessionChange(object sender, WindowsSessionEventArgs e)
+		{
+			if (e.SessionEvent == WindowsSessionEvent.SessionLock || e.SessionEvent == WindowsSessionEvent.SessionLogoff)
+				DisconnectByOS();
+			else if (e.SessionEvent == WindowsSessionEvent.SessionUnlock && status == ConnectionState.waitingForOSOnly)
+				Connect();
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			// A minimized window goes to the tray instead. It is first restored and hidden a moment
+			// later: a window manager does not take a hidden window back out of its minimized
+			// state.
+			if (WindowState == FormWindowState.Minimized && tray != null)
+			{
+				WindowState = FormWindowState.Normal;
+				Timer toTray = new Timer();
+				toTray.Interval = 250;
+				toTray.Tick += delegate { toTray.Dispose(); tray.MinimizeToTray(); };
+				toTray.Start();
+			}
 		}
 
 		private static Image[] LoadKeyImages()
@@ -125,6 +234,8 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			if (linkCheck != null) linkCheck.Dispose();
 			CloseLink(null);
+			tray.Dispose();
+			connectionForm.Dispose();
 			appPref.lastLocationXpos = this.Left;
 			appPref.lastLocationYpos = this.Top;
 			appPref.savePreferences();

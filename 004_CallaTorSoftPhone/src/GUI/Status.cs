@@ -56,7 +56,7 @@ namespace CallaTor.SoftPhone.GUI
 			string helpFile = string.Empty;
 			helpFile = Application.ExecutablePath;
 			// Takes the folder of the running executable and adds the help file name to it.
-			helpFile = helpFile.Substring(0, helpFile.LastIndexOf(@"\")) + @"\CallaTor_Model_8602_Softphone.chm";
+			helpFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(helpFile), "CallaTor_Model_8602_Softphone.chm");
 
 			helpProvider.HelpNamespace = helpFile;
 

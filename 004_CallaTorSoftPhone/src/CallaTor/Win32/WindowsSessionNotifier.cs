@@ -58,6 +58,8 @@ namespace CallaTor.Win32
 				wsn = owner;
 				// Create a basic window
 				CreateParams cp = new CreateParams();
+				// Mono's X11 layer needs a caption, even an empty one.
+				cp.Caption = String.Empty;
 				// A default CreateParams gives a plain window that is never shown; it exists only
 				// to receive messages.
 				CreateHandle( cp );
