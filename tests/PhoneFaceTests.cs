@@ -33,6 +33,8 @@ namespace Tests
 
 		public Key Key(string id) { return Form.Controls.OfType<Key>().First(k => k.Name == id); }
 
+		public TrayPresence Tray { get { return TestEnv.Field<TrayPresence>(Form, "tray"); } }
+
 		/// <summary>Sends the messages, then one more display write, and waits until that shows.</summary>
 		public void Send(params string[] messages)
 		{

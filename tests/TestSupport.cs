@@ -5,6 +5,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -44,6 +45,47 @@ namespace Tests
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		/// <summary>The named control anywhere inside a form.</summary>
+		public static T Find<T>(Control root, string name) where T : Control
+		{
+			return (T)root.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// Once a visible form of type T is open and the step says it is done with it, stops. The
+		/// step runs from a timer, so it runs inside the form's own modal loop.
+		/// </summary>
+		public static void WhenShown<T>(Func<T, bool> step) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate {
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (form == null) return;
+				timer.Stop();
+				if (step(form)) timer.Dispose(); else timer.Start();
+			};
+			timer.Start();
+		}
+
+		/// <summary>Closes the next message box and gives its text.</summary>
+		public static void AnswerMessageBox(Action<string> seen)
+		{
+			Type box = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate {
+				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == box && f.Visible);
+				if (form == null) return;
+				timer.Dispose();
+				System.Reflection.BindingFlags field = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				seen((string)box.GetField("msgbox_text", field).GetValue(form));
+				((Button[])box.GetField("buttons", field).GetValue(form))
+					.First(b => b != null && (b.Text.Replace("&", "") == "Yes" || b.Text.Replace("&", "") == "OK")).PerformClick();
+			};
+			timer.Start();
 		}
 
 		/// <summary>Runs the window message loop until the condition holds or the time is up.</summary>

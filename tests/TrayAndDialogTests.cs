@@ -16,7 +16,7 @@ namespace Tests
 {
 	public class TrayAndDialogTests
 	{
-		private static TrayPresence Tray(FaceOnPeer face) { return TestEnv.Field<TrayPresence>(face.Form, "tray"); }
+		private static TrayPresence Tray(FaceOnPeer face) { return face.Tray; }
 
 		private static NotifyIcon TrayIcon(FaceOnPeer face) { return TestEnv.Field<NotifyIcon>(Tray(face), "ni"); }
 
@@ -127,7 +127,7 @@ namespace Tests
 			using (FaceOnPeer face = new FaceOnPeer())
 			{
 				// What minimizing the window does (a window manager is needed to minimize for real).
-				TestEnv.Field<TrayPresence>(face.Form, "tray").MinimizeToTray();
+				face.Tray.MinimizeToTray();
 				Assert.False(face.Form.Visible);
 				face.Engine.Send("<lamp id=\"F2\" ipm=\"B\" color=\"green\"/>");
 				Assert.True(TestEnv.PumpUntil(() => face.Form.Visible));

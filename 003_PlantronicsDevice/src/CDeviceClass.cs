@@ -3,8 +3,9 @@
  * directly. ComImport with the Guid makes the runtime create the COM object from that class ID.
  * Every extern InternalCall member has no .NET body; the runtime forwards it to the matching COM
  * interface method. ComSourceInterfaces names IDeviceEvents as the interface the object raises
- * events through. The IDevice1 members are implemented explicitly, so the identity, audio, mute
- * and ringer properties can be reached only after casting the object to IDevice1.
+ * events through. Of the IDevice1 members, the device name, attach state, audio and ringer are
+ * public on the class; the others are implemented explicitly and are reached after casting the
+ * object to IDevice1.
  */
 using System;
 using System.Runtime.CompilerServices;
@@ -40,17 +41,17 @@ namespace PlantronicsDevice {
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void StartupPNP();
 
-        extern bool PlantronicsDevice.IDevice1.AudioEnabled { [MethodImpl(MethodImplOptions.InternalCall)] get; [param: In][MethodImpl(MethodImplOptions.InternalCall)] set; }
+        public virtual extern bool AudioEnabled { [MethodImpl(MethodImplOptions.InternalCall)] get; [param: In][MethodImpl(MethodImplOptions.InternalCall)] set; }
 
         extern object PlantronicsDevice.IDevice1.AttachedHandler { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.IDispatch)] get; }
 
-        extern string PlantronicsDevice.IDevice1.DeviceName { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
+        public virtual extern string DeviceName { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
 
         extern string PlantronicsDevice.IDevice1.DevicePath { [MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
 
         extern ushort PlantronicsDevice.IDevice1.FirmwareVersion { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
-        extern bool PlantronicsDevice.IDevice1.IsAttached { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern bool IsAttached { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
         extern bool PlantronicsDevice.IDevice1.Mute { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 
@@ -59,7 +60,7 @@ namespace PlantronicsDevice {
         /// <summary>
         /// Ringer is write-only, because IDevice1 declares only a setter for it.
         /// </summary>
-        extern bool PlantronicsDevice.IDevice1.Ringer { [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+        public virtual extern bool Ringer { [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
 
         extern ushort PlantronicsDevice.IDevice1.VendorID { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 

@@ -242,6 +242,30 @@ namespace CallaTor.SoftPhone
 				AudioMixerHelper.bVistaOS = bVistaOS;
 			}
 		}
+		/// <summary>
+		/// Creates the shared headset object, hands its events to this manager and starts its
+		/// plug-and-play watching. Without the headset's COM driver the object cannot be created;
+		/// that is logged and pdev stays null.
+		/// </summary>
+		private void StartPlantronicsSupport()
+		{
+			try
+			{
+				pdev = new PlantronicsDevice.CDeviceClass();
+				pdev.DeviceAttached += new PlantronicsDevice.IDeviceEvents_DeviceAttachedEventHandler(pdev_DeviceAttached);
+				pdev.DeviceDetached += new PlantronicsDevice.IDeviceEvents_DeviceDetachedEventHandler(pdev_DeviceDetached);
+				pdev.FlashPressed += new PlantronicsDevice.IDeviceEvents_FlashPressedEventHandler(pdev_FlashPressed);
+				pdev.TalkPressed += new PlantronicsDevice.IDeviceEvents_TalkPressedEventHandler(pdev_TalkPressed);
+				pdev.AudioEnabledChanged += new PlantronicsDevice.IDeviceEvents_AudioEnabledChangedEventHandler(pdev_AudioEnabledChanged);
+				pdev.StartupPNP();
+			}
+			catch (Exception e)
+			{
+				LogMsg(LogErrEnum.ErrorLogType.ERR, "StartPlantronicsSupport(): no headset support: " + e.Message);
+				pdev = null;
+			}
+		}
+
 		#region Properties
 		public SocketECPComm EcpLink
 		{
@@ -1963,7 +1987,7 @@ namespace CallaTor.SoftPhone
 				{
 					// Reading or writing pdev can throw if the device has gone. Such errors are
 					// ignored and the ringer keeps its last state.
-					pdev.Ringer = phoneStatus.RingingCalls != RingType.none && headsetActive && !pdev.AudioEnabled;
+					pdev.Ringer = phoneStatus.RingingCalls != (CallKeyFlags)0 && headsetActive && !pdev.AudioEnabled;
 				}
 				catch(System.Runtime.InteropServices.COMException)
 				{

@@ -53,6 +53,7 @@ namespace CallaTor.SoftPhone.GUI
 			link.LampEvent += new LampEventHandler(link_LampEvent);
 			link.IsConfiguredEvent += new IsConfiguredEventHandler(link_IsConfiguredEvent);
 			link.ProgressEvent += new ProgressEventHandler(link_ProgressEvent);
+			link.BadSetConfigEvent += new BadSetConfigEventHandler(link_BadSetConfigEvent);
 			Key.Link = link;
 			if (!link.Connect())
 			{
@@ -167,9 +168,41 @@ namespace CallaTor.SoftPhone.GUI
 			}
 			else
 			{
-				CloseLink("The phone is not configured.");
+				// The link stays open for Options to read and change the engine's configuration.
+				SetDetails("The phone is not configured.", "");
 				SetStatus(ConnectionState.waitingForUser);
+				// Started from a timer tick rather than from within this event, so the dialog runs
+				// in the window's own message loop.
+				Timer later = new Timer();
+				later.Interval = 1;
+				later.Tick += delegate { later.Dispose(); ConfigureEngine(); };
+				later.Start();
 			}
+		}
+
+		/// <summary>
+		/// Opens Options on the Advanced tab for an engine that is not configured. After OK the
+		/// engine is asked again over the same link, so its answers to the new values still
+		/// arrive; after Cancel the link closes.
+		/// </summary>
+		private void ConfigureEngine()
+		{
+			if (ShowOptions(true) && link != null)
+			{
+				link.Command("<get_is_configured/>");
+				deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
+				SetStatus(ConnectionState.waitingForConfigOK);
+			}
+			else
+			{
+				CloseLink(null);
+			}
+		}
+
+		private void link_BadSetConfigEvent(object sender, BadSetConfigEventArgs e)
+		{
+			MessageBox.Show(this, "The phone did not accept the new value of " + e.ParmId + ".", "CallaTor 8602",
+				MessageBoxButtons.OK, MessageBoxIcon.Warning);
 		}
 
 		private void link_ProgressEvent(object sender, ProgressEventArgs e)

@@ -3,9 +3,11 @@
  * reads them, shows the six-line display with its soft keys, the call keys and the feature keys,
  * and places itself where it was last closed. It is the phone's connection to the engine
  * (MainForm.Connection.cs) and the phone status that the lamps drive (MainForm.PhoneStatus.cs).
- * Its tray icon opens the Status, Server Connection and About dialogs and the help; minimizing
- * goes to the tray, and a new ringing call brings the window back. A locked session disconnects
- * until it is unlocked. Closing it saves the preferences with its location.
+ * Its tray icon opens the Status, Server Connection, Options and About dialogs and the help;
+ * minimizing goes to the tray, and a new ringing call brings the window back. An engine that is
+ * not configured opens Options on its Advanced tab. The programmable keys PROG1-5 carry labels
+ * from the preferences. A locked session disconnects until it is unlocked. Closing it saves the
+ * preferences with its location.
  */
 using System;
 using System.Collections.Generic;
@@ -29,6 +31,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// <summary>The keys of this window by their key id, for the lamps.</summary>
 		private Dictionary<string, Key> keys = new Dictionary<string, Key>();
 		private Key[] callKeys;
+		private ProgKey[] progKeys;
 		private TrayPresence tray;
 		private ConnectionForm connectionForm;
 		private WindowsSessionNotifier sessionNotifier;
@@ -74,6 +77,18 @@ namespace CallaTor.SoftPhone.GUI
 			AddKey(KeyMap.FWD, "FWD", 420, 320, images);
 			AddKey(KeyMap.ANSWER, "ANSWER", 520, 320, images);
 
+			string[] progIds = { KeyMap.PROG1, KeyMap.PROG2, KeyMap.PROG3, KeyMap.PROG4, KeyMap.PROG5 };
+			progKeys = new ProgKey[progIds.Length];
+			for (int i = 0; i < progIds.Length; i++)
+			{
+				progKeys[i] = new ProgKey(progIds[i], this, appPref, "programmableKeys" + (i + 1));
+				progKeys[i].SetImages(images[0], images[1], images[2], images[3]);
+				progKeys[i].Location = new Point(560, 30 + i * 40);
+				progKeys[i].Visible = appPref.programmableKeysShow;
+				Controls.Add(progKeys[i]);
+				keys[progIds[i]] = progKeys[i];
+			}
+
 			MakeSureFormIsOnScreen();
 			ShowConnectionState();
 
@@ -82,6 +97,7 @@ namespace CallaTor.SoftPhone.GUI
 			tray.Connection = new EventHandler(tray_Connection);
 			tray.About = new EventHandler(tray_About);
 			tray.Help = new EventHandler(tray_Help);
+			tray.Configure = new EventHandler(tray_Configure);
 			tray.Show();
 			connectionForm = new ConnectionForm(this);
 			// The form hides itself with Close() once connected; a form without a window would be
@@ -91,6 +107,58 @@ namespace CallaTor.SoftPhone.GUI
 
 			sessionNotifier = new WindowsSessionNotifier();
 			sessionNotifier.SessionChange += new WindowsSessionEventHandler(sessionNotifier_SessionChange);
+			ApplyPreferences();
+		}
+
+		private void tray_Configure(object sender, EventArgs e)
+		{
+			ShowOptions(false);
+		}
+
+		/// <summary>
+		/// Shows Options over the engine link, on its Advanced tab for the engine's configuration,
+		/// and applies what it saved. The support e-mail (EMail) and the headset's audio snapshot
+		/// (AudioDeviceManager) are not wired into the program yet, so Options gets no EMail and an
+		/// empty snapshot.
+		/// </summary>
+		private bool ShowOptions(bool coreConfig)
+		{
+			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
+			using (Options options = new Options(link != null ? link : NewLink(), appPref, null, ref snapshot))
+			{
+				options.getConfigInfo();
+				if (coreConfig) options.SelectCoreConfig();
+				if (options.ShowDialog(this) != DialogResult.OK) return false;
+			}
+			ApplyPreferences();
+			return true;
+		}
+
+		/// <summary>
+		/// Applies the settings that only the main window can apply: always on top, transparency
+		/// while another window is active, keeping the PC awake, and showing the programmable keys.
+		/// </summary>
+		private void ApplyPreferences()
+		{
+			TopMost = appPref.alwaysOnTop;
+			if (appPref.noSleepWhenRunning)
+				WindowHelper.DoNotAllowPCToHibernate();
+			else
+				WindowHelper.AllowPCToHibernate();
+			foreach (ProgKey key in progKeys) key.Visible = appPref.programmableKeysShow;
+			if (ActiveForm != this) OnDeactivate(EventArgs.Empty);
+		}
+
+		protected override void OnActivated(EventArgs e)
+		{
+			base.OnActivated(e);
+			Opacity = 1.0;
+		}
+
+		protected override void OnDeactivate(EventArgs e)
+		{
+			base.OnDeactivate(e);
+			Opacity = appPref.transparencyWhenNotSelected ? 1.0 - appPref.transparencyPercentage / 100.0 : 1.0;
 		}
 
 		private void tray_Status(object sender, EventArgs e)

@@ -221,10 +221,9 @@ namespace CallaTor.SoftPhone.GUI
 
             // Set the name of the help file
             string assemblyPath = Application.ExecutablePath;
-            // Cuts the executable path at its last backslash and appends the help file name, so
-            // the help file must sit beside the executable; control_HelpRequested passes this path
-            // to HTML Help.
-            assemblyPath = assemblyPath.Substring(0, assemblyPath.LastIndexOf("\\")) + "\\CallaTor_Model_8602_Softphone.chm";
+            // Takes the executable's folder and appends the help file name, so the help file must
+            // sit beside the executable; control_HelpRequested passes this path to HTML Help.
+            assemblyPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(assemblyPath), "CallaTor_Model_8602_Softphone.chm");
             helpProvider.HelpNamespace = assemblyPath;
 
             // enable Headset checkbox
@@ -269,12 +268,14 @@ namespace CallaTor.SoftPhone.GUI
 
             // With no devices the dialog skips the ConfigEvent subscription and setControls, so
             // controls keep their designer defaults and only the error box below is shown.
+            // Kept whether or not devices were found, since the tech-support button uses it in
+            // both cases.
+            email = _email;
             if (bNoAudioDevs == false)
             {
                 // Removed again in OnClosing; each event adds group boxes to the Advanced tab.
                 ecpLink.ConfigEvent += new ConfigEventHandler(ecpLink_ConfigEvent);
 
-                email = _email;
                 audioDeviceSnapshot = _audioDeviceSnapshot;
 
                 customedDlg = null;
@@ -324,14 +325,14 @@ namespace CallaTor.SoftPhone.GUI
         public void SelCustomedItem()
         {
             // Picks the Vista or the XP custom label with the same getVistaOS test used throughout
-            // the dialog and writes it into SelectedText.
+            // the dialog and selects it in the list.
             if ((appPref != null) && (appPref.getVistaOS()))
             {
-                audioInterface_ddb.SelectedText = CUSTOM_IF_TEXT_VISTA;    // Vista
+                audioInterface_ddb.SelectedItem = CUSTOM_IF_TEXT_VISTA;    // Vista
             }
             else
             {
-                audioInterface_ddb.SelectedText = CUSTOM_IF_TEXT_XP;    // XP
+                audioInterface_ddb.SelectedItem = CUSTOM_IF_TEXT_XP;    // XP
             }
         }
         // to reset Next button
@@ -1312,7 +1313,8 @@ namespace CallaTor.SoftPhone.GUI
         	// 
         	// optionsErrorProvider
         	// 
-        	this.optionsErrorProvider.BlinkRate = 0;
+        	// No BlinkRate of 0 here: NeverBlink already stops the blinking, and Mono's ErrorProvider
+        	// takes the rate as its timer interval, which must not be 0.
         	this.optionsErrorProvider.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
         	this.optionsErrorProvider.ContainerControl = this;
         	// 
@@ -1330,7 +1332,6 @@ namespace CallaTor.SoftPhone.GUI
         	// cancel_btn
         	// 
         	this.cancel_btn.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-        	this.cancel_btn.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         	this.cancel_btn.Location = new System.Drawing.Point(524, 516);
         	this.cancel_btn.Name = "cancel_btn";
         	this.helpProvider.SetShowHelp(this.cancel_btn, false);
@@ -1378,6 +1379,9 @@ namespace CallaTor.SoftPhone.GUI
         	this.AutoScroll = true;
         	this.BackColor = System.Drawing.SystemColors.Control;
         	this.CancelButton = this.cancel_btn;
+        	// cancel_btn_Click decides whether the dialog closes; as CancelButton the button would
+        	// otherwise close it with Cancel even after that handler's warning.
+        	this.cancel_btn.DialogResult = System.Windows.Forms.DialogResult.None;
         	this.ClientSize = new System.Drawing.Size(611, 545);
         	this.Controls.Add(this.cancel_btn);
         	this.Controls.Add(this.okay_btn);
@@ -1756,6 +1760,22 @@ namespace CallaTor.SoftPhone.GUI
             string section = string.Empty;
             int y = XPOS;
 
+            // A later reply replaces the boxes of an earlier one, and the pending errors of their
+            // controls (the ones located on the Advanced tab).
+            for (int i = dynamicControls_pnl.Controls.Count - 1; i >= 0; i--)
+            {
+                if (dynamicControls_pnl.Controls[i] is GroupBox)
+                    dynamicControls_pnl.Controls.RemoveAt(i);
+            }
+            ArrayList staleErrors = new ArrayList();
+            foreach (DictionaryEntry error in error_hash)
+            {
+                if (((DictionaryEntry) error.Value).Value == null)
+                    staleErrors.Add(error.Key);
+            }
+            foreach (object control in staleErrors)
+                error_hash.Remove(control);
+
             // notFirst starts true and is cleared by the first section, which places that box at y
             // = XPOS; later sections start below the previous box.
             bool notFirst = true;
@@ -1830,8 +1850,8 @@ namespace CallaTor.SoftPhone.GUI
                     case "PASSWORD":
                         // Password is constructed with advanced_hash only, without the error
                         // provider or error_hash.
-                        c = new Password(advanced_hash);
-                        Password p = (Password) c;
+                        c = new ConfigurationControl.Password(advanced_hash);
+                        ConfigurationControl.Password p = (ConfigurationControl.Password) c;
                         gb.Controls.Add(p);
                         setConfigControlProperties(p, cElement);
                         setBaseControlProperties(p, p.ParmContextID);
@@ -2060,10 +2080,13 @@ namespace CallaTor.SoftPhone.GUI
         {
             // Walks every descendant depth-first, clearing each child's children before the child
             // itself, so icons and error_hash entries go for all tabs, dynamic controls included.
-            foreach (Control child in parent.Controls)
+            // It walks a copy: Mono's ErrorProvider adds its icon to the parent being walked. Tab
+            // pages never carry an error, and Mono cannot put an icon beside one.
+            foreach (Control child in new ArrayList(parent.Controls))
             {
                 resetErrorProvider(child);
-                resetErrorStatus(child);
+                if (!(child is TabPage))
+                    resetErrorStatus(child);
             }
         }
 

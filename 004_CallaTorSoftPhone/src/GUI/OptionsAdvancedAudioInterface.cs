@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using CydeLia;
 using CallaTor.Win32;
 using CallaTor.SoftPhone.GUI.ConfigurationWizard;
-using AudioCandidateList;
 using System.Runtime.InteropServices;
 using System.Text;
 

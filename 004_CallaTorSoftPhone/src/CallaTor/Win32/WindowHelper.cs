@@ -1,7 +1,8 @@
 /*
  * Window tasks of the tray: the animated rectangle that shows a window going into the tray or
  * coming out of it (User32's DrawAnimatedRects), and showing a window again without activating
- * it.
+ * it. Also keeps the PC from sleeping while the program runs, if the user wants that (Kernel32's
+ * SetThreadExecutionState).
  */
 using System;
 using System.Drawing;
@@ -13,6 +14,8 @@ namespace CallaTor.Win32
 	public class WindowHelper
 	{
 		private const int IDANI_CAPTION = 3;
+		private const uint ES_CONTINUOUS = 0x80000000;
+		private const uint ES_SYSTEM_REQUIRED = 0x00000001;
 
 		[StructLayout(LayoutKind.Sequential)]
 		private struct RECT
@@ -27,6 +30,9 @@ namespace CallaTor.Win32
 
 		[DllImport("User32.dll")]
 		private static extern bool DrawAnimatedRects(IntPtr hwnd, int idAni, ref RECT lprcFrom, ref RECT lprcTo);
+
+		[DllImport("Kernel32.dll")]
+		private static extern uint SetThreadExecutionState(uint esFlags);
 
 		/// <summary>The notification area: the corner at the bottom right of the working area.</summary>
 		private static Rectangle TrayArea(Form form)
@@ -53,6 +59,17 @@ namespace CallaTor.Win32
 			Control window = Control.FromHandle(handle);
 			if (window != null)
 				window.Visible = true;
+		}
+
+		/// <summary>Keeps the PC from going to sleep until AllowPCToHibernate.</summary>
+		public static void DoNotAllowPCToHibernate()
+		{
+			SetThreadExecutionState(ES_CONTINUOUS | ES_SYSTEM_REQUIRED);
+		}
+
+		public static void AllowPCToHibernate()
+		{
+			SetThreadExecutionState(ES_CONTINUOUS);
 		}
 	}
 }
