@@ -38,7 +38,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
-		private static readonly Rectangle displayArea = new Rectangle(150, 74, 350, 132);
+		private static readonly Rectangle displayArea = new Rectangle(150, 74, 356, 132);
 
 		public MainForm()
 		{
@@ -57,10 +57,11 @@ namespace CallaTor.SoftPhone.GUI
 			tip = new ToolTip();
 			display = new SixLineDisplay();
 			Controls.Add(display);
-			// A right soft key reaches under its right-justified choice with the clear part of its
-			// image; the choices are kept on top so that part does not hide them.
-			foreach (Control c in Controls)
-				if (c is LinkLabel) c.BringToFront();
+			// The right-justified choices reach to x 463, past the left edge of the right soft keys.
+			// Mono draws every control as a full rectangle, whatever its Region, so the right keys
+			// are moved clear of the choices.
+			foreach (string right in new string[] { "S2", "S4", "S6", "S8" })
+				Controls[right].Left += 12;
 
 			Image[] images = LoadKeyImages();
 			callKeys = new Key[] {
