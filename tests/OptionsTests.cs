@@ -18,7 +18,7 @@ namespace Tests
 {
 	public class OptionsTests
 	{
-		private const string Config = "<cfg_info><section section_name=\"Call Server\">" +
+		internal const string Config = "<cfg_info><section section_name=\"Call Server\">" +
 			"<parameter parm_id=\"CC_SRV_PRI_IP\" parm_name=\"Primary Call Server\" value=\"10.0.0.5\" type=\"IP_ADDR\" modifiable=\"yes\"/>" +
 			"<parameter parm_id=\"NET_KEEPALIVE\" parm_name=\"Keep-alive\" value=\"30\" values=\"10-60;120\" type=\"NUMBER\" modifiable=\"yes\"/>" +
 			"</section></cfg_info>";
@@ -214,6 +214,74 @@ namespace Tests
 				typeof(CustomTextBox).GetMethod("DefWndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.Invoke(TestEnv.Find<CustomTextBox>(address, "serverIPAddr1_tbx"), new object[] { paste });
 				Assert.True(TestEnv.PumpUntil(() => address.ParmValue == "192.168.1.20"));
+				// Copy takes the whole address too.
+				Clipboard.Clear();
+				Message copy = Message.Create(IntPtr.Zero, 0x0301, IntPtr.Zero, IntPtr.Zero);
+				typeof(CustomTextBox).GetMethod("DefWndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(TestEnv.Find<CustomTextBox>(address, "serverIPAddr3_tbx"), new object[] { copy });
+				Assert.Equal("192.168.1.20", Clipboard.GetText());
+			}
+		}
+
+		[Fact]
+		public void AValueTheEngineRefusesIsReported()
+		{
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				string shown = null;
+				TestEnv.AnswerMessageBox(text => shown = text);
+				face.Engine.Send("<bad_set_cfg parm_id=\"NET_KEEPALIVE\"/>");
+				Assert.True(TestEnv.PumpUntil(() => shown != null));
+				Assert.Contains("NET_KEEPALIVE", shown);
+			}
+		}
+
+		[Fact]
+		public void OptionsDialogRules()
+		{
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				int groups = -1;
+				bool cancelKeptOpen = false, customSelected = false;
+				TestEnv.WhenShown<Options>(o => {
+					// A second configuration replaces the first instead of adding to it.
+					face.Engine.Receive();
+					face.Engine.Send(OptionsTests.Config);
+					face.Engine.Send(OptionsTests.Config);
+					Panel panel = TestEnv.Find<Panel>(o, "dynamicControls_pnl");
+					TestEnv.PumpUntil(() => false, 500);
+					groups = panel.Controls.OfType<GroupBox>().Count();
+					// With no audio interface chosen, Cancel warns and the dialog stays.
+					TestEnv.Find<ComboBox>(o, "audioInterface_ddb").SelectedIndex = -1;
+					TestEnv.AnswerMessageBox(text => { });
+					TestEnv.Find<Button>(o, "cancel_btn").PerformClick();
+					cancelKeptOpen = o.Visible && o.DialogResult == DialogResult.None;
+					o.SelCustomedItem();
+					customSelected = TestEnv.Find<ComboBox>(o, "audioInterface_ddb").SelectedIndex == 1;
+					o.Close();
+					return true;
+				});
+				face.Tray.Configure(null, EventArgs.Empty);
+				Assert.Equal(1, groups);
+				Assert.True(cancelKeptOpen);
+				Assert.True(customSelected);
+			}
+		}
+
+		[Fact]
+		public void ReviewAndProgramNeedAConnectionWithTheSpeakerOff()
+		{
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				ProgKey key = (ProgKey)face.Key(KeyMap.PROG2);
+				MenuItem review = key.ContextMenu.MenuItems[1];
+				Assert.True(review.Enabled);
+				review.PerformClick();
+				Assert.Equal("<key id=\"F12\"/>", face.Engine.Receive());
+				face.Send("<lamp id=\"SP\" ipm=\"N\" color=\"green\"/>");
+				Assert.False(review.Enabled);
+				face.Form.Disconnect();
+				Assert.False(key.ContextMenu.MenuItems[2].Enabled);
 			}
 		}
 

@@ -20,6 +20,10 @@ namespace CallaTor.SoftPhone
 			AppDomain.CurrentDomain.UnhandledException += delegate(object sender, UnhandledExceptionEventArgs e) { ShowUnhandled(e.ExceptionObject); };
 
 			Application.Run(new MainForm());
+			// Finalizers of what the window left behind run now, while the console is still
+			// open; Mono closes it before its own last run of finalizers.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 		}
 
 		/// <summary>

@@ -118,8 +118,15 @@ namespace CallaTor.Win32
 					}
 				}
 				// The window is destroyed only after unregistering, because the unregister call
-				// needs the handle.
-				DestroyHandle();
+				// needs the handle. Mono cannot destroy a window from the finalizer thread; the
+				// process is ending then, and the window goes with it.
+				try
+				{
+					DestroyHandle();
+				}
+				catch( InvalidCastException )
+				{
+				}
 			}
 
 			/// <summary>
