@@ -32,11 +32,6 @@ namespace CallaTor.SoftPhone.GUI
 			Name = id;
 		}
 
-		public string KeyId
-		{
-			get { return keyId; }
-		}
-
 		/// <summary>
 		/// When set, a click plays the key tone, ClickSound.wav beside the program, if it is
 		/// there.
@@ -94,7 +89,7 @@ namespace CallaTor.SoftPhone.GUI
 		}
 
 		/// <summary>Whether the lamp is lit at this moment of its cadence.</summary>
-		public bool LampLit
+		private bool LampLit
 		{
 			get
 			{
