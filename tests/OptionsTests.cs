@@ -5,8 +5,6 @@
  */
 using System;
 using System.Linq;
-using System.Net;
-using System.Text;
 using System.Windows.Forms;
 using CallaTor.SoftPhone;
 using CallaTor.SoftPhone.GUI;
@@ -69,11 +67,7 @@ namespace Tests
 			{
 				engine.Log = null;
 				engine.Start();
-				Func<string, string> ask = command => {
-					byte[] data = Encoding.ASCII.GetBytes(command);
-					admin.Client.Send(data, data.Length, new IPEndPoint(System.Net.IPAddress.Loopback, engine.Port));
-					return admin.Receive();
-				};
+				Func<string, string> ask = command => admin.Ask(engine.Port, command);
 				ask("<set_cfg_info parm_id=\"CC_SRV_PRI_IP\" value=\"10.0.0.5\" />");
 				MainForm form = new MainForm();
 				form.Show();

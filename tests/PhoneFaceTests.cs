@@ -99,9 +99,7 @@ namespace Tests
 				engine.Start();
 				using (UdpPeer admin = new UdpPeer())
 				{
-					byte[] set = System.Text.Encoding.ASCII.GetBytes("<set_cfg_info parm_id=\"CC_SRV_PRI_IP\" value=\"10.0.0.5\" />");
-					admin.Client.Send(set, set.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, engine.Port));
-					admin.Receive();
+					admin.Ask(engine.Port, "<set_cfg_info parm_id=\"CC_SRV_PRI_IP\" value=\"10.0.0.5\" />");
 				}
 				MainForm form = new MainForm();
 				List<ConnectionState> states = new List<ConnectionState>();

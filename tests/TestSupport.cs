@@ -142,6 +142,14 @@ namespace Tests
 			Client.Send(data, data.Length, last);
 		}
 
+		/// <summary>Sends a message to a port on 127.0.0.1 and gives the answer.</summary>
+		public string Ask(int port, string message)
+		{
+			byte[] data = Encoding.ASCII.GetBytes(message);
+			Client.Send(data, data.Length, new IPEndPoint(IPAddress.Loopback, port));
+			return Receive();
+		}
+
 		public void Dispose() { Client.Close(); }
 	}
 }

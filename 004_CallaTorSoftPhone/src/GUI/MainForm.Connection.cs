@@ -61,15 +61,27 @@ namespace CallaTor.SoftPhone.GUI
 				Retry();
 				return;
 			}
-			link.Command("<get_is_configured/>");
+			Await("<get_is_configured/>", ConnectionState.waitingForConfigOK);
+		}
+
+		/// <summary>Sends a step of the connection and waits in the given state for its answer.</summary>
+		private void Await(string command, ConnectionState waiting)
+		{
+			link.Command(command);
 			deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
-			SetStatus(ConnectionState.waitingForConfigOK);
+			SetStatus(waiting);
 		}
 
 		/// <summary>A link to the engine that the program's configuration names, not yet open.</summary>
 		private SocketECPComm NewLink()
 		{
 			return new SocketECPComm(ConfigurationManager.AppSettings["EngineAddress"], Convert.ToInt32(ConfigurationManager.AppSettings["EnginePort"]), this);
+		}
+
+		/// <summary>The open link for a dialog, or one not yet open while there is none.</summary>
+		private SocketECPComm LinkForDialog()
+		{
+			return link != null ? link : NewLink();
 		}
 
 		/// <summary>
@@ -162,9 +174,7 @@ namespace CallaTor.SoftPhone.GUI
 			if (sender != link || status != ConnectionState.waitingForConfigOK) return;
 			if (e.IsConfigured)
 			{
-				link.Command("<connect/>");
-				deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
-				SetStatus(ConnectionState.waitingForConnectComplete);
+				Await("<connect/>", ConnectionState.waitingForConnectComplete);
 			}
 			else
 			{
@@ -173,10 +183,7 @@ namespace CallaTor.SoftPhone.GUI
 				SetStatus(ConnectionState.waitingForUser);
 				// Started from a timer tick rather than from within this event, so the dialog runs
 				// in the window's own message loop.
-				Timer later = new Timer();
-				later.Interval = 1;
-				later.Tick += delegate { later.Dispose(); ConfigureEngine(); };
-				later.Start();
+				Later(1, ConfigureEngine);
 			}
 		}
 
@@ -189,9 +196,7 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			if (ShowOptions(true) && link != null)
 			{
-				link.Command("<get_is_configured/>");
-				deadline = DateTime.Now.AddSeconds(AnswerTimeoutSeconds);
-				SetStatus(ConnectionState.waitingForConfigOK);
+				Await("<get_is_configured/>", ConnectionState.waitingForConfigOK);
 			}
 			else
 			{

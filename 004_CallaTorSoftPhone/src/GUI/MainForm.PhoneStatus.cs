@@ -94,7 +94,7 @@ namespace CallaTor.SoftPhone.GUI
 			if (!connected)
 			{
 				display.ClearScreen();
-				foreach (string id in new List<string>(keys.Keys)) ApplyLamp(id, "F", "red");
+				foreach (string id in keys.Keys) ApplyLamp(id, "F", "red");
 				ApplyLamp(SPLAMP, "F", "red");
 				ApplyLamp(KeyMap.ENTRYMODE, "F", "red");
 			}

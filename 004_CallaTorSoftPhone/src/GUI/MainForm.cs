@@ -125,7 +125,7 @@ namespace CallaTor.SoftPhone.GUI
 		private bool ShowOptions(bool coreConfig)
 		{
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
-			using (Options options = new Options(link != null ? link : NewLink(), appPref, null, ref snapshot))
+			using (Options options = new Options(LinkForDialog(), appPref, null, ref snapshot))
 			{
 				options.getConfigInfo();
 				if (coreConfig) options.SelectCoreConfig();
@@ -147,24 +147,39 @@ namespace CallaTor.SoftPhone.GUI
 			else
 				WindowHelper.AllowPCToHibernate();
 			foreach (ProgKey key in progKeys) key.Visible = appPref.programmableKeysShow;
-			if (ActiveForm != this) OnDeactivate(EventArgs.Empty);
+			ApplyOpacity(ActiveForm == this);
+		}
+
+		/// <summary>Opaque while active; otherwise as transparent as the preferences say.</summary>
+		private void ApplyOpacity(bool active)
+		{
+			Opacity = !active && appPref.transparencyWhenNotSelected ? 1.0 - appPref.transparencyPercentage / 100.0 : 1.0;
 		}
 
 		protected override void OnActivated(EventArgs e)
 		{
 			base.OnActivated(e);
-			Opacity = 1.0;
+			ApplyOpacity(true);
 		}
 
 		protected override void OnDeactivate(EventArgs e)
 		{
 			base.OnDeactivate(e);
-			Opacity = appPref.transparencyWhenNotSelected ? 1.0 - appPref.transparencyPercentage / 100.0 : 1.0;
+			ApplyOpacity(false);
+		}
+
+		/// <summary>Runs the action once, after the given time, from the window's message loop.</summary>
+		private static void Later(int milliseconds, MethodInvoker action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = milliseconds;
+			timer.Tick += delegate { timer.Dispose(); action(); };
+			timer.Start();
 		}
 
 		private void tray_Status(object sender, EventArgs e)
 		{
-			Status statusForm = new Status(link != null ? link : NewLink());
+			Status statusForm = new Status(LinkForDialog());
 			statusForm.Show();
 			statusForm.getStatusInfo();
 		}
@@ -236,10 +251,7 @@ namespace CallaTor.SoftPhone.GUI
 			if (WindowState == FormWindowState.Minimized && tray != null)
 			{
 				WindowState = FormWindowState.Normal;
-				Timer toTray = new Timer();
-				toTray.Interval = 250;
-				toTray.Tick += delegate { toTray.Dispose(); tray.MinimizeToTray(); };
-				toTray.Start();
+				Later(250, tray.MinimizeToTray);
 			}
 		}
 
