@@ -141,6 +141,22 @@ public class EMail
 	}
 
 	/// <summary>
+	/// The main window makes a new link each time it connects; the subscriptions move to it, so
+	/// the reply to GenerateEmail's request arrives from the link that sent it.
+	/// </summary>
+	public SocketECPComm EcpLink
+	{
+		set
+		{
+			ecpLink.DbgInfoEvent -=new DbgInfoEventHandler(techEmail_DbgInfoEvent);
+			ecpLink.BadDbgInfoEvent -=new BadDbgInfoEventHandler(techEmail_BadDbgInfoEvent);
+			ecpLink = value;
+			ecpLink.DbgInfoEvent +=new DbgInfoEventHandler(techEmail_DbgInfoEvent);
+			ecpLink.BadDbgInfoEvent +=new BadDbgInfoEventHandler(techEmail_BadDbgInfoEvent);
+		}
+	}
+
+	/// <summary>
 	/// With a live connection the e-mail is not built here; it is built later in one of the two
 	/// event handlers when the reply arrives. Without a connection it is built at once, with no
 	/// configuration text.
@@ -213,11 +229,12 @@ public class EMail
 		string address = appPref.techSupportEmail;
 		// A UTC time stamp down to milliseconds keeps the names of separate runs distinct.
 		string zipName = "IT8602freeze_" + DateTime.UtcNow.ToString("yyyyMMdd_HHmmss_fff") + ".zip.remove-this-part";
-		string zipPath = configDir + "\\" + FREEZE_FOLDER + "\\" + zipName;
+		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		string zipPath = System.IO.Path.Combine(configDir, FREEZE_FOLDER, zipName);
 
 		MoveFilesForFreeze(configDir);
 
-		CreateZipArchive(configDir + "\\" + FREEZE_FOLDER, zipName);
+		CreateZipArchive(System.IO.Path.Combine(configDir, FREEZE_FOLDER), zipName);
 
 		// CreateZipArchive only logs its failures, so the file's existence is the only sign that
 		// zipping worked.
@@ -369,7 +386,7 @@ public class EMail
 
 		try
 		{
-			ZipArchive archive = new ZipArchive(new DiskFile(directoryPath + "\\" + archiveName));
+			ZipArchive archive = new ZipArchive(new DiskFile(System.IO.Path.Combine(directoryPath, archiveName)));
 			DiskFolder folder = new DiskFolder(directoryPath);
 
 			folder.CopyFilesTo(archive, false, true, "log.*");
@@ -394,8 +411,9 @@ public class EMail
 	/// </summary>
 	private void MoveFilesForFreeze(string configDir)
 	{
-		string freezeDir = configDir + "\\" + FREEZE_FOLDER;
-		string logDir = configDir + "\\" + LOG_FOLDER;
+		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		string freezeDir = System.IO.Path.Combine(configDir, FREEZE_FOLDER);
+		string logDir = System.IO.Path.Combine(configDir, LOG_FOLDER);
 
 		if (System.IO.Directory.Exists(freezeDir))
 		{
@@ -431,19 +449,19 @@ public class EMail
 				{
 					try
 					{
-						System.IO.File.Copy(files[x], freezeDir + "\\" + System.IO.Path.GetFileName(files[x]), true);
+						System.IO.File.Copy(files[x], System.IO.Path.Combine(freezeDir, System.IO.Path.GetFileName(files[x])), true);
 					}
 					catch (Exception ex)
 					{
 						// The error files are named log.*, so CreateZipArchive picks them up and
 						// they travel with the e-mail.
-						saveErrorInTargetDirectory(freezeDir + "\\log.ErrorsWhileCopyingLogs", ex.ToString());
+						saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingLogs"), ex.ToString());
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				saveErrorInTargetDirectory(freezeDir + "\\log.ErrorsWhileCopyingLogs", ex.ToString());
+				saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingLogs"), ex.ToString());
 			}
 
 			try
@@ -454,20 +472,20 @@ public class EMail
 				{
 					try
 					{
-						System.IO.File.Copy(files[x], freezeDir + "\\" + System.IO.Path.GetFileName(files[x]), true);
+						System.IO.File.Copy(files[x], System.IO.Path.Combine(freezeDir, System.IO.Path.GetFileName(files[x])), true);
 						string strMessage = String.Format("MoveFilesForFreeze(): succeeded copying {0}. ", files[x]);
 						LogMsg(LogErrEnum.ErrorLogType.DBG, strMessage);
 					}
 					catch (Exception ex)
 					{
-						saveErrorInTargetDirectory(freezeDir+ "\\log.ErrorsWhileCopyingAudioLogs", ex.ToString());
+						saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingAudioLogs"), ex.ToString());
 						LogMsg(LogErrEnum.ErrorLogType.ERR, "MoveFilesForFreeze(): Errors copying .pcm files.");
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				saveErrorInTargetDirectory(freezeDir + "\\log.ErrorsWhileCopyingLogs", ex.ToString());
+				saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingLogs"), ex.ToString());
 			}
 
 			try
@@ -478,17 +496,17 @@ public class EMail
 				{
 					try
 					{
-						System.IO.File.Copy(files[x], freezeDir + "\\" + System.IO.Path.GetFileName(files[x]), true);
+						System.IO.File.Copy(files[x], System.IO.Path.Combine(freezeDir, System.IO.Path.GetFileName(files[x])), true);
 					}
 					catch (Exception ex)
 					{
-						saveErrorInTargetDirectory(freezeDir + "\\log.ErrorsWhileCopyingSettings", ex.ToString());
+						saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingSettings"), ex.ToString());
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				saveErrorInTargetDirectory(freezeDir + "\\log.ErrorsWhileCopyingSettings", ex.ToString());
+				saveErrorInTargetDirectory(System.IO.Path.Combine(freezeDir, "log.ErrorsWhileCopyingSettings"), ex.ToString());
 			}
 		}
 	}

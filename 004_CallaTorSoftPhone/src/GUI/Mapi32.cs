@@ -139,7 +139,9 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			if (session != IntPtr.Zero)
 			{
-				lastError = MAPILogoff(session, window, 0, 0);
+				// Only a failure replaces the last error: EMail logs off before it shows Error().
+				int result = MAPILogoff(session, window, 0, 0);
+				if (result != 0) lastError = result;
 				session = IntPtr.Zero;
 			}
 		}
