@@ -48,6 +48,8 @@ namespace CallaTor.SoftPhone.GUI
 			}
 			SetStatus(ConnectionState.readyForConfigQuery);
 			link = NewLink();
+			if (email == null) email = new EMail(link, appPref); else email.EcpLink = link;
+			email.GuiVersion = Application.ProductVersion;
 			link.EndpointEvent += new EndpointEventHandler(link_EndpointEvent);
 			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
 			link.LampEvent += new LampEventHandler(link_LampEvent);
@@ -167,6 +169,8 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			coreVersion = e.Firmware;
 			dspVersion = e.DSP;
+			email.CoreVersion = coreVersion;
+			email.DspVersion = dspVersion;
 		}
 
 		private void link_IsConfiguredEvent(object sender, IsConfiguredEventArgs e)

@@ -35,6 +35,8 @@ namespace CallaTor.SoftPhone.GUI
 		private TrayPresence tray;
 		private ConnectionForm connectionForm;
 		private WindowsSessionNotifier sessionNotifier;
+		/// <summary>The support e-mail; made with the first link and handed each new one.</summary>
+		private EMail email;
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
@@ -99,6 +101,7 @@ namespace CallaTor.SoftPhone.GUI
 			tray.About = new EventHandler(tray_About);
 			tray.Help = new EventHandler(tray_Help);
 			tray.Configure = new EventHandler(tray_Configure);
+			tray.Email = new EventHandler(tray_Email);
 			tray.Show();
 			connectionForm = new ConnectionForm(this);
 			// The form hides itself with Close() once connected; a form without a window would be
@@ -118,14 +121,14 @@ namespace CallaTor.SoftPhone.GUI
 
 		/// <summary>
 		/// Shows Options over the engine link, on its Advanced tab for the engine's configuration,
-		/// and applies what it saved. The support e-mail (EMail) and the headset's audio snapshot
-		/// (AudioDeviceManager) are not wired into the program yet, so Options gets no EMail and an
-		/// empty snapshot.
+		/// and applies what it saved. Its E-mail Tech Support button runs the support e-mail. The
+		/// headset's audio snapshot (AudioDeviceManager) is not wired into the program yet, so
+		/// Options gets an empty snapshot.
 		/// </summary>
 		private bool ShowOptions(bool coreConfig)
 		{
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
-			using (Options options = new Options(LinkForDialog(), appPref, null, ref snapshot))
+			using (Options options = new Options(LinkForDialog(), appPref, email, ref snapshot))
 			{
 				options.getConfigInfo();
 				if (coreConfig) options.SelectCoreConfig();
@@ -199,6 +202,11 @@ namespace CallaTor.SoftPhone.GUI
 				about.SetDSPVersion(dspVersion);
 				about.ShowDialog(this);
 			}
+		}
+
+		private void tray_Email(object sender, EventArgs e)
+		{
+			email.GenerateEmail();
 		}
 
 		private void tray_Help(object sender, EventArgs e)
