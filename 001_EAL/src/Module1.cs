@@ -1,5 +1,8 @@
+// Mends: each DllImport that named no library names the core, "cpcom"; the eight with an empty
+// EntryPoint take their method's name; the three externs that had no DllImport (_com_issue_error,
+// _getFiberPtrId, __security_init_cookie) import from cpcom too.
 internal partial class Module1 {
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "???0MediaManager@cpcom@@QAE@PAUITPcore@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "???0MediaManager@cpcom@@QAE@PAUITPcore@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe cpcom.MediaManager* GetMediaManager(cpcom.ITPcore* p0);
@@ -7,65 +10,65 @@ internal partial class Module1 {
     /// Binds the narrow std::string copy constructor. With this-call, p0 is the storage being built
     /// and p1 the string copied, and the constructed p0 is returned.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.String* AppendString(std.String* p0, std.String* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?_Tidy@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?_Tidy@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseString(std.String* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetStringData(std.String* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0?$basic_string@GU?$char_traits@G@std@@V?$allocator@G@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@GU?$char_traits@G@std@@V?$allocator@G@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.NativeValueA* AssignDeque(std.NativeValueA* p0, std.NativeValueA* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.NativeValueB* AssignSequence(std.NativeValueB* p0, std.NativeValueB* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "GetPlayoutDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "GetPlayoutDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetPlayoutDevName(int p0, sbyte* p1, int p2);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "GetRecordingDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "GetRecordingDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetRecordingDevName(int p0, sbyte* p1, int p2);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?EnableHidInput@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?EnableHidInput@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool SetMicrophoneMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?EnableVqe@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?EnableVqe@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool SetSpeakerMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SendUdpData@MediaManager@cpcom@@QAEHIPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SendUdpData@MediaManager@cpcom@@QAEHIPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int SetCodecParameters(cpcom.MediaManager* p0, int p1, int p2, int p3);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetMmTicTime@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetMmTicTime@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int SetCodecPriority(cpcom.MediaManager* p0, int p1, int p2);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetVoiceQuality@MediaManager@cpcom@@QAEHIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetVoiceQuality@MediaManager@cpcom@@QAEHIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int SetCodecName(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetAcceptedTelephoneEvent@MediaManager@cpcom@@QAEHHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetAcceptedTelephoneEvent@MediaManager@cpcom@@QAEHHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int SetCodecValue(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetBroadcastMode@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetBroadcastMode@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetCodecCount(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?StartPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetCodecIndex(cpcom.MediaManager* p0);
@@ -116,11 +119,11 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern uint waveInGetNumDevs();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?ClearLog@DBManager@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ClearLog@DBManager@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void CloseDatabase(cpcom.DBManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -142,15 +145,15 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe InfoLog* GetInfoLog();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddVariableToSet@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddVariableToSet@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetDatabaseName(cpcom.DBManager* p0, sbyte* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddLogErrToDB@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogErrToDB@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetDatabasePath(cpcom.DBManager* p0, sbyte* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddLogStringToDB@DBManager@cpcom@@QAE_NPBDW4EStringPos@1@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogStringToDB@DBManager@cpcom@@QAE_NPBDW4EStringPos@1@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -159,26 +162,26 @@ internal partial class Module1 {
     /// Binds the static ConnManager::Get accessor, which takes no object and returns a ConnManager
     /// pointer. GetConnectionAddress calls it on every use instead of keeping the pointer.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Get@ConnManager@cpcom@@SAPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Get@ConnManager@cpcom@@SAPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe cpcom.ConnManager* CreateConnManager();
     /// <summary>
     /// Binds ConnManager::GetClientPort on the object p0, returning a 16-bit value.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetClientPort@ConnManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetClientPort@ConnManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetConnPort(cpcom.ConnManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetCurrentAudioPort@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioPort@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetDatabasePort(cpcom.DBManager* p0, ushort p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetCurrentAudioPort@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioPort@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetDatabasePort(cpcom.DBManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetCurrentAudioCodec@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioCodec@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetDatabaseBackupPort(cpcom.DBManager* p0, ushort p1);
@@ -190,15 +193,15 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int atol(sbyte* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetCurrentAudioCodec@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioCodec@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetDatabaseBackupPort(cpcom.DBManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?SetTelephoneEventPayload@DBManager@cpcom@@QAEXHPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetTelephoneEventPayload@DBManager@cpcom@@QAEXHPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetDatabaseAddress(cpcom.DBManager* p0, int p1, sbyte* p2);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetTelephoneEventPayload@DBManager@cpcom@@QAE_NHPADK@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTelephoneEventPayload@DBManager@cpcom@@QAE_NHPADK@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -207,7 +210,7 @@ internal partial class Module1 {
     /// Binds the exported _ITPcore_GetControllerObject function. It returns an ITPcore pointer of
     /// the kind the this-call imports taking cpcom.ITPcore* operate on.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "_ITPcore_GetControllerObject", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "_ITPcore_GetControllerObject", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe cpcom.ITPcore* CreateTPcore();
@@ -231,7 +234,7 @@ internal partial class Module1 {
     /// <summary>
     /// Binds the std::exception copy constructor: builds p0 from p1 and returns p0.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.exception* AssignException(std.exception* p0, std.exception* p1);
@@ -271,7 +274,7 @@ internal partial class Module1 {
     /// Binds MediaManager::IsMediaRunning on p0. The U1 marshalling matches the one-byte C++ bool;
     /// reading it as a four-byte BOOL would pick up three unrelated bytes.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?IsMediaRunning@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?IsMediaRunning@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -352,6 +355,7 @@ internal partial class Module1 {
     /// Raises a _com_error for the HRESULT p0 and does not return normally. ThrowIfFailed,
     /// CopyVariant, CreateComInstance and GetComInterface route their failures through it.
     /// </summary>
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "_com_issue_error", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void _com_issue_error(int p0);
@@ -359,39 +363,39 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void* @new(uint p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??1Display@cpcom@@AAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@AAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void DestroyDisplay(Display* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ILampWatcher* AddLampWatcherRef(ILampWatcher* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseLampWatcher(ILampWatcher* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IDisplayWatcher* AddDisplayWatcherRef(IDisplayWatcher* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseDisplayWatcher(IDisplayWatcher* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IMediaListener* AddMediaListenerRef(IMediaListener* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseMediaListener(IMediaListener* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IToneListener* AddToneListenerRef(IToneListener* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseToneListener(IToneListener* p0);
@@ -407,11 +411,11 @@ internal partial class Module1 {
     /// Binds ITPcore::GetCommandHandler, yielding the CmdHandler object that DispatchCommand
     /// operates on.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetCommandHandler@ITPcore@cpcom@@QAEPAVCmdHandler@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCommandHandler@ITPcore@cpcom@@QAEPAVCmdHandler@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe cpcom.CmdHandler* GetCmdHandler(cpcom.ITPcore* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetTelephonyEnabled(cpcom.ITPcore* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
@@ -419,11 +423,11 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* inet_ntoa(in_addr p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RestartVoiceAndRtpStacks@MediaManager@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartVoiceAndRtpStacks@MediaManager@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void SetMediaEnabled(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??1Display@cpcom@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void RefreshDisplay(Display* p0);
@@ -435,7 +439,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?StopPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StopPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void DestroyDatabase(cpcom.DBManager* p0);
@@ -450,32 +454,32 @@ internal partial class Module1 {
     /// <summary>
     /// Binds ITPcore::GetMediaListener and returns the media listener held by the core p0.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetMediaListener@ITPcore@cpcom@@QAEPAUmediaListener@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetMediaListener@ITPcore@cpcom@@QAEPAUmediaListener@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IMediaListener* GetMediaListener(cpcom.ITPcore* p0);
     /// <summary>
     /// Binds ITPcore::GetToneListener and returns the tone listener held by the core p0.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetToneListener@ITPcore@cpcom@@QAEPAUtoneListener@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetToneListener@ITPcore@cpcom@@QAEPAUtoneListener@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IToneListener* GetToneListener(cpcom.ITPcore* p0);
     /// <summary>
     /// Binds ITPcore::GetLampWatcher and returns the lamp watcher held by the core p0.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetLampWatcher@ITPcore@cpcom@@QAEPAULampWatcher@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetLampWatcher@ITPcore@cpcom@@QAEPAULampWatcher@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ILampWatcher* GetLampWatcher(cpcom.ITPcore* p0);
     /// <summary>
     /// Binds ITPcore::GetDisplayWatcher and returns the display watcher held by the core p0.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetDisplayWatcher@ITPcore@cpcom@@QAEPAUdisplayWatcher@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDisplayWatcher@ITPcore@cpcom@@QAEPAUdisplayWatcher@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe IDisplayWatcher* GetDisplayWatcher(cpcom.ITPcore* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -484,11 +488,11 @@ internal partial class Module1 {
     /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in abk, which the
     /// address, port and password setters below write into.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetDBManager@ITPcore@cpcom@@QAEPAVDBManager@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDBManager@ITPcore@cpcom@@QAEPAVDBManager@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe cpcom.DBManager* GetDatabaseManager(cpcom.ITPcore* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ShutdownTelephonyCore(cpcom.ITPcore* p0);
@@ -500,7 +504,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void Sleep(uint p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Delete@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Delete@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void ReleaseTelephonyCore(cpcom.ITPcore* p0);
@@ -512,7 +516,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void LeaveCriticalSection(_RTL_CRITICAL_SECTION* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Instance@ITPcore@cpcom@@SA_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Instance@ITPcore@cpcom@@SA_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -529,7 +533,7 @@ internal partial class Module1 {
     /// Binds timed::Event::Cancel. ResetUdpTimer applies it to the event embedded in an EALUDP_t,
     /// and StopTimedEvent binds the very same entry.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Cancel@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Cancel@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void CancelTimedEvent(timed.Event* p0);
@@ -557,40 +561,40 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetDnsIp1@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDnsIp1@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe uint GetMediaFlags(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetRtpPort@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRtpPort@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetMediaPort(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetDtmfAudioPort@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioPort@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetMediaState(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetDtmfAudioCodec@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioCodec@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetMediaLevel(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetBroadcastMode@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetBroadcastMode@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetMediaCount(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetRxRtcpHostName@MediaManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpHostName@MediaManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetMediaName(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetRxRtcpSendDscp@MediaManager@cpcom@@QAEEXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpSendDscp@MediaManager@cpcom@@QAEEXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe byte GetMediaStatus(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetAutoNatDetect@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetAutoNatDetect@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool IsMediaActive(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetEnableHidInput@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableHidInput@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -599,29 +603,29 @@ internal partial class Module1 {
     /// Binds the static MediaManager::Version, a cdecl call that takes no object. It returns a
     /// pointer to null-terminated text, which CopyVersionText copies out.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Version@MediaManager@cpcom@@KAPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Version@MediaManager@cpcom@@KAPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetVersionText();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetPayloadType@MediaManager@cpcom@@QAEHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetPayloadType@MediaManager@cpcom@@QAEHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int ReadMediaData(cpcom.MediaManager* p0, sbyte* p1, int p2);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetNatMedia@MediaManager@cpcom@@QAE_NPAGPAI2222@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetNatMedia@MediaManager@cpcom@@QAE_NPAGPAI2222@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool QueryMediaInfo(cpcom.MediaManager* p0, ushort* p1, uint* p2, uint* p3, uint* p4);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetMmTicTime@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetMmTicTime@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int GetMediaChannelCount(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetEnableMmTic@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableMmTic@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool IsMediaReady(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetCodingDelay@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCodingDelay@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe uint GetMediaTimestamp(cpcom.MediaManager* p0);
@@ -633,11 +637,11 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern uint htonl(uint p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?StartServer@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartServer@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetMediaSequence(cpcom.MediaManager* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetTxRtcpReceiveDscp@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTxRtcpReceiveDscp@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe ushort GetMediaChecksum(cpcom.MediaManager* p0);
@@ -645,7 +649,7 @@ internal partial class Module1 {
     /// Binds ConnManager::GetPrimaryDestIp. It returns a pointer to text that GetConnectionAddress
     /// copies into a caller buffer.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?GetPrimaryDestIp@ConnManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetPrimaryDestIp@ConnManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetConnAddress(cpcom.ConnManager* p0);
@@ -653,7 +657,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern int isprint(int p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1, uint p2);
@@ -661,7 +665,7 @@ internal partial class Module1 {
     /// Binds the std::string constructor that takes a null-terminated char pointer. p0 is the
     /// uninitialised string storage, p1 the source characters, and p0 is returned once built.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1);
@@ -669,7 +673,7 @@ internal partial class Module1 {
     /// Binds std::string::compare against a C string. The result is zero when the texts are equal,
     /// negative when p0 sorts first, and positive otherwise.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?compare@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEHPBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?compare@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEHPBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int CompareStringToChars(std.String* p0, sbyte* p1);
@@ -715,7 +719,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?what@exception@std@@UBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?what@exception@std@@UBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.exception* ResetException(std.exception* p0);
@@ -728,15 +732,15 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int memmove_s(void* p0, uint p1, void* p2, uint p3);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe std.exception* GetExceptionMessage(std.exception* p0, sbyte** p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??_7type_info@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??_7type_info@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetTypeInfoVtable();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "??_7?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??_7?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe sbyte* GetStringVtable();
@@ -760,7 +764,7 @@ internal partial class Module1 {
     /// Binds CmdHandler::Execute on the handler p0 with a one-byte flag, an unsigned value and a
     /// text pointer.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Execute@CmdHandler@cpcom@@QAEX_NIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Execute@CmdHandler@cpcom@@QAEX_NIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void DispatchCommand(cpcom.CmdHandler* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1, uint p2, sbyte* p3);
@@ -772,7 +776,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int _stricmp(sbyte* p0, sbyte* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Restarting@ITPcore@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Restarting@ITPcore@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -873,7 +877,7 @@ internal partial class Module1 {
     /// <summary>
     /// Binds the same timed::Event::Cancel entry as CancelTimedEvent, under a second name.
     /// </summary>
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Cancel@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Cancel@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void StopTimedEvent(timed.Event* p0);
@@ -926,11 +930,11 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int WSAStartup(ushort p0, WSAData* p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Execute@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Execute@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void StartTimedEvent(timed.Event* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "?Start@Event@timed@@QAEPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Start@Event@timed@@QAEPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe timed.Event* NextTimedEvent(timed.Event* p0);
@@ -958,45 +962,47 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void* memmove(void* p0, void* p1, uint p2);
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "_getFiberPtrId", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void* _getFiberPtrId();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "_amsg_exit", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void _amsg_exit(int p0);
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "__security_init_cookie", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void __security_init_cookie();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "ReportManagedError", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void ReportManagedError(string p0, System.Exception p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "ReportError", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void ReportError(string p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "AbortProcess", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void AbortProcess();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "ChainExceptions", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void ChainExceptions(System.Exception p0, System.Exception p1);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "RegisterUnloadHandler", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void RegisterUnloadHandler(System.EventHandler p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "_cexit", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void _cexit();
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "__FrameUnwindFilter", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "__FrameUnwindFilter", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+    [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "terminate", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern void terminate();
