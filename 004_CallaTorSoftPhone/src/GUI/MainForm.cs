@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using CallaTor.IT8602.EAL;
 using CallaTor.Win32;
 using CydeLia;
 
@@ -35,6 +36,8 @@ namespace CallaTor.SoftPhone.GUI
 		private TrayPresence tray;
 		private ConnectionForm connectionForm;
 		private WindowsSessionNotifier sessionNotifier;
+		/// <summary>The core's audio diagnostics switch (001_EAL).</summary>
+		private EndpointControl endpoint;
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
@@ -99,7 +102,11 @@ namespace CallaTor.SoftPhone.GUI
 			tray.About = new EventHandler(tray_About);
 			tray.Help = new EventHandler(tray_Help);
 			tray.Configure = new EventHandler(tray_Configure);
+			tray.dxEnable = delegate { appPref.diagnosticRecording = true; ApplyAudioDx(); };
+			tray.dxDisable = delegate { appPref.diagnosticRecording = false; ApplyAudioDx(); };
 			tray.Show();
+			endpoint = new EndpointControl();
+			ApplyAudioDx();
 			connectionForm = new ConnectionForm(this);
 			// The form hides itself with Close() once connected; a form without a window would be
 			// disposed by Close() instead, so its window is made now.
@@ -125,6 +132,7 @@ namespace CallaTor.SoftPhone.GUI
 		private bool ShowOptions(bool coreConfig)
 		{
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
+			bool audioDx = appPref.diagnosticRecording;
 			using (Options options = new Options(LinkForDialog(), appPref, null, ref snapshot))
 			{
 				options.getConfigInfo();
@@ -132,7 +140,21 @@ namespace CallaTor.SoftPhone.GUI
 				if (options.ShowDialog(this) != DialogResult.OK) return false;
 			}
 			ApplyPreferences();
+			if (appPref.diagnosticRecording != audioDx) ApplyAudioDx();
 			return true;
+		}
+
+		/// <summary>
+		/// Switches the core's audio diagnostics to the diagnosticRecording preference, and the
+		/// tray's Enable/Disable pair with it.
+		/// </summary>
+		private void ApplyAudioDx()
+		{
+			if (appPref.diagnosticRecording)
+				endpoint.EnableAudioDx();
+			else
+				endpoint.DisableAudioDx();
+			tray.setAudioDxMenuItems(appPref.diagnosticRecording);
 		}
 
 		/// <summary>
@@ -316,6 +338,7 @@ namespace CallaTor.SoftPhone.GUI
 			if (linkCheck != null) linkCheck.Dispose();
 			CloseLink(null);
 			tray.Dispose();
+			endpoint.Dispose();
 			connectionForm.Dispose();
 			appPref.lastLocationXpos = this.Left;
 			appPref.lastLocationYpos = this.Top;
