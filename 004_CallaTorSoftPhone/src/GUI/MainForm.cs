@@ -34,10 +34,10 @@ namespace CallaTor.SoftPhone.GUI
 		private Key[] callKeys;
 		private ProgKey[] progKeys;
 		private TrayPresence tray;
-		private ConnectionForm connectionForm;
-		private WindowsSessionNotifier sessionNotifier;
 		/// <summary>The core's audio diagnostics switch (001_EAL).</summary>
 		private EndpointControl endpoint;
+		private ConnectionForm connectionForm;
+		private WindowsSessionNotifier sessionNotifier;
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
@@ -102,9 +102,9 @@ namespace CallaTor.SoftPhone.GUI
 			tray.About = new EventHandler(tray_About);
 			tray.Help = new EventHandler(tray_Help);
 			tray.Configure = new EventHandler(tray_Configure);
+			tray.Show();
 			tray.dxEnable = delegate { appPref.diagnosticRecording = true; ApplyAudioDx(); };
 			tray.dxDisable = delegate { appPref.diagnosticRecording = false; ApplyAudioDx(); };
-			tray.Show();
 			endpoint = new EndpointControl();
 			ApplyAudioDx();
 			connectionForm = new ConnectionForm(this);
@@ -131,8 +131,8 @@ namespace CallaTor.SoftPhone.GUI
 		/// </summary>
 		private bool ShowOptions(bool coreConfig)
 		{
-			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
 			bool audioDx = appPref.diagnosticRecording;
+			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
 			using (Options options = new Options(LinkForDialog(), appPref, null, ref snapshot))
 			{
 				options.getConfigInfo();
