@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using CallaTor.IT8602.EAL;
 using CallaTor.Win32;
 using CydeLia;
 
@@ -33,6 +34,8 @@ namespace CallaTor.SoftPhone.GUI
 		private Key[] callKeys;
 		private ProgKey[] progKeys;
 		private TrayPresence tray;
+		/// <summary>The core's audio diagnostics switch (001_EAL).</summary>
+		private EndpointControl endpoint;
 		private ConnectionForm connectionForm;
 		private WindowsSessionNotifier sessionNotifier;
 		/// <summary>The support e-mail; made with the first link and handed each new one.</summary>
@@ -103,6 +106,10 @@ namespace CallaTor.SoftPhone.GUI
 			tray.Configure = new EventHandler(tray_Configure);
 			tray.Email = new EventHandler(tray_Email);
 			tray.Show();
+			tray.dxEnable = delegate { appPref.diagnosticRecording = true; ApplyAudioDx(); };
+			tray.dxDisable = delegate { appPref.diagnosticRecording = false; ApplyAudioDx(); };
+			endpoint = new EndpointControl();
+			ApplyAudioDx();
 			connectionForm = new ConnectionForm(this);
 			// The form hides itself with Close() once connected; a form without a window would be
 			// disposed by Close() instead, so its window is made now.
@@ -127,6 +134,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// </summary>
 		private bool ShowOptions(bool coreConfig)
 		{
+			bool audioDx = appPref.diagnosticRecording;
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
 			using (Options options = new Options(LinkForDialog(), appPref, email, ref snapshot))
 			{
@@ -135,7 +143,21 @@ namespace CallaTor.SoftPhone.GUI
 				if (options.ShowDialog(this) != DialogResult.OK) return false;
 			}
 			ApplyPreferences();
+			if (appPref.diagnosticRecording != audioDx) ApplyAudioDx();
 			return true;
+		}
+
+		/// <summary>
+		/// Switches the core's audio diagnostics to the diagnosticRecording preference, and the
+		/// tray's Enable/Disable pair with it.
+		/// </summary>
+		private void ApplyAudioDx()
+		{
+			if (appPref.diagnosticRecording)
+				endpoint.EnableAudioDx();
+			else
+				endpoint.DisableAudioDx();
+			tray.setAudioDxMenuItems(appPref.diagnosticRecording);
 		}
 
 		/// <summary>
@@ -324,6 +346,7 @@ namespace CallaTor.SoftPhone.GUI
 			if (linkCheck != null) linkCheck.Dispose();
 			CloseLink(null);
 			tray.Dispose();
+			endpoint.Dispose();
 			connectionForm.Dispose();
 			appPref.lastLocationXpos = this.Left;
 			appPref.lastLocationYpos = this.Top;
