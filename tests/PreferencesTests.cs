@@ -1,6 +1,6 @@
 /*
  * The preferences file: values round-trip through it, defaults come back, and the rules of the
- * manager beneath (defaults written on first read, bools stored as text).
+ * manager beneath (defaults written on first read, bools stored as text); context help by ID.
  */
 using System.IO;
 using CydeLia;
@@ -62,6 +62,19 @@ namespace Tests
 			pm.Delete();
 			Assert.False(pm.IsOpen);
 			Assert.False(File.Exists(pm.GetFileName()));
+		}
+
+		[Fact]
+		public void ContextHelpIsFoundByIDAndAnUnknownIDMisses()
+		{
+			IContextHelper help = new ContextHelper();
+			help.Open();
+			CHelpData entry = help.FindByID(200);
+			Assert.Equal("options_btn", entry.key);
+			Assert.Equal(200, entry.id);
+			Assert.Equal("Opens the options.", entry.msg);
+			Assert.Equal(CHelpData.Unknown.key, help.FindByID(999).key);
+			help.Close();
 		}
 	}
 }

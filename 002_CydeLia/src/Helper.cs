@@ -116,7 +116,11 @@ namespace CydeLia
 
 		CHelpData IContextHelper.FindByID(int id)
 		{
-			return CHelpData.Unknown;
+			// Mend: the entry whose helpid equals the ID (an XPath number comparison), read as
+			// FindByKey reads it; was CHelpData.Unknown for every ID.
+			XmlElement elem = Xdoc.SelectSingleNode("//*[@" + ID_ATTR + "=" + id + "]") as XmlElement;
+			if ( elem == null ) return CHelpData.Unknown;
+			return (this as IContextHelper).FindByKey(elem.GetAttribute("key"));
 		}
 
 		bool IContextHelper.IsOpen
