@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CallaTor.SoftPhone;
 using CallaTor.SoftPhone.GUI;
@@ -87,6 +88,36 @@ namespace Tests
 				// A key on no form reaches the engine too.
 				new Key(KeyMap.DND).PerformClick();
 				Assert.Equal("<key id=\"F7\"/>", face.Engine.Receive());
+			}
+		}
+
+		[Fact]
+		public void ARightClickOnAProgKeyOpensItsMenuAndSendsNoKey()
+		{
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				Key prog = face.Key(KeyMap.PROG1);
+				bool menuShown = false;
+				// The menu runs its own loop until it is closed, as the user would close it.
+				MethodInvoker close = delegate { typeof(ContextMenu).GetMethod("Hide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(prog.ContextMenu, null); };
+				prog.ContextMenu.Popup += delegate {
+					menuShown = true;
+					new System.Threading.Thread(() => prog.BeginInvoke(close)).Start();
+				};
+				Press(prog, 0x204, 2);
+				Press(face.Key(KeyMap.CALL1), 0x201, 1);
+				Assert.True(menuShown);
+				Assert.Equal("<key id=\"F1\"/>", face.Engine.Receive());
+			}
+		}
+
+		/// <summary>Button down and up on the key, as the window system sends them.</summary>
+		private static void Press(Key key, int buttonDown, int buttons)
+		{
+			foreach (int msg in new[] { buttonDown, buttonDown + 1 })
+			{
+				Message m = Message.Create(key.Handle, msg, (IntPtr)buttons, (IntPtr)(10 << 16 | 20));
+				typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(key, new object[] { m });
 			}
 		}
 

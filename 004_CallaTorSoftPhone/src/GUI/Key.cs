@@ -1,7 +1,7 @@
 /*
- * A phone key. Clicking it, or PerformClick, sends <key id="ID"/> over the engine link that the
- * main window hands to Link, so a key works even when it sits on no form. A key can also show its
- * lamp: steady, blinking, winking or off, in the lamp's colour.
+ * A phone key. Clicking it with the left button, or PerformClick, sends <key id="ID"/> over the
+ * engine link that the main window hands to Link, so a key works even when it sits on no form. A
+ * key can also show its lamp: steady, blinking, winking or off, in the lamp's colour.
  */
 using System;
 using System.Drawing;
@@ -45,6 +45,9 @@ namespace CallaTor.SoftPhone.GUI
 
 		protected override void OnClick(EventArgs e)
 		{
+			// Only the left button presses a key; the right one opens a key's menu.
+			MouseEventArgs mouse = e as MouseEventArgs;
+			if (mouse != null && mouse.Button != MouseButtons.Left) return;
 			base.OnClick(e);
 			if (PlayAudio)
 			{
