@@ -1,6 +1,7 @@
 /*
- * The program's start: runs the main window, and shows UnhandledExceptionCatcher for any exception
- * that nothing else catches, on the interface thread or on another thread.
+ * The program's start: runs the main window (in demo mode with the argument GUIonly), and shows
+ * UnhandledExceptionCatcher for any exception that nothing else catches, on the interface thread
+ * or on another thread.
  */
 using System;
 using System.Threading;
@@ -12,14 +13,16 @@ namespace CallaTor.SoftPhone
 	public static class Program
 	{
 		[STAThread]
-		public static void Main()
+		public static void Main(string[] args)
 		{
 			Application.EnableVisualStyles();
 			Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
 			Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { ShowUnhandled(e.Exception); };
 			AppDomain.CurrentDomain.UnhandledException += delegate(object sender, UnhandledExceptionEventArgs e) { ShowUnhandled(e.ExceptionObject); };
 
-			Application.Run(new MainForm());
+			MainForm main = new MainForm();
+			if (Array.IndexOf(args, "GUIonly") >= 0) main.StartDemo();
+			Application.Run(main);
 			// Finalizers of what the window left behind run now, while the console is still
 			// open; Mono closes it before its own last run of finalizers.
 			GC.Collect();

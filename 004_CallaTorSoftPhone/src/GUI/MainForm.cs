@@ -297,7 +297,7 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			base.OnLoad(e);
 			// The window's handle exists from here on, so the link can post its events to it.
-			Connect();
+			if (demo != null) ShowDemo(); else Connect();
 		}
 
 		/// <summary>
