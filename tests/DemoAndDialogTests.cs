@@ -1,10 +1,12 @@
 /*
- * Demo mode: the GUIonly form's boxes drive the phone face without an engine.
+ * Demo mode: the GUIonly form's boxes drive the phone face without an engine. The don't-show-again
+ * dialog: a checked box is remembered in the preferences and suppresses the next showing.
  */
 using System.Linq;
 using System.Windows.Forms;
 using CallaTor.SoftPhone;
 using CallaTor.SoftPhone.GUI;
+using CydeLia;
 using Xunit;
 
 namespace Tests
@@ -36,5 +38,29 @@ namespace Tests
 			form.Close();
 		}
 
+		[Fact]
+		public void ACheckedBoxSuppressesTheNextShowing()
+		{
+			AppPref pref = new AppPref();
+			pref.openPreferences();
+			MessageBoxCheck box = new MessageBoxCheck(pref, "TestMessage");
+			box.CurrentButtonStyle = MessageBoxCheck.ButtonStyle.YES_NO;
+			TestEnv.WhenShown<MessageBoxCheck>(f => {
+				TestEnv.Find<CheckBox>(f, "checkBox1").Checked = true;
+				TestEnv.Find<Button>(f, "Button1").PerformClick();
+				return true;
+			});
+			Assert.Equal(DialogResult.No, box.ShowDialog(null));
+			pref.savePreferences();
+
+			AppPref reread = new AppPref();
+			reread.openPreferences();
+			MessageBoxCheck again = new MessageBoxCheck(reread, "TestMessage");
+			again.CurrentButtonStyle = MessageBoxCheck.ButtonStyle.YES_NO;
+			bool shown = false;
+			again.Shown += delegate { shown = true; again.Close(); };
+			Assert.Equal(DialogResult.Yes, again.ShowDialog(null));
+			Assert.False(shown);
+		}
 	}
 }
