@@ -152,8 +152,8 @@ namespace CallaTor.SoftPhone.GUI
             String skbPath = string.Empty;
             // Get the directory of the executable
             skbPath = Application.ExecutablePath;
-            // Trip the filename off the end of the path
-            skbPath = skbPath.Substring(0, skbPath.LastIndexOf("\\")) + "\\CallaTor_Model_8602_Softphone.chm";
+            // Take the executable's folder, whatever its separator, and add the help file name
+            skbPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(skbPath), "CallaTor_Model_8602_Softphone.chm");
             // set the HelpProvider object's HelpNameSpace property to the proper path
             helpProvider.HelpNamespace = skbPath;
 
