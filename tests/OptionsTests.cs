@@ -50,7 +50,10 @@ namespace Tests
 				face.Tray.Configure(null, EventArgs.Empty);
 				Assert.True(loaded);
 				Assert.Equal("<get_cfg_info/>", face.Engine.Receive());
-				Assert.StartsWith("<SERVER AUTODND=\"off\"", face.Engine.Receive());
+				// The chosen interface and ring setting go to the engine first.
+				string next;
+				do next = face.Engine.Receive(); while (next.StartsWith("<audio_device_cmd"));
+				Assert.StartsWith("<SERVER AUTODND=\"off\"", next);
 				AppPref saved = new AppPref();
 				saved.openPreferences();
 				Assert.True(saved.alwaysOnTop);

@@ -17,6 +17,8 @@ namespace Tests
 	{
 		public readonly UdpPeer Engine = new UdpPeer(UdpPeer.ConfiguredPort);
 		public readonly MainForm Form = new MainForm();
+		/// <summary>The sound devices asked for on connecting, when an interface is saved.</summary>
+		public readonly string DeviceCommand;
 
 		public FaceOnPeer()
 		{
@@ -25,6 +27,7 @@ namespace Tests
 			Engine.Send("<is_configured_evt configured=\"yes\"/>");
 			Assert.True(TestEnv.PumpUntil(() => Form.Status == ConnectionState.waitingForConnectComplete));
 			Assert.Equal("<connect/>", Engine.Receive());
+			if (Form.appPref.systemAudioInterface != "") DeviceCommand = Engine.Receive();
 			Engine.Send("<progress status=\"complete\" info=\"Connected\" pct_complete=\"100\" context_id=\"1\"/>");
 			Assert.True(TestEnv.PumpUntil(() => Form.Status == ConnectionState.connected));
 		}

@@ -48,6 +48,7 @@ namespace CallaTor.SoftPhone.GUI
 			}
 			SetStatus(ConnectionState.readyForConfigQuery);
 			link = NewLink();
+			audioDevices.EcpLink = link;
 			link.EndpointEvent += new EndpointEventHandler(link_EndpointEvent);
 			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
 			link.LampEvent += new LampEventHandler(link_LampEvent);

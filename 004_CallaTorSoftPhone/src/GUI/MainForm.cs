@@ -35,6 +35,8 @@ namespace CallaTor.SoftPhone.GUI
 		private TrayPresence tray;
 		private ConnectionForm connectionForm;
 		private WindowsSessionNotifier sessionNotifier;
+		/// <summary>Chooses the sound devices over each new engine link.</summary>
+		private AudioDeviceManager audioDevices;
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
@@ -105,6 +107,7 @@ namespace CallaTor.SoftPhone.GUI
 			// disposed by Close() instead, so its window is made now.
 			IntPtr connectionWindow = connectionForm.Handle;
 			RingingCallsChanged += new EventHandler(MainForm_RingingCallsChanged);
+			audioDevices = new AudioDeviceManager(appPref, this);
 
 			sessionNotifier = new WindowsSessionNotifier();
 			sessionNotifier.SessionChange += new WindowsSessionEventHandler(sessionNotifier_SessionChange);
@@ -118,18 +121,27 @@ namespace CallaTor.SoftPhone.GUI
 
 		/// <summary>
 		/// Shows Options over the engine link, on its Advanced tab for the engine's configuration,
-		/// and applies what it saved. The support e-mail (EMail) and the headset's audio snapshot
-		/// (AudioDeviceManager) are not wired into the program yet, so Options gets no EMail and an
-		/// empty snapshot.
+		/// and applies what it saved. The support e-mail (EMail) is not wired into the program yet,
+		/// so Options gets no EMail. Options shows the headset as the device manager sees it, and a
+		/// changed headset choice goes back to the manager.
 		/// </summary>
 		private bool ShowOptions(bool coreConfig)
 		{
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
+			snapshot.PlantronicsCS50USBConnected = audioDevices.IsHeadsetAttached;
+			snapshot.PlantronicsCS50USBActive = audioDevices.HeadsetActive;
 			using (Options options = new Options(LinkForDialog(), appPref, null, ref snapshot))
 			{
 				options.getConfigInfo();
 				if (coreConfig) options.SelectCoreConfig();
 				if (options.ShowDialog(this) != DialogResult.OK) return false;
+			}
+			if (snapshot.PlantronicsCS50USBActive != audioDevices.HeadsetActive)
+			{
+				if (snapshot.PlantronicsCS50USBActive)
+					audioDevices.RequestDigitalHeadset();
+				else
+					audioDevices.RequestSystemDevice();
 			}
 			ApplyPreferences();
 			return true;
@@ -315,6 +327,7 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			if (linkCheck != null) linkCheck.Dispose();
 			CloseLink(null);
+			audioDevices.Dispose();
 			tray.Dispose();
 			connectionForm.Dispose();
 			appPref.lastLocationXpos = this.Left;
