@@ -50,6 +50,7 @@ namespace CallaTor.SoftPhone.GUI
 			link = NewLink();
 			if (email == null) email = new EMail(link, appPref); else email.EcpLink = link;
 			email.GuiVersion = Application.ProductVersion;
+			audioDevices.EcpLink = link;
 			link.EndpointEvent += new EndpointEventHandler(link_EndpointEvent);
 			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
 			link.LampEvent += new LampEventHandler(link_LampEvent);

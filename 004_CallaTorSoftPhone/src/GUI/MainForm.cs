@@ -40,6 +40,8 @@ namespace CallaTor.SoftPhone.GUI
 		private WindowsSessionNotifier sessionNotifier;
 		/// <summary>The support e-mail; made with the first link and handed each new one.</summary>
 		private EMail email;
+		/// <summary>Chooses the sound devices over each new engine link.</summary>
+		private AudioDeviceManager audioDevices;
 		/// <summary>The lines that rang at the last change, to tell a new ringing call.</summary>
 		private CallKeyFlags lastRingingCalls;
 
@@ -115,6 +117,7 @@ namespace CallaTor.SoftPhone.GUI
 			// disposed by Close() instead, so its window is made now.
 			IntPtr connectionWindow = connectionForm.Handle;
 			RingingCallsChanged += new EventHandler(MainForm_RingingCallsChanged);
+			audioDevices = new AudioDeviceManager(appPref, this);
 
 			sessionNotifier = new WindowsSessionNotifier();
 			sessionNotifier.SessionChange += new WindowsSessionEventHandler(sessionNotifier_SessionChange);
@@ -128,19 +131,28 @@ namespace CallaTor.SoftPhone.GUI
 
 		/// <summary>
 		/// Shows Options over the engine link, on its Advanced tab for the engine's configuration,
-		/// and applies what it saved. Its E-mail Tech Support button runs the support e-mail. The
-		/// headset's audio snapshot (AudioDeviceManager) is not wired into the program yet, so
-		/// Options gets an empty snapshot.
+		/// and applies what it saved. Its E-mail Tech Support button runs the support e-mail.
+		/// Options shows the headset as the device manager sees it, and a changed headset choice
+		/// goes back to the manager.
 		/// </summary>
 		private bool ShowOptions(bool coreConfig)
 		{
 			bool audioDx = appPref.diagnosticRecording;
 			AudioDeviceSnapshot snapshot = new AudioDeviceSnapshot();
+			snapshot.PlantronicsCS50USBConnected = audioDevices.IsHeadsetAttached;
+			snapshot.PlantronicsCS50USBActive = audioDevices.HeadsetActive;
 			using (Options options = new Options(LinkForDialog(), appPref, email, ref snapshot))
 			{
 				options.getConfigInfo();
 				if (coreConfig) options.SelectCoreConfig();
 				if (options.ShowDialog(this) != DialogResult.OK) return false;
+			}
+			if (snapshot.PlantronicsCS50USBActive != audioDevices.HeadsetActive)
+			{
+				if (snapshot.PlantronicsCS50USBActive)
+					audioDevices.RequestDigitalHeadset();
+				else
+					audioDevices.RequestSystemDevice();
 			}
 			ApplyPreferences();
 			if (appPref.diagnosticRecording != audioDx) ApplyAudioDx();
@@ -345,6 +357,7 @@ namespace CallaTor.SoftPhone.GUI
 		{
 			if (linkCheck != null) linkCheck.Dispose();
 			CloseLink(null);
+			audioDevices.Dispose();
 			tray.Dispose();
 			endpoint.Dispose();
 			connectionForm.Dispose();
