@@ -1,8 +1,10 @@
 /*
  * Stand-in for the mixer calls of winmm.dll, the sound-card mixer of Windows. This machine has no
  * sound card the program could use, so the stand-in offers one card of its own, "Stand-in Sound
- * Card", with a playback line (speakers, fed by wave out) and a recording line (microphone, into
- * wave in). Mixers are opened and closed for real: a handle names its card until it is closed.
+ * Card", with a playback line (speakers, fed by wave out and the microphone) and a recording line
+ * (microphone, into wave in). The speakers and their two sources each have a mute switch, which
+ * keeps what it is set to. Mixers are opened and closed for real: a handle names its card until it
+ * is closed.
  * Built as libwinmm.so, which Mono loads for DllImport("winmm.dll").
  */
 #include <string.h>
@@ -11,11 +13,18 @@
 #define MMSYSERR_BADDEVICEID 2
 #define MMSYSERR_INVALHANDLE 5
 #define MIXERR_INVALLINE 1024
+#define MIXERR_INVALCONTROL 1025
 #define MIXER_GETLINEINFOF_DESTINATION 0
+#define MIXER_GETLINEINFOF_SOURCE 1
+#define MIXER_GETLINECONTROLSF_ONEBYID 1
+#define MIXER_GETLINECONTROLSF_ONEBYTYPE 2
+#define CONTROLTYPE_MUTE 0x20010002
 #define TARGETTYPE_WAVEOUT 1
 #define TARGETTYPE_WAVEIN 2
 #define COMPONENTTYPE_DST_SPEAKERS 4
 #define COMPONENTTYPE_DST_WAVEIN 7
+#define COMPONENTTYPE_SRC_MICROPHONE 4099
+#define COMPONENTTYPE_SRC_WAVEOUT 4104
 #define HANDLE_BASE 0x1000
 #define MAX_OPEN 64
 
@@ -38,6 +47,23 @@ typedef struct {
 	int vDriverVersion;
 	char szPname[32];
 } MIXERLINE;
+
+typedef struct {
+	int cbStruct, dwLineID, dwControl, cControls, cbmxctrl;
+	void *pamxctrl;
+} MIXERLINECONTROLS;
+
+typedef struct {
+	int cbStruct, dwControlID, dwControlType, fdwControl, cMultipleItems;
+	char szShortName[16];
+	char szName[64];
+	int lMinimum, lMaximum, reserved1[4], cSteps, reserved2[5];
+} MIXERCONTROL;
+
+typedef struct {
+	int cbStruct, dwControlID, cChannels, cMultipleItems, cbDetails;
+	void *paDetails;
+} MIXERCONTROLDETAILS;
 
 static const char *cardName = "Stand-in Sound Card";
 static int openHandles[MAX_OPEN];
@@ -103,10 +129,44 @@ int mixerGetID(int handle, int *id, int flags)
 	return MMSYSERR_NOERROR;
 }
 
-/* Describes destination 0 (speakers) or 1 (recording) of the card. */
+/* The sources of each destination: wave out and the microphone feed the speakers, the microphone
+ * feeds the recording line. A source's line ID is its number plus one, times 0x10000, plus its
+ * destination's. */
+static const int sourceTypes[2][2] = { { COMPONENTTYPE_SRC_WAVEOUT, COMPONENTTYPE_SRC_MICROPHONE }, { COMPONENTTYPE_SRC_MICROPHONE } };
+static const int sourceCounts[2] = { 2, 1 };
+
+/* The mute switches, by control ID: the speakers' (line 0), wave out's (0x10000) and the
+ * microphone's on the speakers (0x20000). */
+static const int muteLines[] = { 0x00000, 0x10000, 0x20000 };
+#define NUM_MUTES ((int)(sizeof muteLines / sizeof muteLines[0]))
+static int muted[NUM_MUTES];
+
+static int sourceLineInfo(MIXERLINE *line)
+{
+	int d = line->dwDestination, s = line->dwSource;
+	if (d < 0 || d > 1 || s < 0 || s >= sourceCounts[d]) return MIXERR_INVALLINE;
+	int mic = sourceTypes[d][s] == COMPONENTTYPE_SRC_MICROPHONE;
+	line->dwLineID = (s + 1) * 0x10000 + d;
+	line->fdwLine = 1;	/* active */
+	line->dwComponentType = sourceTypes[d][s];
+	line->cChannels = mic ? 1 : 2;
+	line->cConnections = 0;
+	line->cControls = 0;
+	for (int c = 0; c < NUM_MUTES; c++)
+		if (muteLines[c] == line->dwLineID) line->cControls++;
+	strncpy(line->szShortName, mic ? "Microphone" : "Wave", sizeof line->szShortName - 1);
+	strncpy(line->szName, mic ? "Microphone" : "Wave", sizeof line->szName - 1);
+	line->dwType = mic ? TARGETTYPE_WAVEIN : TARGETTYPE_WAVEOUT;
+	line->dwDeviceID = 0;
+	strncpy(line->szPname, cardName, sizeof line->szPname - 1);
+	return MMSYSERR_NOERROR;
+}
+
+/* Describes destination 0 (speakers) or 1 (recording) of the card, or one of its sources. */
 int mixerGetLineInfoA(int handle, MIXERLINE *line, int flags)
 {
 	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	if (flags == MIXER_GETLINEINFOF_SOURCE) return sourceLineInfo(line);
 	if (flags != MIXER_GETLINEINFOF_DESTINATION || line->dwDestination < 0 || line->dwDestination > 1)
 		return MIXERR_INVALLINE;
 	int playback = line->dwDestination == 0;
@@ -115,8 +175,8 @@ int mixerGetLineInfoA(int handle, MIXERLINE *line, int flags)
 	line->fdwLine = 1;	/* active */
 	line->dwComponentType = playback ? COMPONENTTYPE_DST_SPEAKERS : COMPONENTTYPE_DST_WAVEIN;
 	line->cChannels = playback ? 2 : 1;
-	line->cConnections = 1;
-	line->cControls = 0;
+	line->cConnections = sourceCounts[line->dwDestination];
+	line->cControls = playback ? 1 : 0;
 	strncpy(line->szShortName, playback ? "Speakers" : "Recording", sizeof line->szShortName - 1);
 	strncpy(line->szName, playback ? "Speakers" : "Recording Control", sizeof line->szName - 1);
 	line->dwType = playback ? TARGETTYPE_WAVEOUT : TARGETTYPE_WAVEIN;
@@ -128,4 +188,47 @@ int mixerGetLineInfoA(int handle, MIXERLINE *line, int flags)
 int mixerGetLineInfo(int handle, MIXERLINE *line, int flags)
 {
 	return mixerGetLineInfoA(handle, line, flags);
+}
+
+/* Finds a mute switch by its control ID (ONEBYID) or by the type on a line (ONEBYTYPE). */
+int mixerGetLineControlsA(int handle, MIXERLINECONTROLS *controls, int flags)
+{
+	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	for (int c = 0; c < NUM_MUTES; c++) {
+		int found = flags == MIXER_GETLINECONTROLSF_ONEBYID ? controls->dwControl == c
+			: flags == MIXER_GETLINECONTROLSF_ONEBYTYPE && controls->dwControl == CONTROLTYPE_MUTE && controls->dwLineID == muteLines[c];
+		if (!found) continue;
+		MIXERCONTROL *control = controls->pamxctrl;
+		memset(control, 0, sizeof *control);
+		control->cbStruct = sizeof *control;
+		control->dwControlID = c;
+		control->dwControlType = CONTROLTYPE_MUTE;
+		control->fdwControl = 1;	/* uniform: one value for all channels */
+		strncpy(control->szShortName, "Mute", sizeof control->szShortName - 1);
+		strncpy(control->szName, "Mute", sizeof control->szName - 1);
+		control->lMaximum = 1;
+		controls->dwLineID = muteLines[c];
+		return MMSYSERR_NOERROR;
+	}
+	return MIXERR_INVALCONTROL;
+}
+
+/* Reads a mute switch: 1 when muted, 0 when not. */
+int mixerGetControlDetailsA(int handle, MIXERCONTROLDETAILS *details, int flags)
+{
+	(void)flags;
+	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	if (details->dwControlID < 0 || details->dwControlID >= NUM_MUTES) return MIXERR_INVALCONTROL;
+	*(int *)details->paDetails = muted[details->dwControlID];
+	return MMSYSERR_NOERROR;
+}
+
+/* Sets a mute switch: nonzero mutes. */
+int mixerSetControlDetails(int handle, MIXERCONTROLDETAILS *details, int flags)
+{
+	(void)flags;
+	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	if (details->dwControlID < 0 || details->dwControlID >= NUM_MUTES) return MIXERR_INVALCONTROL;
+	muted[details->dwControlID] = *(int *)details->paDetails != 0;
+	return MMSYSERR_NOERROR;
 }
