@@ -101,11 +101,10 @@ namespace CallaTor.SoftPhone.GUI
 
             // Set up help file
             string appPath = string.Empty;
-            // The help file is expected next to the executable. For example, a path ending in
-            // \bin\app.exe becomes \bin\CallaTor_Model_8602_Softphone.chm.
+            // The help file is expected next to the executable.
             appPath = Application.ExecutablePath;
-            appPath = appPath.Substring(0, appPath.LastIndexOf("\\"))
-                      + "\\CallaTor_Model_8602_Softphone.chm";
+            appPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(appPath),
+                      "CallaTor_Model_8602_Softphone.chm");
 
             helpProvider.HelpNamespace = appPath;
 

@@ -117,9 +117,8 @@ namespace CallaTor.SoftPhone.GUI
 			//Start Help System.
 			string path = string.Empty;
 			path = System.Windows.Forms.Application.ExecutablePath;
-			// Keeps the executable's directory and appends the help file name, e.g. C:\App\x.exe
-			// gives C:\App\ followed by the file name.
-			path = path.Substring( 0, path.LastIndexOf( @"\" ) ) + @"\CallaTor_Model_8602_Softphone.chm";
+			// Keeps the executable's directory and appends the help file name.
+			path = System.IO.Path.Combine( System.IO.Path.GetDirectoryName( path ), "CallaTor_Model_8602_Softphone.chm" );
 			helpProvider.HelpNamespace = path;
 			
 			appPref						= _appPref;
@@ -359,7 +358,8 @@ namespace CallaTor.SoftPhone.GUI
 			// 
 			// errorProvider
 			// 
-			this.errorProvider.BlinkRate = 0;
+			// No BlinkRate of 0 here: NeverBlink already stops the blinking, and Mono's ErrorProvider
+			// takes the rate as its timer interval, which must not be 0.
 			this.errorProvider.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
 			this.errorProvider.ContainerControl = this;
 			// 

@@ -46,10 +46,8 @@ namespace CallaTor.SoftPhone.GUI
       //加入help命名空间
       string strHelpPath=string.Empty;
       strHelpPath = Application.ExecutablePath;
-      // Keeps the executable path up to its last backslash, so the help file must sit in the
-      // executable's folder; for example, C:\App\phone.exe yields C:\App plus a backslash and the
-      // file name.
-      strHelpPath = strHelpPath.Substring(0, strHelpPath.LastIndexOf(@"\")) + @"\CallaTor_Model_8602_Softphone.chm";
+      // Takes the executable's folder, so the help file must sit in the executable's folder.
+      strHelpPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(strHelpPath), "CallaTor_Model_8602_Softphone.chm");
 
       helpProvider.HelpNamespace=strHelpPath;
       // Overrides the designer settings: every direct child, sideBarUC included, gets keyword

@@ -200,10 +200,9 @@ namespace CallaTor.SoftPhone.GUI
 
 			string helpFile = string.Empty;
 			helpFile = System.Windows.Forms.Application.ExecutablePath;
-			// Keeps the executable path up to its last backslash, which is its directory, and
-			// appends the help file name.
-			helpFile = helpFile.Substring(0, helpFile.LastIndexOf("\\")) + @"\" + 
-				@"CallaTor_Model_8602_Softphone.chm";
+			// Takes the executable's directory and appends the help file name.
+			helpFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(helpFile),
+				@"CallaTor_Model_8602_Softphone.chm");
 			helpProvider.HelpNamespace = helpFile;
 
 			// Only DisplayCompleteMsg restores the success image.

@@ -13,6 +13,8 @@ using System.Collections;
 using System.Runtime.InteropServices;
 
 using CallaTor.Win32;
+// The Vista endpoint type, from NAudio's Core Audio wrappers.
+using CoreAudioApi = NAudio.CoreAudioApi;
 
 //
 // Singleton

@@ -119,10 +119,9 @@ namespace CallaTor.SoftPhone.GUI
             string path = string.Empty;
 
             path = Application.ExecutablePath;
-            // Cuts the executable path after its last backslash and appends the help file name, so
-            // the help file is looked up next to the executable. For example, C:\Dir\app.exe
-            // becomes C:\Dir\ followed by the file name.
-            path = path.Substring(0, path.LastIndexOf("\\")) + "\\CallaTor_Model_8602_Softphone.chm";
+            // Takes the executable's folder and appends the help file name, so the help file is
+            // looked up next to the executable.
+            path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), "CallaTor_Model_8602_Softphone.chm");
             helpProvider.HelpNamespace = path;
 
 			// The warning labels start hidden. spkVolAdjustBar_Scroll is what shows them.
