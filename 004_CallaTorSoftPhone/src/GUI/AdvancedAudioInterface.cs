@@ -186,10 +186,9 @@ namespace CallaTor.SoftPhone.GUI
             int jj = -1;
             for (int ii = 0; ii < (int)(aidevList.Length); ii++)
             {
-                // Picks the first device whose name is contained in the saved string. With the
-                // list [Speakers, Speakers (USB)] and a saved value of Speakers (USB), index 0
-                // wins because the saved value contains Speakers.
-                if (appPref.audioInInterface.Contains(aidevList[ii]))
+                // Picks the device whose name is the saved one, so a saved "Speakers (USB)" is
+                // not taken for "Speakers".
+                if (appPref.audioInInterface.Equals(aidevList[ii]))
                 {
                     jj = ii;
                     break;
@@ -256,7 +255,7 @@ namespace CallaTor.SoftPhone.GUI
             int mm = -1;
             for (kk = 0; kk < (int)(aodevList.Length); kk++)
             {
-                if (appPref.audioOutInterface.Contains(aodevList[kk]))
+                if (appPref.audioOutInterface.Equals(aodevList[kk]))
                 {
                     mm = kk;
                     break;
@@ -281,7 +280,7 @@ namespace CallaTor.SoftPhone.GUI
             int hh = -1;
             for (rr = 0; rr < (int)(aodevList.Length); rr++)
             {
-                if (appPref.ringOutInterface.Contains(aodevList[rr]))
+                if (appPref.ringOutInterface.Equals(aodevList[rr]))
                 {
                     hh = rr;
                     break;

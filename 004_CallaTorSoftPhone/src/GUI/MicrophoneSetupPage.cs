@@ -74,7 +74,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// <summary>
 		/// Record/playback states. ConfigAudioBtns sets the buttons for the current state, and
 		/// HandleStateAction then moves it on: startRecording becomes recording, startPlaying
-		/// becomes stopPlaying, and stopRecording and stopPlaying end at idle.
+		/// becomes playing, and stopRecording and stopPlaying end at idle.
 		/// </summary>
 		private enum states { idle=0, startRecording, stopRecording, 
 			startPlaying, stopPlaying, recording, playing };
@@ -1125,8 +1125,8 @@ namespace CallaTor.SoftPhone.GUI
 
 		/// <summary>
 		/// From recording, stopRecording ends the recording and returns to idle with Record and
-		/// Play enabled. After Play, curState is already stopPlaying, so it passes through
-		/// unchanged and ConfigAudioBtns stops playback and returns to idle.
+		/// Play enabled. After Play, playing becomes stopPlaying, and ConfigAudioBtns stops
+		/// playback and returns to idle.
 		/// </summary>
 		private void stopBtn_Click(object sender, System.EventArgs e)
 		{
@@ -1151,7 +1151,7 @@ namespace CallaTor.SoftPhone.GUI
 
 		/// <summary>
 		/// Ends a recording first, then moves to startPlaying. ConfigAudioBtns leaves only Stop
-		/// enabled, and HandleStateAction starts playback and sets stopPlaying.
+		/// enabled, and HandleStateAction starts playback and sets playing.
 		/// </summary>
 		private void playBtn_Click(object sender, System.EventArgs e)
 		{
@@ -1237,7 +1237,8 @@ namespace CallaTor.SoftPhone.GUI
 					case states.startPlaying:
 						StopRecordingMic();
 						PlayPCMAsMic();
-						curState = states.stopPlaying;
+						// playing, so that Stop, or the listener when playback ends, returns to idle.
+						curState = states.playing;
 						break;
 					case states.stopPlaying:
 						StopPlayingFileAsMic();

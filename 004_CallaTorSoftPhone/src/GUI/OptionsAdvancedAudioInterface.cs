@@ -244,10 +244,9 @@ namespace CallaTor.SoftPhone.GUI
             sel = -1;
             for (i = 0; i < aidevList.Length; i++)
             {
-                // A device matches when the saved name contains its name, and the first match in
-                // list order wins. For example, with devices ["USB", "USB Headset"] and a saved
-                // "USB Headset", index 0 is chosen because "USB Headset" contains "USB".
-                if (appPref.audioInInterface.Contains(aidevList[i]))
+                // A device matches when its name is the saved name, so a saved "USB Headset" is
+                // not taken for "USB".
+                if (appPref.audioInInterface.Equals(aidevList[i]))
                 {
                     sel = i;
                     break;
@@ -316,9 +315,8 @@ namespace CallaTor.SoftPhone.GUI
             sel = -1;
             for (i = 0; i < aodevList.Length; i++)
             {
-                // Uses the same containment rule as for capture, checked against
-                // audioOutInterface.
-                if (appPref.audioOutInterface.Contains(aodevList[i]))
+                // Uses the same rule as for capture, checked against audioOutInterface.
+                if (appPref.audioOutInterface.Equals(aodevList[i]))
                 {
                     sel = i;
                     break;
@@ -343,7 +341,7 @@ namespace CallaTor.SoftPhone.GUI
             // device than audio-out.
             for (j2 = 0; j2 < aodevList.Length; j2++)
             {
-                if (appPref.ringOutInterface.Contains(aodevList[j2]))
+                if (appPref.ringOutInterface.Equals(aodevList[j2]))
                 {
                     sel2 = j2;
                     break;
