@@ -141,6 +141,7 @@ namespace Tests
 				face.Tray.Configure(null, EventArgs.Empty);
 				Assert.True(reloaded);
 				Assert.False(face.Form.appPref.alwaysOnTop);
+				TestEnv.SaveAudioInterface(face.Form.appPref);
 			}
 		}
 

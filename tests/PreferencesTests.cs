@@ -42,6 +42,7 @@ namespace Tests
 			Assert.False(pref.alwaysOnTop);
 			Assert.Equal(15, pref.dndIdleTimeout);
 			Assert.False(Open().alwaysOnTop);
+			TestEnv.SaveAudioInterface(pref);
 		}
 
 		[Fact]

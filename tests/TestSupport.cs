@@ -28,12 +28,25 @@ namespace Tests
 
 		/// <summary>
 		/// Points the preferences folder (the user's application data) at a fresh temporary
-		/// folder before any test opens the preferences.
+		/// folder before any test opens the preferences, and saves an audio interface there.
 		/// </summary>
 		static TestEnv()
 		{
 			Directory.CreateDirectory(ConfigHome);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+			CydeLia.AppPref pref = new CydeLia.AppPref();
+			pref.openPreferences();
+			SaveAudioInterface(pref);
+		}
+
+		/// <summary>
+		/// Saves an endpoint audio interface, as the configuration wizard does, so that a main
+		/// window goes straight on to connect; the default preferences name none.
+		/// </summary>
+		public static void SaveAudioInterface(CydeLia.AppPref pref)
+		{
+			pref.systemAudioInterface = "Stand-in Sound Card";
+			pref.savePreferences();
 		}
 
 		[System.Runtime.CompilerServices.ModuleInitializer]

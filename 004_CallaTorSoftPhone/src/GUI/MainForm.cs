@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using CallaTor.SoftPhone.GUI.ConfigurationWizard;
 using CallaTor.Win32;
 using CydeLia;
 
@@ -296,6 +297,11 @@ namespace CallaTor.SoftPhone.GUI
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
+			// With no endpoint audio interface saved yet, as on a first run, the configuration
+			// wizard sets the program up first.
+			if (appPref.systemAudioInterface.Length == 0)
+				using (WizardSheet wizard = new WizardSheet(new ApplicationSettingsPage(appPref), new SpeakerSetupPage(appPref), new MicrophoneSetupPage(appPref), new CompletePage(appPref)))
+					wizard.ShowDialog();
 			// The window's handle exists from here on, so the link can post its events to it.
 			Connect();
 		}
