@@ -101,11 +101,10 @@ namespace CallaTor.SoftPhone.GUI
 
             // Set up help file
             string appPath = string.Empty;
-            // The help file is expected next to the executable. For example, a path ending in
-            // \bin\app.exe becomes \bin\CallaTor_Model_8602_Softphone.chm.
+            // The help file is expected next to the executable.
             appPath = Application.ExecutablePath;
-            appPath = appPath.Substring(0, appPath.LastIndexOf("\\"))
-                      + "\\CallaTor_Model_8602_Softphone.chm";
+            appPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(appPath),
+                      "CallaTor_Model_8602_Softphone.chm");
 
             helpProvider.HelpNamespace = appPath;
 
@@ -187,10 +186,9 @@ namespace CallaTor.SoftPhone.GUI
             int jj = -1;
             for (int ii = 0; ii < (int)(aidevList.Length); ii++)
             {
-                // Picks the first device whose name is contained in the saved string. With the
-                // list [Speakers, Speakers (USB)] and a saved value of Speakers (USB), index 0
-                // wins because the saved value contains Speakers.
-                if (appPref.audioInInterface.Contains(aidevList[ii]))
+                // Picks the device whose name is the saved one, so a saved "Speakers (USB)" is
+                // not taken for "Speakers".
+                if (appPref.audioInInterface.Equals(aidevList[ii]))
                 {
                     jj = ii;
                     break;
@@ -257,7 +255,7 @@ namespace CallaTor.SoftPhone.GUI
             int mm = -1;
             for (kk = 0; kk < (int)(aodevList.Length); kk++)
             {
-                if (appPref.audioOutInterface.Contains(aodevList[kk]))
+                if (appPref.audioOutInterface.Equals(aodevList[kk]))
                 {
                     mm = kk;
                     break;
@@ -282,7 +280,7 @@ namespace CallaTor.SoftPhone.GUI
             int hh = -1;
             for (rr = 0; rr < (int)(aodevList.Length); rr++)
             {
-                if (appPref.ringOutInterface.Contains(aodevList[rr]))
+                if (appPref.ringOutInterface.Equals(aodevList[rr]))
                 {
                     hh = rr;
                     break;

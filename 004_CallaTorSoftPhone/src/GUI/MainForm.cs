@@ -15,6 +15,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using CallaTor.IT8602.EAL;
+using CallaTor.SoftPhone.GUI.ConfigurationWizard;
 using CallaTor.Win32;
 using CydeLia;
 
@@ -338,8 +339,18 @@ namespace CallaTor.SoftPhone.GUI
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
+			if (demo != null)
+			{
+				ShowDemo();
+				return;
+			}
+			// With no endpoint audio interface saved yet, as on a first run, the configuration
+			// wizard sets the program up before it connects.
+			if (appPref.systemAudioInterface.Length == 0)
+				using (WizardSheet wizard = new WizardSheet(new ApplicationSettingsPage(appPref), new SpeakerSetupPage(appPref), new MicrophoneSetupPage(appPref), new CompletePage(appPref)))
+					wizard.ShowDialog();
 			// The window's handle exists from here on, so the link can post its events to it.
-			if (demo != null) ShowDemo(); else Connect();
+			Connect();
 		}
 
 		/// <summary>
