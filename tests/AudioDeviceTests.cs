@@ -15,12 +15,12 @@ namespace Tests
 	{
 		private const string Card = "Stand-in Sound Card";
 
-		private static void SaveInterface(string name)
+		/// <summary>Saves the card as the interface again, which an earlier test may have changed.</summary>
+		private static void SaveInterface()
 		{
 			AppPref pref = new AppPref();
 			pref.openPreferences();
-			pref.systemAudioInterface = name;
-			pref.savePreferences();
+			TestEnv.SaveAudioInterface(pref);
 		}
 
 		/// <summary>Runs the action on an event of the main window's device manager.</summary>
@@ -45,7 +45,7 @@ namespace Tests
 		[Fact]
 		public void ConnectingAsksForTheSavedInterfaceAndTheReplyConfirmsIt()
 		{
-			SaveInterface(Card);
+			SaveInterface();
 			using (FaceOnPeer face = new FaceOnPeer())
 			{
 				Assert.StartsWith("<audio_device_cmd pri_device_id=\"" + Card + "\"", face.DeviceCommand);
@@ -60,7 +60,7 @@ namespace Tests
 		[Fact]
 		public void AReplyNamingAnotherDeviceIsRetriedUpToTheLimit()
 		{
-			SaveInterface(Card);
+			SaveInterface();
 			using (FaceOnPeer face = new FaceOnPeer())
 			{
 				int failed = 0;
