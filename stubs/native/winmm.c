@@ -141,25 +141,34 @@ static const int muteLines[] = { 0x00000, 0x10000, 0x20000 };
 #define NUM_MUTES ((int)(sizeof muteLines / sizeof muteLines[0]))
 static int muted[NUM_MUTES];
 
+/* Fills in a line of the card, active, with what the caller gives. */
+static int describeLine(MIXERLINE *line, int id, int componentType, int channels, int connections, int controls,
+	const char *shortName, const char *name, int targetType)
+{
+	line->dwLineID = id;
+	line->fdwLine = 1;	/* active */
+	line->dwComponentType = componentType;
+	line->cChannels = channels;
+	line->cConnections = connections;
+	line->cControls = controls;
+	strncpy(line->szShortName, shortName, sizeof line->szShortName - 1);
+	strncpy(line->szName, name, sizeof line->szName - 1);
+	line->dwType = targetType;
+	line->dwDeviceID = 0;
+	strncpy(line->szPname, cardName, sizeof line->szPname - 1);
+	return MMSYSERR_NOERROR;
+}
+
 static int sourceLineInfo(MIXERLINE *line)
 {
 	int d = line->dwDestination, s = line->dwSource;
 	if (d < 0 || d > 1 || s < 0 || s >= sourceCounts[d]) return MIXERR_INVALLINE;
 	int mic = sourceTypes[d][s] == COMPONENTTYPE_SRC_MICROPHONE;
-	line->dwLineID = (s + 1) * 0x10000 + d;
-	line->fdwLine = 1;	/* active */
-	line->dwComponentType = sourceTypes[d][s];
-	line->cChannels = mic ? 1 : 2;
-	line->cConnections = 0;
-	line->cControls = 0;
+	int id = (s + 1) * 0x10000 + d, controls = 0;
 	for (int c = 0; c < NUM_MUTES; c++)
-		if (muteLines[c] == line->dwLineID) line->cControls++;
-	strncpy(line->szShortName, mic ? "Microphone" : "Wave", sizeof line->szShortName - 1);
-	strncpy(line->szName, mic ? "Microphone" : "Wave", sizeof line->szName - 1);
-	line->dwType = mic ? TARGETTYPE_WAVEIN : TARGETTYPE_WAVEOUT;
-	line->dwDeviceID = 0;
-	strncpy(line->szPname, cardName, sizeof line->szPname - 1);
-	return MMSYSERR_NOERROR;
+		if (muteLines[c] == id) controls++;
+	return describeLine(line, id, sourceTypes[d][s], mic ? 1 : 2, 0, controls,
+		mic ? "Microphone" : "Wave", mic ? "Microphone" : "Wave", mic ? TARGETTYPE_WAVEIN : TARGETTYPE_WAVEOUT);
 }
 
 /* Describes destination 0 (speakers) or 1 (recording) of the card, or one of its sources. */
@@ -171,18 +180,9 @@ int mixerGetLineInfoA(int handle, MIXERLINE *line, int flags)
 		return MIXERR_INVALLINE;
 	int playback = line->dwDestination == 0;
 	line->dwSource = 0;
-	line->dwLineID = line->dwDestination;
-	line->fdwLine = 1;	/* active */
-	line->dwComponentType = playback ? COMPONENTTYPE_DST_SPEAKERS : COMPONENTTYPE_DST_WAVEIN;
-	line->cChannels = playback ? 2 : 1;
-	line->cConnections = sourceCounts[line->dwDestination];
-	line->cControls = playback ? 1 : 0;
-	strncpy(line->szShortName, playback ? "Speakers" : "Recording", sizeof line->szShortName - 1);
-	strncpy(line->szName, playback ? "Speakers" : "Recording Control", sizeof line->szName - 1);
-	line->dwType = playback ? TARGETTYPE_WAVEOUT : TARGETTYPE_WAVEIN;
-	line->dwDeviceID = 0;
-	strncpy(line->szPname, cardName, sizeof line->szPname - 1);
-	return MMSYSERR_NOERROR;
+	return describeLine(line, line->dwDestination, playback ? COMPONENTTYPE_DST_SPEAKERS : COMPONENTTYPE_DST_WAVEIN,
+		playback ? 2 : 1, sourceCounts[line->dwDestination], playback ? 1 : 0,
+		playback ? "Speakers" : "Recording", playback ? "Speakers" : "Recording Control", playback ? TARGETTYPE_WAVEOUT : TARGETTYPE_WAVEIN);
 }
 
 int mixerGetLineInfo(int handle, MIXERLINE *line, int flags)

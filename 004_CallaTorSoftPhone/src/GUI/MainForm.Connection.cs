@@ -48,8 +48,13 @@ namespace CallaTor.SoftPhone.GUI
 			}
 			SetStatus(ConnectionState.readyForConfigQuery);
 			link = NewLink();
-			if (email == null) email = new EMail(link, appPref); else email.EcpLink = link;
-			email.GuiVersion = Application.ProductVersion;
+			if (email == null)
+			{
+				email = new EMail(link, appPref);
+				email.GuiVersion = Application.ProductVersion;
+			}
+			else
+				email.EcpLink = link;
 			audioDevices.EcpLink = link;
 			link.EndpointEvent += new EndpointEventHandler(link_EndpointEvent);
 			link.DisplayEvent += new DisplayEventHandler(link_DisplayEvent);
