@@ -21,7 +21,7 @@ namespace Tests
 			"<parameter parm_id=\"NET_KEEPALIVE\" parm_name=\"Keep-alive\" value=\"30\" values=\"10-60;120\" type=\"NUMBER\" modifiable=\"yes\"/>" +
 			"</section></cfg_info>";
 
-		private static T Advanced<T>(Options options, string parmId) where T : Control, IConfigControl
+		internal static T Advanced<T>(Options options, string parmId) where T : Control, IConfigControl
 		{
 			Panel panel = TestEnv.Find<Panel>(options, "dynamicControls_pnl");
 			return panel.Controls.OfType<GroupBox>().SelectMany(g => g.Controls.OfType<T>()).FirstOrDefault(c => c.ParmID == parmId);

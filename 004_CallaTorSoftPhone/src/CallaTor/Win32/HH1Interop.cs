@@ -1,6 +1,7 @@
 /*
  * Opens a topic of a compiled HTML help file (.chm) through Windows HTML Help (hhctrl.ocx).
- * Where HTML Help is missing the call throws, and every caller catches that.
+ * Where HTML Help is missing the call throws, and every caller catches that; under Mono the
+ * stand-in stubs/native/hhctrl.c answers instead.
  */
 using System;
 using System.Runtime.InteropServices;
