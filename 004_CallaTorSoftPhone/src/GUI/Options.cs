@@ -1890,10 +1890,15 @@ namespace CallaTor.SoftPhone.GUI
                         c.HelpRequested += new HelpEventHandler(control_HelpRequested);
                         helpProvider.SetHelpKeyword(c, cElement.context_id);
                         // Windows passes F1 on a value box up to this control; Mono does not, so
-                        // the boxes inside pass it on themselves.
+                        // the boxes inside (and those on an inner panel) pass it on themselves.
                         Control owner = c;
+                        HelpEventHandler passOn = delegate(object s, HelpEventArgs h) { control_HelpRequested(owner, h); };
                         foreach (Control inner in c.Controls)
-                            inner.HelpRequested += delegate(object s, HelpEventArgs h) { control_HelpRequested(owner, h); };
+                        {
+                            inner.HelpRequested += passOn;
+                            foreach (Control box in inner.Controls)
+                                box.HelpRequested += passOn;
+                        }
                     }
                     helpProvider.SetShowHelp(c, false); // turn-off the "..." button
                     // The box is resized after every added control, so its final height is ypos +
