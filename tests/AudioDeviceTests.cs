@@ -13,7 +13,7 @@ namespace Tests
 {
 	public class AudioDeviceTests
 	{
-		private const string Card = "Stand-in Sound Card";
+		private const string Card = "Stand-in Sound Card", SecondCard = "Stand-in USB Audio";
 
 		/// <summary>Saves the card as the interface again, which an earlier test may have changed.</summary>
 		private static void SaveInterface()
@@ -45,14 +45,18 @@ namespace Tests
 		[Fact]
 		public void ConnectingAsksForTheSavedInterfaceAndTheReplyConfirmsIt()
 		{
-			SaveInterface();
+			// The second card, so that a device found by the wrong index or name would show.
+			AppPref pref = new AppPref();
+			pref.openPreferences();
+			pref.systemAudioInterface = SecondCard;
+			pref.savePreferences();
 			using (FaceOnPeer face = new FaceOnPeer())
 			{
-				Assert.StartsWith("<audio_device_cmd pri_device_id=\"" + Card + "\"", face.DeviceCommand);
+				Assert.StartsWith("<audio_device_cmd pri_device_id=\"" + SecondCard + "\"", face.DeviceCommand);
 				Assert.Contains("active_device=\"primary_device\"", face.DeviceCommand);
 				bool confirmed = false;
 				On(face.Form, "DeviceAcquisitionSucceeded", () => confirmed = true);
-				face.Engine.Send(Reply(Card));
+				face.Engine.Send(Reply(SecondCard));
 				Assert.True(TestEnv.PumpUntil(() => confirmed));
 			}
 		}

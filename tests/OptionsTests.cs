@@ -255,7 +255,7 @@ namespace Tests
 					TestEnv.Find<Button>(o, "cancel_btn").PerformClick();
 					cancelKeptOpen = o.Visible && o.DialogResult == DialogResult.None;
 					o.SelCustomedItem();
-					customSelected = TestEnv.Find<ComboBox>(o, "audioInterface_ddb").SelectedIndex == 1;
+					customSelected = (string)TestEnv.Find<ComboBox>(o, "audioInterface_ddb").SelectedItem == "Custom";
 					o.Close();
 					return true;
 				});

@@ -1,14 +1,14 @@
 /*
  * Stand-in for GIPSLibWrapper.dll, the voice engine the program uses to list, choose and test its
  * sound devices. This machine has no sound device the program could use, so the engine offers the
- * sound card of the winmm stand-in, "Stand-in Sound Card", as its one playout and one recording
- * device, under the same name, so that the mixer's and the engine's lists agree. It makes no
- * sound: it keeps what it is told and answers from that. Opening and closing pair up (closing what
- * is not open is an error); the volumes are kept (0-255); the output and input levels (0-9) follow
- * the volume while playout or the level check runs, and are 0 otherwise; a recording keeps how
- * long it ran, and playing it back as the microphone lasts that long. Functions answer 0 on success
- * and -1 on an error. Built as libGIPSLibWrapper.so, which Mono loads for
- * DllImport("GIPSLibWrapper.dll").
+ * two sound cards of the winmm stand-in, "Stand-in Sound Card" and "Stand-in USB Audio", as its
+ * playout and its recording devices, under the same names and in the same order, so that the
+ * mixer's and the engine's indexes agree. It makes no sound: it keeps what it is told and answers
+ * from that. Opening and closing pair up (closing what is not open is an error); the volumes are
+ * kept (0-255); the output and input levels (0-9) follow the volume while playout or the level
+ * check runs, and are 0 otherwise; a recording keeps how long it ran, and playing it back as the
+ * microphone lasts that long. Functions answer 0 on success and -1 on an error. Built as
+ * libGIPSLibWrapper.so, which Mono loads for DllImport("GIPSLibWrapper.dll").
  */
 #include <string.h>
 #include <time.h>
@@ -16,7 +16,7 @@
 #define MAX_VOLUME 255
 #define MAX_LEVEL 9
 
-static const char *deviceNames[] = { "Stand-in Sound Card" };
+static const char *deviceNames[] = { "Stand-in Sound Card", "Stand-in USB Audio" };
 #define NUM_PLAYOUT ((int)(sizeof deviceNames / sizeof deviceNames[0]))
 #define NUM_RECORDING NUM_PLAYOUT
 

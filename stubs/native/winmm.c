@@ -1,10 +1,10 @@
 /*
  * Stand-in for the mixer calls of winmm.dll, the sound-card mixer of Windows. This machine has no
- * sound card the program could use, so the stand-in offers one card of its own, "Stand-in Sound
- * Card", with a playback line (speakers, fed by wave out and the microphone) and a recording line
- * (microphone, into wave in). The speakers and their two sources each have a mute switch, which
- * keeps what it is set to. Mixers are opened and closed for real: a handle names its card until it
- * is closed.
+ * sound card the program could use, so the stand-in offers two cards of its own, "Stand-in Sound
+ * Card" (index 0) and "Stand-in USB Audio" (index 1). Each has a playback line (speakers, fed by
+ * wave out and the microphone) and a recording line (microphone, into wave in). On each card the
+ * speakers and their two sources each have a mute switch, which keeps what it is set to. Mixers
+ * are opened and closed for real: a handle names its card until it is closed.
  * Built as libwinmm.so, which Mono loads for DllImport("winmm.dll").
  */
 #include <string.h>
@@ -65,30 +65,33 @@ typedef struct {
 	void *paDetails;
 } MIXERCONTROLDETAILS;
 
-static const char *cardName = "Stand-in Sound Card";
+static const char *cardNames[] = { "Stand-in Sound Card", "Stand-in USB Audio" };
+#define NUM_CARDS ((int)(sizeof cardNames / sizeof cardNames[0]))
+/* The card of each open handle plus one; 0 is a free slot. */
 static int openHandles[MAX_OPEN];
 
 /* A mixer ID is either the card's index or an open handle of it. */
 static int cardOf(int idOrHandle)
 {
-	if (idOrHandle == 0) return 0;
+	if (idOrHandle >= 0 && idOrHandle < NUM_CARDS) return idOrHandle;
 	if (idOrHandle >= HANDLE_BASE && idOrHandle < HANDLE_BASE + MAX_OPEN && openHandles[idOrHandle - HANDLE_BASE])
-		return 0;
+		return openHandles[idOrHandle - HANDLE_BASE] - 1;
 	return -1;
 }
 
 int mixerGetNumDevs(void)
 {
-	return 1;
+	return NUM_CARDS;
 }
 
 int mixerGetDevCapsA(int id, MIXERCAPS *caps, int size)
 {
 	(void)size;
-	if (cardOf(id) < 0) return MMSYSERR_BADDEVICEID;
+	int card = cardOf(id);
+	if (card < 0) return MMSYSERR_BADDEVICEID;
 	memset(caps, 0, sizeof *caps);
 	caps->vDriverVersion = 0x0100;
-	strncpy(caps->szPname, cardName, sizeof caps->szPname - 1);
+	strncpy(caps->szPname, cardNames[card], sizeof caps->szPname - 1);
 	caps->cDestinations = 2;
 	return MMSYSERR_NOERROR;
 }
@@ -102,10 +105,11 @@ int mixerOpen(int *handle, int id, int callback, int instance, int flags)
 {
 	(void)callback; (void)instance; (void)flags;
 	*handle = 0;
-	if (cardOf(id) < 0) return MMSYSERR_BADDEVICEID;
+	int card = cardOf(id);
+	if (card < 0) return MMSYSERR_BADDEVICEID;
 	for (int i = 1; i < MAX_OPEN; i++) {
 		if (!openHandles[i]) {
-			openHandles[i] = 1;
+			openHandles[i] = card + 1;
 			*handle = HANDLE_BASE + i;
 			return MMSYSERR_NOERROR;
 		}
@@ -124,8 +128,9 @@ int mixerClose(int handle)
 int mixerGetID(int handle, int *id, int flags)
 {
 	(void)flags;
-	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
-	*id = 0;
+	int card = cardOf(handle);
+	if (card < 0) return MMSYSERR_INVALHANDLE;
+	*id = card;
 	return MMSYSERR_NOERROR;
 }
 
@@ -135,14 +140,14 @@ int mixerGetID(int handle, int *id, int flags)
 static const int sourceTypes[2][2] = { { COMPONENTTYPE_SRC_WAVEOUT, COMPONENTTYPE_SRC_MICROPHONE }, { COMPONENTTYPE_SRC_MICROPHONE } };
 static const int sourceCounts[2] = { 2, 1 };
 
-/* The mute switches, by control ID: the speakers' (line 0), wave out's (0x10000) and the
- * microphone's on the speakers (0x20000). */
+/* The mute switches of each card, by control ID: the speakers' (line 0), wave out's (0x10000) and
+ * the microphone's on the speakers (0x20000). */
 static const int muteLines[] = { 0x00000, 0x10000, 0x20000 };
 #define NUM_MUTES ((int)(sizeof muteLines / sizeof muteLines[0]))
-static int muted[NUM_MUTES];
+static int muted[NUM_CARDS][NUM_MUTES];
 
 /* Fills in a line of the card, active, with what the caller gives. */
-static int describeLine(MIXERLINE *line, int id, int componentType, int channels, int connections, int controls,
+static int describeLine(MIXERLINE *line, int card, int id, int componentType, int channels, int connections, int controls,
 	const char *shortName, const char *name, int targetType)
 {
 	line->dwLineID = id;
@@ -154,12 +159,12 @@ static int describeLine(MIXERLINE *line, int id, int componentType, int channels
 	strncpy(line->szShortName, shortName, sizeof line->szShortName - 1);
 	strncpy(line->szName, name, sizeof line->szName - 1);
 	line->dwType = targetType;
-	line->dwDeviceID = 0;
-	strncpy(line->szPname, cardName, sizeof line->szPname - 1);
+	line->dwDeviceID = card;
+	strncpy(line->szPname, cardNames[card], sizeof line->szPname - 1);
 	return MMSYSERR_NOERROR;
 }
 
-static int sourceLineInfo(MIXERLINE *line)
+static int sourceLineInfo(MIXERLINE *line, int card)
 {
 	int d = line->dwDestination, s = line->dwSource;
 	if (d < 0 || d > 1 || s < 0 || s >= sourceCounts[d]) return MIXERR_INVALLINE;
@@ -167,20 +172,21 @@ static int sourceLineInfo(MIXERLINE *line)
 	int id = (s + 1) * 0x10000 + d, controls = 0;
 	for (int c = 0; c < NUM_MUTES; c++)
 		if (muteLines[c] == id) controls++;
-	return describeLine(line, id, sourceTypes[d][s], mic ? 1 : 2, 0, controls,
+	return describeLine(line, card, id, sourceTypes[d][s], mic ? 1 : 2, 0, controls,
 		mic ? "Microphone" : "Wave", mic ? "Microphone" : "Wave", mic ? TARGETTYPE_WAVEIN : TARGETTYPE_WAVEOUT);
 }
 
 /* Describes destination 0 (speakers) or 1 (recording) of the card, or one of its sources. */
 int mixerGetLineInfoA(int handle, MIXERLINE *line, int flags)
 {
-	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
-	if (flags == MIXER_GETLINEINFOF_SOURCE) return sourceLineInfo(line);
+	int card = cardOf(handle);
+	if (card < 0) return MMSYSERR_INVALHANDLE;
+	if (flags == MIXER_GETLINEINFOF_SOURCE) return sourceLineInfo(line, card);
 	if (flags != MIXER_GETLINEINFOF_DESTINATION || line->dwDestination < 0 || line->dwDestination > 1)
 		return MIXERR_INVALLINE;
 	int playback = line->dwDestination == 0;
 	line->dwSource = 0;
-	return describeLine(line, line->dwDestination, playback ? COMPONENTTYPE_DST_SPEAKERS : COMPONENTTYPE_DST_WAVEIN,
+	return describeLine(line, card, line->dwDestination, playback ? COMPONENTTYPE_DST_SPEAKERS : COMPONENTTYPE_DST_WAVEIN,
 		playback ? 2 : 1, sourceCounts[line->dwDestination], playback ? 1 : 0,
 		playback ? "Speakers" : "Recording", playback ? "Speakers" : "Recording Control", playback ? TARGETTYPE_WAVEOUT : TARGETTYPE_WAVEIN);
 }
@@ -217,9 +223,10 @@ int mixerGetLineControlsA(int handle, MIXERLINECONTROLS *controls, int flags)
 int mixerGetControlDetailsA(int handle, MIXERCONTROLDETAILS *details, int flags)
 {
 	(void)flags;
-	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	int card = cardOf(handle);
+	if (card < 0) return MMSYSERR_INVALHANDLE;
 	if (details->dwControlID < 0 || details->dwControlID >= NUM_MUTES) return MIXERR_INVALCONTROL;
-	*(int *)details->paDetails = muted[details->dwControlID];
+	*(int *)details->paDetails = muted[card][details->dwControlID];
 	return MMSYSERR_NOERROR;
 }
 
@@ -227,8 +234,9 @@ int mixerGetControlDetailsA(int handle, MIXERCONTROLDETAILS *details, int flags)
 int mixerSetControlDetails(int handle, MIXERCONTROLDETAILS *details, int flags)
 {
 	(void)flags;
-	if (cardOf(handle) < 0) return MMSYSERR_INVALHANDLE;
+	int card = cardOf(handle);
+	if (card < 0) return MMSYSERR_INVALHANDLE;
 	if (details->dwControlID < 0 || details->dwControlID >= NUM_MUTES) return MIXERR_INVALCONTROL;
-	muted[details->dwControlID] = *(int *)details->paDetails != 0;
+	muted[card][details->dwControlID] = *(int *)details->paDetails != 0;
 	return MMSYSERR_NOERROR;
 }
