@@ -26,7 +26,9 @@
 #define COMPONENTTYPE_SRC_MICROPHONE 4099
 #define COMPONENTTYPE_SRC_WAVEOUT 4104
 #define HANDLE_BASE 0x1000
-#define MAX_OPEN 64
+/* Windows sets no small limit on open mixer handles, and the program leaves the ones it opens to
+   list the cards open, so the table is large. */
+#define MAX_OPEN 65536
 
 typedef struct {
 	short wMid, wPid;
