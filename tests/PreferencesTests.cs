@@ -60,6 +60,8 @@ namespace Tests
 			// Without allowCreate nothing is written.
 			pm.SetOption("Config/Absent", "1", false);
 			Assert.Null(pm.GetFirstOption("Config/Absent", null));
+			// An empty key gives the options of all nodes.
+			Assert.Equal("5", ((IPrefManagerEx)pm).GetAllOptions("")["NumFiles"]);
 			pm.Delete();
 			Assert.False(pm.IsOpen);
 			Assert.False(File.Exists(pm.GetFileName()));

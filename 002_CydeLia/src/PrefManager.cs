@@ -309,7 +309,8 @@ namespace CydeLia
 				return null;
 
 			Hashtable hash = new Hashtable();
-			XPathNavigator nav = GetNodeNavigator(key);
+			bool all = string.IsNullOrEmpty(key);
+			XPathNavigator nav = GetNodeNavigator(all ? XML_ROOT_KEY : key);
 
 			do
 			{
@@ -319,7 +320,7 @@ namespace CydeLia
 					hash.Add(name, nav.Value);
 				}
 			}
-			while ( nav.MoveToNext() );
+			while ( all ? nav.MoveToFollowing(XPathNodeType.Element) : nav.MoveToNext() );
  
 			return hash;
 		}
