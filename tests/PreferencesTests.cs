@@ -65,6 +65,12 @@ namespace Tests
 			pm.Delete();
 			Assert.False(pm.IsOpen);
 			Assert.False(File.Exists(pm.GetFileName()));
+			// Delete removes the file opened by name, not the default one.
+			string other = Path.Combine(Path.GetDirectoryName(pm.GetFileName()), "other.xml");
+			File.WriteAllText(other, "<Config/>");
+			pm.Open(other);
+			pm.Delete();
+			Assert.False(File.Exists(other));
 		}
 
 		[Fact]

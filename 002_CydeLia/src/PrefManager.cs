@@ -157,9 +157,9 @@ namespace CydeLia
 		void IPrefManager.Delete()
 		{
 			IPrefManager pm = this;
+			string file_name = pm.IsOpen ? pm.File : pm.GetFileName();
 			pm.Close();
 
-			string file_name = pm.GetFileName();
 			if ( ! string.IsNullOrEmpty( file_name ) )
 				System.IO.File.Delete(file_name);
 		}
