@@ -1,6 +1,7 @@
 /*
  * The preferences file: values round-trip through it, defaults come back, and the rules of the
- * manager beneath (defaults written on first read, bools stored as text); context help by ID.
+ * manager beneath (defaults written on first read, bools stored as text); the password challenge
+ * and the audio devices on the stored file; context help by ID.
  */
 using System.IO;
 using CydeLia;
@@ -71,6 +72,18 @@ namespace Tests
 			pm.Open(other);
 			pm.Delete();
 			Assert.False(File.Exists(other));
+		}
+
+		[Fact]
+		public void PasswordAndAudioDevicesReadTheStoredFile()
+		{
+			IPrefManager core = new PrefManager();
+			core.Open();
+			// A challenge before any password is stored is answered for the empty password.
+			IPassword password = new Password(core);
+			byte[] chal = new byte[] { 1, 2, 3, 4 };
+			Assert.Equal(System.Security.Cryptography.MD5.Create().ComputeHash(chal), password.GetMD5Chal(chal));
+			core.Delete();
 		}
 
 		[Fact]

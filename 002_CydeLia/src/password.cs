@@ -53,7 +53,7 @@ namespace CydeLia
 		private byte[] GetPasswd()
 		{
 			string s = Ipm.GetFirstOption(KEY, null);
-			byte[] bpass = System.Convert.FromBase64String(s);
+			byte[] bpass = System.Convert.FromBase64String(s ?? string.Empty);
 			return bpass;
 		}
 	}
