@@ -83,6 +83,10 @@ namespace Tests
 			IPassword password = new Password(core);
 			byte[] chal = new byte[] { 1, 2, 3, 4 };
 			Assert.Equal(System.Security.Cryptography.MD5.Create().ComputeHash(chal), password.GetMD5Chal(chal));
+			// The headset flag stored as a number, as the documented format shows.
+			IAudioDev audio = new AudioDev(core);
+			core.SetOption("Config/AudioDev/HeadsetIsActive", "1", false);
+			Assert.True(audio.GetValues().IsHeadsetActive);
 			core.Delete();
 		}
 

@@ -35,7 +35,8 @@ namespace CydeLia
 			if ( hash.ContainsKey(ACTIVE) ) 
 			{
 				string sactive = hash[ACTIVE] as string;
-				rc.IsHeadsetActive = Convert.ToBoolean(sactive);
+				int iactive;
+				rc.IsHeadsetActive = int.TryParse(sactive, out iactive) ? iactive != 0 : Convert.ToBoolean(sactive);
 			}
 			return rc;
 		}
