@@ -202,6 +202,7 @@ namespace CydeLia
 				}
 				catch ( IOException )
 				{
+					if ( loop == max_loop ) throw;
 					Thread.Sleep( rSleep );
 					again = true;
 				}
@@ -222,6 +223,7 @@ namespace CydeLia
 					{
 						// dont muck with it
 					}
+					if ( ! again || loop == max_loop ) throw;
 				}
 			}
 		}
