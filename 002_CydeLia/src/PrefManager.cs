@@ -251,7 +251,7 @@ namespace CydeLia
 					if ( node == null )
 					{
 						XmlDocumentFragment newFragment = Xdoc.CreateDocumentFragment();
-						newFragment.InnerXml = "<" + s + ">" + System.Security.SecurityElement.Escape(val) + "</" + s + ">";
+						newFragment.InnerXml = "<" + s + "/>";
 						XmlNode parent = Xdoc.SelectSingleNode(insertAfterKey);
 						parent.InsertBefore(newFragment, parent.FirstChild);
 					}
