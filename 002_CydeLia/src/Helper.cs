@@ -50,8 +50,8 @@ namespace CydeLia
 			if ( ! File.Exists(fullPath) )
 			{
 				Assembly me = Assembly.GetExecutingAssembly();
-				Stream resStream = me.GetManifestResourceStream(CHELP_RESOURCE);
-				if (  ! PrefManager.CopyStreamToFile(resStream, fullPath) ) return;
+				using ( Stream resStream = me.GetManifestResourceStream(CHELP_RESOURCE) )
+					if (  ! PrefManager.CopyStreamToFile(resStream, fullPath) ) return;
 			}
 
 			(this as IContextHelper).Open(fullPath);

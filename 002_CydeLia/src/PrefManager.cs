@@ -169,8 +169,8 @@ namespace CydeLia
 		private bool GetResourceFile(string targetName)
 		{
 			Assembly me = Assembly.GetExecutingAssembly();
-			Stream resStream = me.GetManifestResourceStream(config_resource);
-			return CopyStreamToFile(resStream, targetName);
+			using ( Stream resStream = me.GetManifestResourceStream(config_resource) )
+				return CopyStreamToFile(resStream, targetName);
 		}
 
 
@@ -347,15 +347,21 @@ namespace CydeLia
 			}
 
 			// copy the contents of the stream
-			ifs.Seek(0, SeekOrigin.Begin);
-			int bytes_read = 0;
-			while ( ifs.CanRead )
+			try
 			{
-				bytes_read = ifs.Read(writeBuf, 0, COPY_BUF_SIZE);
-				if ( bytes_read == 0 ) break;
-				ofs.Write(writeBuf, 0, bytes_read);
+				ifs.Seek(0, SeekOrigin.Begin);
+				int bytes_read = 0;
+				while ( ifs.CanRead )
+				{
+					bytes_read = ifs.Read(writeBuf, 0, COPY_BUF_SIZE);
+					if ( bytes_read == 0 ) break;
+					ofs.Write(writeBuf, 0, bytes_read);
+				}
 			}
-			ofs.Close();
+			finally
+			{
+				ofs.Close();
+			}
 			return true;
 		}
 
