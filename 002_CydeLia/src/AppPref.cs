@@ -576,6 +576,7 @@ namespace CydeLia
                     // pointing at another location still reads as true.
                     if (startKey.GetValue("CallaTor 8602") != null)
                         retVal = true;
+                    startKey.Close();
 
                     // Reading the property writes the registry result back into the file, so a get
                     // changes the stored option.
@@ -626,6 +627,11 @@ namespace CydeLia
                 }
                 catch (Exception)
                 {
+                }
+                finally
+                {
+                    if (startKey != null)
+                        startKey.Close();
                 }
             }
         }

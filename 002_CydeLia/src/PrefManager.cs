@@ -53,6 +53,7 @@ namespace CydeLia
 		static public bool IsAllUsersInstall()
 		{
 			RegistryKey hklm_key =Registry.LocalMachine.OpenSubKey("Software\\CallaTor\\IT8602");
+			if ( hklm_key != null ) hklm_key.Close();
 			return ((null != hklm_key) ? true : false);
 		}
 
