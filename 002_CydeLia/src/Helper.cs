@@ -77,7 +77,7 @@ namespace CydeLia
 			XmlElement elem = Xdoc.GetElementById(key);
 			if ( elem == null ) return CHelpData.Unknown;
 
-			CHelpData cdata = new CHelpData();
+			CHelpData cdata = new CHelpData(key, 0);
 			cdata.key = key;
 			string val = null;
 			XmlNode attr = elem.Attributes.GetNamedItem(ID_ATTR);
