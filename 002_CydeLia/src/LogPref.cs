@@ -84,11 +84,11 @@ namespace CydeLia
 			Ipme.SetOption(SECTION + "/" + LOG_EAL, vts.eal.ToString(), true);
 			Ipme.SetOption(SECTION + "/" + LOG_ENG, vts.eng.ToString(), true);
 			Ipme.SetOption(SECTION + "/" + LOG_CPC, vts.cpcom.ToString(), true);
-			Ipme.SetOptionInt(SECTION + "/" + NUM_FILES, vts.NumFiles, false);
-			Ipme.SetOptionInt(SECTION + "/" + FILE_SIZE, vts.FileSize, false);
-			Ipme.SetOptionInt(SECTION + "/" + LOG_LEVEL, (int)vts.level, false);
-			Ipme.SetOption(SECTION + "/" + REMOTE_IP, vts.RemoteIP, false);
-			Ipme.SetOptionInt(SECTION + "/" + REMOTE_PORT, vts.RemotePort, false);
+			Ipme.SetOptionInt(SECTION + "/" + NUM_FILES, vts.NumFiles, true);
+			Ipme.SetOptionInt(SECTION + "/" + FILE_SIZE, vts.FileSize, true);
+			Ipme.SetOptionInt(SECTION + "/" + LOG_LEVEL, (int)vts.level, true);
+			Ipme.SetOption(SECTION + "/" + REMOTE_IP, vts.RemoteIP, true);
+			Ipme.SetOptionInt(SECTION + "/" + REMOTE_PORT, vts.RemotePort, true);
 		}
 
 	}
