@@ -1,6 +1,7 @@
 /*
  * The preferences file: values round-trip through it, defaults come back, and the rules of the
- * manager beneath (defaults written on first read, bools stored as text); context help by ID.
+ * manager beneath (defaults written on first read, bools stored as text); the password challenge
+ * and the audio devices on the stored file; context help by ID.
  */
 using System.IO;
 using CydeLia;
@@ -60,9 +61,33 @@ namespace Tests
 			// Without allowCreate nothing is written.
 			pm.SetOption("Config/Absent", "1", false);
 			Assert.Null(pm.GetFirstOption("Config/Absent", null));
+			// An empty key gives the options of all nodes.
+			Assert.Equal("5", ((IPrefManagerEx)pm).GetAllOptions("")["NumFiles"]);
 			pm.Delete();
 			Assert.False(pm.IsOpen);
 			Assert.False(File.Exists(pm.GetFileName()));
+			// Delete removes the file opened by name, not the default one.
+			string other = Path.Combine(Path.GetDirectoryName(pm.GetFileName()), "other.xml");
+			File.WriteAllText(other, "<Config/>");
+			pm.Open(other);
+			pm.Delete();
+			Assert.False(File.Exists(other));
+		}
+
+		[Fact]
+		public void PasswordAndAudioDevicesReadTheStoredFile()
+		{
+			IPrefManager core = new PrefManager();
+			core.Open();
+			// A challenge before any password is stored is answered for the empty password.
+			IPassword password = new Password(core);
+			byte[] chal = new byte[] { 1, 2, 3, 4 };
+			Assert.Equal(System.Security.Cryptography.MD5.Create().ComputeHash(chal), password.GetMD5Chal(chal));
+			// The headset flag stored as a number, as the documented format shows.
+			IAudioDev audio = new AudioDev(core);
+			core.SetOption("Config/AudioDev/HeadsetIsActive", "1", false);
+			Assert.True(audio.GetValues().IsHeadsetActive);
+			core.Delete();
 		}
 
 		[Fact]

@@ -50,8 +50,8 @@ namespace CydeLia
 			if ( ! File.Exists(fullPath) )
 			{
 				Assembly me = Assembly.GetExecutingAssembly();
-				Stream resStream = me.GetManifestResourceStream(CHELP_RESOURCE);
-				if (  ! PrefManager.CopyStreamToFile(resStream, fullPath) ) return;
+				using ( Stream resStream = me.GetManifestResourceStream(CHELP_RESOURCE) )
+					if (  ! PrefManager.CopyStreamToFile(resStream, fullPath) ) return;
 			}
 
 			(this as IContextHelper).Open(fullPath);
@@ -77,7 +77,7 @@ namespace CydeLia
 			XmlElement elem = Xdoc.GetElementById(key);
 			if ( elem == null ) return CHelpData.Unknown;
 
-			CHelpData cdata = new CHelpData();
+			CHelpData cdata = new CHelpData(key, 0);
 			cdata.key = key;
 			string val = null;
 			XmlNode attr = elem.Attributes.GetNamedItem(ID_ATTR);

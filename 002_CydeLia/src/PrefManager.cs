@@ -53,6 +53,7 @@ namespace CydeLia
 		static public bool IsAllUsersInstall()
 		{
 			RegistryKey hklm_key =Registry.LocalMachine.OpenSubKey("Software\\CallaTor\\IT8602");
+			if ( hklm_key != null ) hklm_key.Close();
 			return ((null != hklm_key) ? true : false);
 		}
 
@@ -157,9 +158,9 @@ namespace CydeLia
 		void IPrefManager.Delete()
 		{
 			IPrefManager pm = this;
+			string file_name = pm.IsOpen ? pm.File : pm.GetFileName();
 			pm.Close();
 
-			string file_name = pm.GetFileName();
 			if ( ! string.IsNullOrEmpty( file_name ) )
 				System.IO.File.Delete(file_name);
 		}
@@ -169,8 +170,8 @@ namespace CydeLia
 		private bool GetResourceFile(string targetName)
 		{
 			Assembly me = Assembly.GetExecutingAssembly();
-			Stream resStream = me.GetManifestResourceStream(config_resource);
-			return CopyStreamToFile(resStream, targetName);
+			using ( Stream resStream = me.GetManifestResourceStream(config_resource) )
+				return CopyStreamToFile(resStream, targetName);
 		}
 
 
@@ -202,6 +203,7 @@ namespace CydeLia
 				}
 				catch ( IOException )
 				{
+					if ( loop == max_loop ) throw;
 					Thread.Sleep( rSleep );
 					again = true;
 				}
@@ -222,6 +224,7 @@ namespace CydeLia
 					{
 						// dont muck with it
 					}
+					if ( ! again || loop == max_loop ) throw;
 				}
 			}
 		}
@@ -249,7 +252,7 @@ namespace CydeLia
 					if ( node == null )
 					{
 						XmlDocumentFragment newFragment = Xdoc.CreateDocumentFragment();
-						newFragment.InnerXml = "<" + s + ">" + System.Security.SecurityElement.Escape(val) + "</" + s + ">";
+						newFragment.InnerXml = "<" + s + "/>";
 						XmlNode parent = Xdoc.SelectSingleNode(insertAfterKey);
 						parent.InsertBefore(newFragment, parent.FirstChild);
 					}
@@ -309,7 +312,8 @@ namespace CydeLia
 				return null;
 
 			Hashtable hash = new Hashtable();
-			XPathNavigator nav = GetNodeNavigator(key);
+			bool all = string.IsNullOrEmpty(key);
+			XPathNavigator nav = GetNodeNavigator(all ? XML_ROOT_KEY : key);
 
 			do
 			{
@@ -319,7 +323,7 @@ namespace CydeLia
 					hash.Add(name, nav.Value);
 				}
 			}
-			while ( nav.MoveToNext() );
+			while ( all ? nav.MoveToFollowing(XPathNodeType.Element) : nav.MoveToNext() );
  
 			return hash;
 		}
@@ -344,15 +348,21 @@ namespace CydeLia
 			}
 
 			// copy the contents of the stream
-			ifs.Seek(0, SeekOrigin.Begin);
-			int bytes_read = 0;
-			while ( ifs.CanRead )
+			try
 			{
-				bytes_read = ifs.Read(writeBuf, 0, COPY_BUF_SIZE);
-				if ( bytes_read == 0 ) break;
-				ofs.Write(writeBuf, 0, bytes_read);
+				ifs.Seek(0, SeekOrigin.Begin);
+				int bytes_read = 0;
+				while ( ifs.CanRead )
+				{
+					bytes_read = ifs.Read(writeBuf, 0, COPY_BUF_SIZE);
+					if ( bytes_read == 0 ) break;
+					ofs.Write(writeBuf, 0, bytes_read);
+				}
 			}
-			ofs.Close();
+			finally
+			{
+				ofs.Close();
+			}
 			return true;
 		}
 
