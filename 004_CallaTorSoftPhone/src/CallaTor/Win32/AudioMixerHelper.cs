@@ -358,7 +358,8 @@ namespace CallaTor.Win32
         /// dwControl with ONEBYTYPE, so it must be a control type such as
         /// MIXERCONTROL_CONTROLTYPE_MUTE. It returns that control's ID, or -1 on failure. The
         /// request and the decoded MIXERCONTROL are handed back too, so callers can read names or
-        /// bounds; on failure mxc stays default.
+        /// bounds; on failure mxc stays default. The control buffer is freed before returning, so
+        /// the request's pamxctrl no longer points at it.
         /// </summary>
         public static int FindCtrlInfoByType(int mixerHandle, MIXERLINE ml, int componentType, out MIXERLINECONTROLS mxlc, out MIXERCONTROL mxc)
         {
@@ -389,6 +390,7 @@ namespace CallaTor.Win32
                 mxc = (MIXERCONTROL)Marshal.PtrToStructure(mxlc.pamxctrl, typeof(MIXERCONTROL));
                 theControlID = mxc.dwControlID;
             }
+            Marshal.FreeCoTaskMem(mxlc.pamxctrl);
 
             return theControlID;
         }
@@ -420,6 +422,7 @@ namespace CallaTor.Win32
                 MIXERCONTROL mc = (MIXERCONTROL)Marshal.PtrToStructure(mlc.pamxctrl, typeof(MIXERCONTROL));
                 id = mc.dwControlID;
             }
+            Marshal.FreeCoTaskMem(mlc.pamxctrl);
 
             return result == MMSYSERR_NOERROR;
         }
@@ -458,6 +461,7 @@ namespace CallaTor.Win32
                 max = (uint)mc.lMaximum;        
                 GetVolume(mixerHandle, volControlID, out currentVolume);
             }
+            Marshal.FreeCoTaskMem(mlc.pamxctrl);
         } 
 
         /// <summary>
@@ -481,6 +485,7 @@ namespace CallaTor.Win32
                 result = mixerGetControlDetailsA(mixerHandle, ref mcd, MIXER_GETCONTROLDETAILSF_VALUE);
         
             MIXERCONTROLDETAILS_UNSIGNED udetail = (MIXERCONTROLDETAILS_UNSIGNED)Marshal.PtrToStructure(mcd.paDetails, typeof(MIXERCONTROLDETAILS_UNSIGNED));
+            Marshal.FreeCoTaskMem(mcd.paDetails);
             currentVolume = udetail.dwValue;
         }
 
@@ -509,6 +514,7 @@ namespace CallaTor.Win32
             Marshal.StructureToPtr(udetail, mcd.paDetails, false);
             
             mixerSetControlDetails(mixerHandle, ref mcd, MIXER_SETCONTROLDETAILSF_VALUE); // set volume
+            Marshal.FreeCoTaskMem(mcd.paDetails);
         }
 
         /// <summary>
@@ -536,6 +542,7 @@ namespace CallaTor.Win32
             {
                 if ((retcode = mixerGetControlDetails(mixerHandle, ref mcdtl, MIXER_GETCONTROLDETAILSF_VALUE)) != MMSYSERR_NOERROR)
                 {
+                    Marshal.FreeHGlobal(mcdtl.paDetails);
                     muteState = 0;
                     return;
                 }
@@ -547,12 +554,14 @@ namespace CallaTor.Win32
             {    
                 if ((retcode = mixerGetControlDetailsA(mixerHandle, ref mcdtl, MIXER_GETCONTROLDETAILSF_VALUE)) != MMSYSERR_NOERROR)
                 {
+                    Marshal.FreeHGlobal(mcdtl.paDetails);
                     muteState = 0;
                     return;
                 }
                 details = (MIXERCONTROLDETAILS_BOOLEAN)Marshal.PtrToStructure(mcdtl.paDetails, typeof(MIXERCONTROLDETAILS_BOOLEAN));         
                 muteState = details.fValue;
             }
+            Marshal.FreeHGlobal(mcdtl.paDetails);
         }
 
         /// <summary>
@@ -576,6 +585,7 @@ namespace CallaTor.Win32
 
             // set mute
             mixerSetControlDetails(mixerHandle, ref mcd, MIXER_SETCONTROLDETAILSF_VALUE);
+            Marshal.FreeCoTaskMem(mcd.paDetails);
         }
         
         /// <summary>
