@@ -1,11 +1,12 @@
 /*
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
- * devices, and Options' OK with Custom sends the custom command.
+ * devices, and Options' OK with Custom sends the custom command. A volume that cannot be read is 0.
  */
 using System;
 using System.Windows.Forms;
 using CallaTor.SoftPhone.GUI;
+using CallaTor.Win32;
 using CydeLia;
 using Xunit;
 
@@ -122,6 +123,17 @@ namespace Tests
 				Assert.StartsWith("<audio_device_cmd win_device_id=\"" + Card + "\" waveout_device_id=\"" + Card + "\" ringot_device=\"" + Card +
 					"\" active_device=\"primary_device\"", face.Engine.Receive());
 			}
+		}
+
+		[Fact]
+		public void AVolumeThatCannotBeReadIsZero()
+		{
+			int handle;
+			uint volume;
+			AudioMixerHelper.MixerOpen(out handle, 0, IntPtr.Zero);
+			AudioMixerHelper.GetVolume(handle, -1, out volume);
+			AudioMixerHelper.MixerClose(handle);
+			Assert.Equal(0u, volume);
 		}
 	}
 }

@@ -466,7 +466,7 @@ namespace CallaTor.Win32
 
         /// <summary>
         /// Reads one unsigned value through a single-channel request into a freshly allocated
-        /// unmanaged buffer, then copies it out of that buffer.
+        /// unmanaged buffer, then copies it out of that buffer. A failed request reports 0.
         /// </summary>
         public static void GetVolume(int mixerHandle, int volControlID, out uint currentVolume)
         {
@@ -486,7 +486,7 @@ namespace CallaTor.Win32
         
             MIXERCONTROLDETAILS_UNSIGNED udetail = (MIXERCONTROLDETAILS_UNSIGNED)Marshal.PtrToStructure(mcd.paDetails, typeof(MIXERCONTROLDETAILS_UNSIGNED));
             Marshal.FreeCoTaskMem(mcd.paDetails);
-            currentVolume = udetail.dwValue;
+            currentVolume = (result == MMSYSERR_NOERROR) ? udetail.dwValue : 0;
         }
 
         /// <summary>
