@@ -1,9 +1,11 @@
 /*
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
- * devices, and Options' OK with Custom sends the custom command. A volume that cannot be read is 0.
+ * devices, and Options' OK with Custom sends the custom command. Listing the cards leaves no mixer
+ * open, and a volume that cannot be read is 0.
  */
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using CallaTor.SoftPhone.GUI;
 using CallaTor.Win32;
@@ -43,6 +45,24 @@ namespace Tests
 			return "<audio_device_evt primary_device=\"" + device + "\" headset_device=\"\" active_device=\"primary_device\"/>";
 		}
 
+		/// <summary>
+		/// How many mixer handles are held open, plus a constant: the stand-in hands out the lowest
+		/// free handle, so the last of a row of fresh handles lies one higher for each one held.
+		/// </summary>
+		private static int OpenMixers()
+		{
+			int[] row = new int[16];
+			for (int i = 0; i < row.Length; i++) AudioMixerHelper.MixerOpen(out row[i], 0, IntPtr.Zero);
+			foreach (int handle in row) AudioMixerHelper.MixerClose(handle);
+			return row.Max() - row.Length;
+		}
+
+		/// <summary>Calls a static method of the device manager.</summary>
+		private static object CallManager(string method, params object[] args)
+		{
+			return typeof(MainForm).Assembly.GetType("CallaTor.SoftPhone.AudioDeviceManager").GetMethod(method).Invoke(null, args);
+		}
+
 		[Fact]
 		public void ConnectingAsksForTheSavedInterfaceAndTheReplyConfirmsIt()
 		{
@@ -79,6 +99,18 @@ namespace Tests
 				Assert.True(TestEnv.PumpUntil(() => failed == 1));
 				Assert.Equal(0, face.Engine.Client.Available);
 			}
+		}
+
+		[Fact]
+		public void ListingAndFindingTheCardsLeaveNoMixerOpen()
+		{
+			int open = OpenMixers();
+			Assert.Equal(new[] { Card, SecondCard, "Custom" }, CallManager("GetSystemDeviceCandidates"));
+			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioInCandidates"));
+			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioOutCandidates"));
+			Assert.Equal(1, CallManager("FindMixerIdByName", SecondCard));
+			Assert.Equal(-1, CallManager("FindMixerIdByName", "Other Card"));
+			Assert.Equal(open, OpenMixers());
 		}
 
 		[Fact]

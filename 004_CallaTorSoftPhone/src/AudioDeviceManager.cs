@@ -1230,6 +1230,7 @@ namespace CallaTor.SoftPhone
 						break;
 					}
 				} // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				
 				dispString = string.Format("*** GetSystemDeviceCandidates(): mc.szPname: {0}", mc.szPname);
 				LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
@@ -1324,6 +1325,7 @@ namespace CallaTor.SoftPhone
 						break;
 					}
 				} // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				
 				// Equivalent to got_speaker alone, since the second operand of the OR already
 				// covers the first.
@@ -1399,6 +1401,7 @@ namespace CallaTor.SoftPhone
                         break;
                     }
                 } // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				// Equivalent to got_wavein alone. The headset name cache is refreshed as a side
 				// effect, as in the other listing methods.
 				if (got_speaker && got_wavein || got_wavein)
@@ -1552,8 +1555,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Returns an open mixer handle, not an ID, for the first device whose product name equals
-		/// name ignoring case, or -1. Only the matching handle is returned to the caller, who must
-		/// close it.
+		/// name ignoring case, or -1. Each handle that does not match is closed again; only the
+		/// matching handle is returned to the caller, who must close it.
 		/// </summary>
 		public static int OpenMixerByName(string name)
 		{
@@ -1574,6 +1577,7 @@ namespace CallaTor.SoftPhone
 					mixerId = tmpH;
 					break;
 				}
+				AudioMixerHelper.MixerClose(tmpH);
 			}
 
 			return mixerId;
