@@ -1,8 +1,8 @@
 /*
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
- * devices, and Options' OK with Custom sends the custom command. Listing the cards leaves no mixer
- * open, and a volume that cannot be read is 0.
+ * devices, and Options' OK with Custom sends the custom command. Listing and requesting the cards
+ * leave no mixer open that nothing keeps, and a volume that cannot be read is 0.
  */
 using System;
 using System.Linq;
@@ -152,8 +152,22 @@ namespace Tests
 				face.Tray.Configure(null, EventArgs.Empty);
 				Assert.True(stored);
 				Assert.Equal("<get_cfg_info/>", face.Engine.Receive());
+				string custom = face.Engine.Receive();
 				Assert.StartsWith("<audio_device_cmd win_device_id=\"" + Card + "\" waveout_device_id=\"" + Card + "\" ringot_device=\"" + Card +
-					"\" active_device=\"primary_device\"", face.Engine.Receive());
+					"\" active_device=\"primary_device\"", custom);
+				// Asking again replaces the three mixers; with a device missing nothing is sent, and
+				// the request says so.
+				while (face.Engine.Client.Available > 0) face.Engine.Receive();
+				int open = OpenMixers();
+				pref.dualDeviceRing = pref.dualDeviceRing;
+				Assert.Equal(custom, face.Engine.Receive());
+				Assert.Equal(open, OpenMixers());
+				pref.audioInInterface = "Other Card";
+				object manager = TestEnv.Field<object>(face.Form, "audioDevices");
+				Assert.False((bool)manager.GetType().GetMethod("RequestSystemDevice").Invoke(manager, null));
+				Assert.Equal(0, face.Engine.Client.Available);
+				Assert.Equal(open, OpenMixers());
+				pref.audioInInterface = Card;
 			}
 		}
 

@@ -759,8 +759,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Requests separate input, output and ring devices. On Vista they are matched by substring
-		/// in the voice engine lists. On XP they are opened as mixers by exact name. Every path
-		/// returns true, including when nothing was sent. The input and output indexes or handles
+		/// in the voice engine lists. On XP they are opened as mixers by exact name. It returns true
+		/// only when a command naming the devices was sent. The input and output indexes or handles
 		/// are kept as the acquired mic and speaker handles, and the input one also becomes
 		/// requestedMixerHandle.
 		/// </summary>
@@ -995,6 +995,12 @@ namespace CallaTor.SoftPhone
 								dispString = "*** Sending cmd: " + strCmd;
 								LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
 
+								// close previously requested output and ring mixers, if any
+								if (this.audioOutMixerHandle != -1)
+									AudioMixerHelper.MixerClose(this.audioOutMixerHandle);
+								if (this.ringOutMixerHandle != -1)
+									AudioMixerHelper.MixerClose(this.ringOutMixerHandle);
+
                                 // Input and output also become the acquired mic and speaker
                                 // handles as soon as the command is sent, before the engine has
                                 // replied.
@@ -1025,6 +1031,13 @@ namespace CallaTor.SoftPhone
 						}
 						else
 						{
+							// Nothing is sent, so the devices that were found are released again.
+							if (tempHandle1 != -1)
+								AudioMixerHelper.MixerClose(tempHandle1);
+							if (tempHandle2 != -1)
+								AudioMixerHelper.MixerClose(tempHandle2);
+							if (tempHandle3 != -1)
+								AudioMixerHelper.MixerClose(tempHandle3);
 							dispString = string.Format("RequestCustomedAudioDevices() - tempHandle1: {0}, tempHandle2: {1}, tempHandle3: {2}, headsetDevice: {3}, requestedMixerHandle: {4}",
 								tempHandle1, tempHandle2, tempHandle3, headsetDevice, requestedMixerHandle);
 							LogMsg(LogErrEnum.ErrorLogType.WRN, dispString);
@@ -1051,9 +1064,7 @@ namespace CallaTor.SoftPhone
 					}
 				}
 			}
-			// The result is true even when the link was down or no device matched, so callers
-			// cannot use it to detect failure.
-			return true;
+			return retFlag;
 		}
 
 		#endregion
