@@ -129,8 +129,8 @@ namespace CallaTor.SoftPhone
 		/// ecpLink_AudioDeviceEvent when the engine reports the requested device.
 		/// </summary>
 		private int acquiredMixerHandle;
-		private int requestedAudioInHandle;
-		private int requestedAudioOutHandle;
+		private int requestedAudioInHandle = -1;
+		private int requestedAudioOutHandle = -1;
 
 		private string acquiredMicName;
 		private string acquiredSpeakerName;
@@ -2104,8 +2104,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Shared cleanup for Dispose and the finalizer. Only explicit disposal shuts down the
-		/// headset's plug-and-play handling. Both paths close the voice engine and every mixer
-		/// handle that is not -1.
+		/// headset's plug-and-play handling. Both paths close the voice engine and, once each, every
+		/// mixer handle that is not -1.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
@@ -2131,13 +2131,15 @@ namespace CallaTor.SoftPhone
 			CloseVEWithNoChannel();
 			this.m_initVE = false;
 
-			// Each stored handle is closed independently. On Vista these fields hold device
+			// Each stored handle is closed once: a custom request keeps its input handle in
+			// requestedMixerHandle, audioInMixerHandle and acquiredMicHandle, and its output handle
+			// in audioOutMixerHandle and acquiredSpeakerHandle. On Vista these fields hold device
 			// indexes, not mixer handles, and they are still passed to MixerClose.
 			// requestedMixerHandle and the in, out and ring handles are not reset to -1
 			// afterwards.
 			if (requestedMixerHandle != -1)
 				AudioMixerHelper.MixerClose(requestedMixerHandle);
-			if (audioInMixerHandle != -1)
+			if (audioInMixerHandle != -1 && audioInMixerHandle != requestedMixerHandle)
 				AudioMixerHelper.MixerClose(audioInMixerHandle);
 			if (audioOutMixerHandle != -1)
 				AudioMixerHelper.MixerClose(audioOutMixerHandle);
@@ -2154,12 +2156,12 @@ namespace CallaTor.SoftPhone
 				requestedAudioOutHandle = -1;
 			}
 
-            if (acquiredMicHandle != -1)
+            if (acquiredMicHandle != -1 && acquiredMicHandle != audioInMixerHandle)
             {
                 AudioMixerHelper.MixerClose(this.acquiredMicHandle);
                 acquiredMicHandle = -1;
             }
-            if (this.acquiredSpeakerHandle != -1)
+            if (this.acquiredSpeakerHandle != -1 && this.acquiredSpeakerHandle != audioOutMixerHandle)
             {
                 AudioMixerHelper.MixerClose(this.acquiredSpeakerHandle);
                 acquiredSpeakerHandle = -1;
