@@ -413,12 +413,12 @@ namespace CallaTor.SoftPhone
 				}
 			}
 			// Fallback after a failed single-device request: the first entry from
-			// GetSystemDeviceCandidates is requested once. Its result does not change the value
-			// returned.
+			// GetSystemDeviceCandidates is requested once, unless the list holds only the Custom
+			// label. Its result does not change the value returned.
 			if (calledCustomeAPI && !sentCommand)
 			{
 				string[] dev = GetSystemDeviceCandidates();
-				if (dev.Length > 0)
+				if (dev.Length > 1)
 				{
 					dispString = string.Format("In RequestSystemDevice(): calling RequestAudioDevice(dev[0]: {0})", dev[0]);
 					LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
