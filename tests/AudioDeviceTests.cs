@@ -2,7 +2,8 @@
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
  * devices, and Options' OK with Custom sends the custom command. Listing and requesting the cards
- * leave no mixer open that nothing keeps, and a volume that cannot be read is 0.
+ * leave no mixer open that nothing keeps, a disposed manager sends nothing more, and a volume that
+ * cannot be read is 0.
  */
 using System;
 using System.Linq;
@@ -168,6 +169,18 @@ namespace Tests
 				Assert.Equal(0, face.Engine.Client.Available);
 				Assert.Equal(open, OpenMixers());
 				pref.audioInInterface = Card;
+			}
+		}
+
+		[Fact]
+		public void ADisposedManagerNoLongerFollowsThePreferences()
+		{
+			SaveInterface();
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				((IDisposable)TestEnv.Field<object>(face.Form, "audioDevices")).Dispose();
+				face.Form.appPref.dualDeviceRing = face.Form.appPref.dualDeviceRing;
+				Assert.False(TestEnv.PumpUntil(() => face.Engine.Client.Available > 0, 500));
 			}
 		}
 

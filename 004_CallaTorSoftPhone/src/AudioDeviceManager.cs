@@ -2104,8 +2104,9 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Shared cleanup for Dispose and the finalizer. Only explicit disposal shuts down the
-		/// headset's plug-and-play handling. Both paths close the voice engine and, once each, every
-		/// mixer handle that is not -1.
+		/// headset's plug-and-play handling and unsubscribes from the preferences, phone status and
+		/// link. Both paths close the voice engine and, once each, every mixer handle that is not
+		/// -1.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
@@ -2125,6 +2126,15 @@ namespace CallaTor.SoftPhone
 				{
 				}
 
+				// The preferences, the phone status and the link outlive this manager, so their
+				// events must no longer reach it.
+				this.appPrefs.DualDeviceRingChanged -= new EventHandler(appPrefs_SystemAudioInterfaceChanged);
+				this.appPrefs.SystemAudioInterfaceChanged -= new EventHandler(appPrefs_SystemAudioInterfaceChanged);
+				this.appPrefs.EchoAlgorithmChanged -= new EventHandler(appPrefs_EchoAlgorithmChanged);
+				this.phoneStatus.RingingCallsChanged -= new EventHandler(phoneStatus_RingingCallsChanged);
+				this.phoneStatus.ConnectionStatusChanged -= new EventHandler(phoneStatus_ConnectionStatusChanged);
+				if (this.ecpLink != null)
+					this.ecpLink.AudioDeviceEvent -= this.audioDeviceEventHandler;
 			}
 			// Closes the voice engine opened by the constructor and by each Vista lookup.
 			LogMsg(LogErrEnum.ErrorLogType.DBG, "AudioDeviceManager - calling CloseVEWithNoChannel()...");
