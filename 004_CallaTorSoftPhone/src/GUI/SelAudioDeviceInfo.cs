@@ -517,6 +517,7 @@ namespace CallaTor.SoftPhone.GUI
             m_spkLineIdx = -1;
             m_woSrcLineIdx = -1;
             m_volCtrlIdx = -1;
+            m_woCtrlIdx = -1;
             m_micCtrlIdx = -1;
 
             // -1 marks each mute state as unknown until the next load reads it.
