@@ -2,8 +2,8 @@
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
  * devices, and Options' OK with Custom sends the custom command. Listing and requesting the cards
- * leave no mixer open that nothing keeps, a disposed manager sends nothing more, and a volume that
- * cannot be read is 0.
+ * leave no mixer open that nothing keeps, a disposed manager sends nothing more, the selected card
+ * is forgotten on Dispose, and a volume that cannot be read is 0.
  */
 using System;
 using System.Linq;
@@ -182,6 +182,25 @@ namespace Tests
 				face.Form.appPref.dualDeviceRing = face.Form.appPref.dualDeviceRing;
 				Assert.False(TestEnv.PumpUntil(() => face.Engine.Client.Available > 0, 500));
 			}
+		}
+
+		[Fact]
+		public void TheSelectedCardIsForgottenOnDispose()
+		{
+			// A second Dispose leaves alone the handle someone opened since, and a name that
+			// matches no card opens nothing.
+			SelAudioDeviceInfo card = SelAudioDeviceInfo.Instance();
+			card.Dispose();
+			card.LoadSelAudioDev(SecondCard);
+			card.Dispose();
+			int open = OpenMixers(), handle;
+			AudioMixerHelper.MixerOpen(out handle, 1, IntPtr.Zero);
+			card.Dispose();
+			Assert.Equal(1, AudioMixerHelper.GetMixerId(handle));
+			AudioMixerHelper.MixerClose(handle);
+			card.LoadSelAudioDev("Other Card");
+			Assert.Equal(open, OpenMixers());
+			card.Dispose();
 		}
 
 		[Fact]

@@ -540,8 +540,9 @@ namespace CallaTor.SoftPhone.GUI
         }
 
         /// <summary>
-        /// Closes the mixer handle if one was opened and clears the name, so the next
-        /// LoadSelAudioDev takes the first-load path even for the same name.
+        /// Closes the mixer handle if one was opened and forgets it and the mixer's index, and
+        /// clears the name, so the next LoadSelAudioDev takes the first-load path even for the
+        /// same name.
         /// </summary>
         public void Dispose() 
         {
@@ -550,9 +551,11 @@ namespace CallaTor.SoftPhone.GUI
             if (-1 != m_mixerHandle)
             {
                 AudioMixerHelper.MixerClose(m_mixerHandle);
+                m_mixerHandle = -1;
                 Console.WriteLine("@@@@@@ SelAudioDeviceInfo::Dispose(): closed mixer handle.");
             }
 
+            m_mixerIdx = -1;
             m_mixerName = null;
         }   
 
