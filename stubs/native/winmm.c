@@ -26,8 +26,7 @@
 #define COMPONENTTYPE_SRC_MICROPHONE 4099
 #define COMPONENTTYPE_SRC_WAVEOUT 4104
 #define HANDLE_BASE 0x1000
-/* Windows sets no small limit on open mixer handles, and the program leaves the ones it opens to
-   list the cards open, so the table is large. */
+/* Windows sets no small limit on open mixer handles, so the table is large. */
 #define MAX_OPEN 65536
 
 typedef struct {
