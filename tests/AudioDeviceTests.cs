@@ -1,11 +1,15 @@
 /*
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
- * devices, and Options' OK with Custom sends the custom command.
+ * devices, and Options' OK with Custom sends the custom command. Listing and requesting the cards
+ * leave no mixer open that nothing keeps, a disposed manager sends nothing more, the selected card
+ * is forgotten on Dispose, and a volume that cannot be read is 0.
  */
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using CallaTor.SoftPhone.GUI;
+using CallaTor.Win32;
 using CydeLia;
 using Xunit;
 
@@ -40,6 +44,24 @@ namespace Tests
 		private static string Reply(string device)
 		{
 			return "<audio_device_evt primary_device=\"" + device + "\" headset_device=\"\" active_device=\"primary_device\"/>";
+		}
+
+		/// <summary>
+		/// How many mixer handles are held open, plus a constant: the stand-in hands out the lowest
+		/// free handle, so the last of a row of fresh handles lies one higher for each one held.
+		/// </summary>
+		private static int OpenMixers()
+		{
+			int[] row = new int[16];
+			for (int i = 0; i < row.Length; i++) AudioMixerHelper.MixerOpen(out row[i], 0, IntPtr.Zero);
+			foreach (int handle in row) AudioMixerHelper.MixerClose(handle);
+			return row.Max() - row.Length;
+		}
+
+		/// <summary>Calls a static method of the device manager.</summary>
+		private static object CallManager(string method, params object[] args)
+		{
+			return typeof(MainForm).Assembly.GetType("CallaTor.SoftPhone.AudioDeviceManager").GetMethod(method).Invoke(null, args);
 		}
 
 		[Fact]
@@ -81,6 +103,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ListingAndFindingTheCardsLeaveNoMixerOpen()
+		{
+			int open = OpenMixers();
+			Assert.Equal(new[] { Card, SecondCard, "Custom" }, CallManager("GetSystemDeviceCandidates"));
+			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioInCandidates"));
+			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioOutCandidates"));
+			Assert.Equal(1, CallManager("FindMixerIdByName", SecondCard));
+			Assert.Equal(-1, CallManager("FindMixerIdByName", "Other Card"));
+			Assert.Equal(open, OpenMixers());
+		}
+
+		[Fact]
 		public void TheAdvancedAudioDialogStoresTheThreeDevices()
 		{
 			AppPref pref = new AppPref();
@@ -119,9 +153,65 @@ namespace Tests
 				face.Tray.Configure(null, EventArgs.Empty);
 				Assert.True(stored);
 				Assert.Equal("<get_cfg_info/>", face.Engine.Receive());
+				string custom = face.Engine.Receive();
 				Assert.StartsWith("<audio_device_cmd win_device_id=\"" + Card + "\" waveout_device_id=\"" + Card + "\" ringot_device=\"" + Card +
-					"\" active_device=\"primary_device\"", face.Engine.Receive());
+					"\" active_device=\"primary_device\"", custom);
+				// Asking again replaces the three mixers; with a device missing nothing is sent, and
+				// the request says so.
+				while (face.Engine.Client.Available > 0) face.Engine.Receive();
+				int open = OpenMixers();
+				pref.dualDeviceRing = pref.dualDeviceRing;
+				Assert.Equal(custom, face.Engine.Receive());
+				Assert.Equal(open, OpenMixers());
+				pref.audioInInterface = "Other Card";
+				object manager = TestEnv.Field<object>(face.Form, "audioDevices");
+				Assert.False((bool)manager.GetType().GetMethod("RequestSystemDevice").Invoke(manager, null));
+				Assert.Equal(0, face.Engine.Client.Available);
+				Assert.Equal(open, OpenMixers());
+				pref.audioInInterface = Card;
 			}
+		}
+
+		[Fact]
+		public void ADisposedManagerNoLongerFollowsThePreferences()
+		{
+			SaveInterface();
+			using (FaceOnPeer face = new FaceOnPeer())
+			{
+				((IDisposable)TestEnv.Field<object>(face.Form, "audioDevices")).Dispose();
+				face.Form.appPref.dualDeviceRing = face.Form.appPref.dualDeviceRing;
+				Assert.False(TestEnv.PumpUntil(() => face.Engine.Client.Available > 0, 500));
+			}
+		}
+
+		[Fact]
+		public void TheSelectedCardIsForgottenOnDispose()
+		{
+			// A second Dispose leaves alone the handle someone opened since, and a name that
+			// matches no card opens nothing.
+			SelAudioDeviceInfo card = SelAudioDeviceInfo.Instance();
+			card.Dispose();
+			card.LoadSelAudioDev(SecondCard);
+			card.Dispose();
+			int open = OpenMixers(), handle;
+			AudioMixerHelper.MixerOpen(out handle, 1, IntPtr.Zero);
+			card.Dispose();
+			Assert.Equal(1, AudioMixerHelper.GetMixerId(handle));
+			AudioMixerHelper.MixerClose(handle);
+			card.LoadSelAudioDev("Other Card");
+			Assert.Equal(open, OpenMixers());
+			card.Dispose();
+		}
+
+		[Fact]
+		public void AVolumeThatCannotBeReadIsZero()
+		{
+			int handle;
+			uint volume;
+			AudioMixerHelper.MixerOpen(out handle, 0, IntPtr.Zero);
+			AudioMixerHelper.GetVolume(handle, -1, out volume);
+			AudioMixerHelper.MixerClose(handle);
+			Assert.Equal(0u, volume);
 		}
 	}
 }

@@ -129,8 +129,8 @@ namespace CallaTor.SoftPhone
 		/// ecpLink_AudioDeviceEvent when the engine reports the requested device.
 		/// </summary>
 		private int acquiredMixerHandle;
-		private int requestedAudioInHandle;
-		private int requestedAudioOutHandle;
+		private int requestedAudioInHandle = -1;
+		private int requestedAudioOutHandle = -1;
 
 		private string acquiredMicName;
 		private string acquiredSpeakerName;
@@ -413,12 +413,12 @@ namespace CallaTor.SoftPhone
 				}
 			}
 			// Fallback after a failed single-device request: the first entry from
-			// GetSystemDeviceCandidates is requested once. Its result does not change the value
-			// returned.
+			// GetSystemDeviceCandidates is requested once, unless the list holds only the Custom
+			// label. Its result does not change the value returned.
 			if (calledCustomeAPI && !sentCommand)
 			{
 				string[] dev = GetSystemDeviceCandidates();
-				if (dev.Length > 0)
+				if (dev.Length > 1)
 				{
 					dispString = string.Format("In RequestSystemDevice(): calling RequestAudioDevice(dev[0]: {0})", dev[0]);
 					LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
@@ -759,8 +759,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Requests separate input, output and ring devices. On Vista they are matched by substring
-		/// in the voice engine lists. On XP they are opened as mixers by exact name. Every path
-		/// returns true, including when nothing was sent. The input and output indexes or handles
+		/// in the voice engine lists. On XP they are opened as mixers by exact name. It returns true
+		/// only when a command naming the devices was sent. The input and output indexes or handles
 		/// are kept as the acquired mic and speaker handles, and the input one also becomes
 		/// requestedMixerHandle.
 		/// </summary>
@@ -995,6 +995,12 @@ namespace CallaTor.SoftPhone
 								dispString = "*** Sending cmd: " + strCmd;
 								LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
 
+								// close previously requested output and ring mixers, if any
+								if (this.audioOutMixerHandle != -1)
+									AudioMixerHelper.MixerClose(this.audioOutMixerHandle);
+								if (this.ringOutMixerHandle != -1)
+									AudioMixerHelper.MixerClose(this.ringOutMixerHandle);
+
                                 // Input and output also become the acquired mic and speaker
                                 // handles as soon as the command is sent, before the engine has
                                 // replied.
@@ -1025,6 +1031,13 @@ namespace CallaTor.SoftPhone
 						}
 						else
 						{
+							// Nothing is sent, so the devices that were found are released again.
+							if (tempHandle1 != -1)
+								AudioMixerHelper.MixerClose(tempHandle1);
+							if (tempHandle2 != -1)
+								AudioMixerHelper.MixerClose(tempHandle2);
+							if (tempHandle3 != -1)
+								AudioMixerHelper.MixerClose(tempHandle3);
 							dispString = string.Format("RequestCustomedAudioDevices() - tempHandle1: {0}, tempHandle2: {1}, tempHandle3: {2}, headsetDevice: {3}, requestedMixerHandle: {4}",
 								tempHandle1, tempHandle2, tempHandle3, headsetDevice, requestedMixerHandle);
 							LogMsg(LogErrEnum.ErrorLogType.WRN, dispString);
@@ -1051,9 +1064,7 @@ namespace CallaTor.SoftPhone
 					}
 				}
 			}
-			// The result is true even when the link was down or no device matched, so callers
-			// cannot use it to detect failure.
-			return true;
+			return retFlag;
 		}
 
 		#endregion
@@ -1230,6 +1241,7 @@ namespace CallaTor.SoftPhone
 						break;
 					}
 				} // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				
 				dispString = string.Format("*** GetSystemDeviceCandidates(): mc.szPname: {0}", mc.szPname);
 				LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
@@ -1324,6 +1336,7 @@ namespace CallaTor.SoftPhone
 						break;
 					}
 				} // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				
 				// Equivalent to got_speaker alone, since the second operand of the OR already
 				// covers the first.
@@ -1399,6 +1412,7 @@ namespace CallaTor.SoftPhone
                         break;
                     }
                 } // end of for loop
+				AudioMixerHelper.MixerClose(tmpHandle);
 				// Equivalent to got_wavein alone. The headset name cache is refreshed as a side
 				// effect, as in the other listing methods.
 				if (got_speaker && got_wavein || got_wavein)
@@ -1552,8 +1566,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Returns an open mixer handle, not an ID, for the first device whose product name equals
-		/// name ignoring case, or -1. Only the matching handle is returned to the caller, who must
-		/// close it.
+		/// name ignoring case, or -1. Each handle that does not match is closed again; only the
+		/// matching handle is returned to the caller, who must close it.
 		/// </summary>
 		public static int OpenMixerByName(string name)
 		{
@@ -1574,6 +1588,7 @@ namespace CallaTor.SoftPhone
 					mixerId = tmpH;
 					break;
 				}
+				AudioMixerHelper.MixerClose(tmpH);
 			}
 
 			return mixerId;
@@ -2089,8 +2104,9 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Shared cleanup for Dispose and the finalizer. Only explicit disposal shuts down the
-		/// headset's plug-and-play handling. Both paths close the voice engine and every mixer
-		/// handle that is not -1.
+		/// headset's plug-and-play handling and unsubscribes from the preferences, phone status and
+		/// link. Both paths close the voice engine and, once each, every mixer handle that is not
+		/// -1.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
@@ -2110,19 +2126,30 @@ namespace CallaTor.SoftPhone
 				{
 				}
 
+				// The preferences, the phone status and the link outlive this manager, so their
+				// events must no longer reach it.
+				this.appPrefs.DualDeviceRingChanged -= new EventHandler(appPrefs_SystemAudioInterfaceChanged);
+				this.appPrefs.SystemAudioInterfaceChanged -= new EventHandler(appPrefs_SystemAudioInterfaceChanged);
+				this.appPrefs.EchoAlgorithmChanged -= new EventHandler(appPrefs_EchoAlgorithmChanged);
+				this.phoneStatus.RingingCallsChanged -= new EventHandler(phoneStatus_RingingCallsChanged);
+				this.phoneStatus.ConnectionStatusChanged -= new EventHandler(phoneStatus_ConnectionStatusChanged);
+				if (this.ecpLink != null)
+					this.ecpLink.AudioDeviceEvent -= this.audioDeviceEventHandler;
 			}
 			// Closes the voice engine opened by the constructor and by each Vista lookup.
 			LogMsg(LogErrEnum.ErrorLogType.DBG, "AudioDeviceManager - calling CloseVEWithNoChannel()...");
 			CloseVEWithNoChannel();
 			this.m_initVE = false;
 
-			// Each stored handle is closed independently. On Vista these fields hold device
+			// Each stored handle is closed once: a custom request keeps its input handle in
+			// requestedMixerHandle, audioInMixerHandle and acquiredMicHandle, and its output handle
+			// in audioOutMixerHandle and acquiredSpeakerHandle. On Vista these fields hold device
 			// indexes, not mixer handles, and they are still passed to MixerClose.
 			// requestedMixerHandle and the in, out and ring handles are not reset to -1
 			// afterwards.
 			if (requestedMixerHandle != -1)
 				AudioMixerHelper.MixerClose(requestedMixerHandle);
-			if (audioInMixerHandle != -1)
+			if (audioInMixerHandle != -1 && audioInMixerHandle != requestedMixerHandle)
 				AudioMixerHelper.MixerClose(audioInMixerHandle);
 			if (audioOutMixerHandle != -1)
 				AudioMixerHelper.MixerClose(audioOutMixerHandle);
@@ -2139,12 +2166,12 @@ namespace CallaTor.SoftPhone
 				requestedAudioOutHandle = -1;
 			}
 
-            if (acquiredMicHandle != -1)
+            if (acquiredMicHandle != -1 && acquiredMicHandle != audioInMixerHandle)
             {
                 AudioMixerHelper.MixerClose(this.acquiredMicHandle);
                 acquiredMicHandle = -1;
             }
-            if (this.acquiredSpeakerHandle != -1)
+            if (this.acquiredSpeakerHandle != -1 && this.acquiredSpeakerHandle != audioOutMixerHandle)
             {
                 AudioMixerHelper.MixerClose(this.acquiredSpeakerHandle);
                 acquiredSpeakerHandle = -1;
