@@ -92,6 +92,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheDialogsAnimationGoesOnWhenAskedForASequenceItLacks()
+		{
+			CallaTor.Animation.Animator animation = new CallaTor.Animation.Animator(new PictureBox());
+			Assert.False(animation.playSequence("InProgress"));
+			animation.startNewSequence("InProgress");
+			animation.addFrame(new Bitmap(1, 1), 250);
+			animation.endNewSequence();
+			Assert.True(animation.playSequence("InProgress"));
+			Assert.False(animation.playSequence("Connecting"));
+			Assert.True(animation.stopPlaying());
+		}
+
+		[Fact]
 		public void AboutShowsTheVersions()
 		{
 			using (FaceOnPeer face = new FaceOnPeer())

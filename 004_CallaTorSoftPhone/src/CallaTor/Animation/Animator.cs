@@ -40,10 +40,10 @@ namespace CallaTor.Animation
 		protected	ArrayList			currentSequence = null;
 		protected	string				currentSequenceName = null;
 		/// <summary>
-		/// Maps each sequence name to its ArrayList of Frame objects, and is created on the first
+		/// Maps each sequence name to its ArrayList of Frame objects; it is empty until the first
 		/// endNewSequence.
 		/// </summary>
-		protected	Hashtable			allSequences = null;
+		protected	Hashtable			allSequences = new Hashtable();
 		protected	ArrayList			playingSequence = null;
 		protected	System.Windows.Forms.Timer				freeRunningTimer;
 		/// <summary>
@@ -258,12 +258,6 @@ namespace CallaTor.Animation
 		/// </returns>
 		public bool playSequence(string sequenceName, bool startAnimating)
 		{
-			if (timerRunning)
-			{
-				freeRunningTimer.Stop();
-				timerRunning = false;
-			}
-
 			// A linear scan that compares keys with ordinal string equality; the first matching
 			// key wins, and a name that is not stored leaves foundIt null.
 			System.Collections.IDictionaryEnumerator thisSeq = allSequences.GetEnumerator();
@@ -279,6 +273,11 @@ namespace CallaTor.Animation
 			} // while
 			if (foundIt != null)
 			{
+				if (timerRunning)
+				{
+					freeRunningTimer.Stop();
+					timerRunning = false;
+				}
 
 				try
 				{
