@@ -47,7 +47,8 @@ namespace CallaTor.Animation
 		protected	ArrayList			playingSequence = null;
 		protected	System.Windows.Forms.Timer				freeRunningTimer;
 		/// <summary>
-		/// Index into playingSequence of the frame now on display.
+		/// Index into playingSequence of the frame now on display, or -1 until the first tick of a
+		/// newly selected sequence.
 		/// </summary>
 		protected	int					playingFrame = 0;
 		/// <summary>
@@ -282,7 +283,10 @@ namespace CallaTor.Animation
 				try
 				{
 					Monitor.Enter(this);
-					playingFrame = 0;
+					// One before the first frame with no time left, so the first tick steps onto
+					// the first frame (the last when playing backward) at once.
+					playingFrame = -1;
+					timeToSwitch = -1;
 					playingSequence = foundIt;
 					// With startAnimating false the sequence is only selected, and a later
 					// playSequence() starts the timer.
