@@ -66,11 +66,9 @@ namespace CallaTor.Win32
 				// Registration needs a real handle, so a failed CreateHandle is caught here in
 				// debug builds.
 				System.Diagnostics.Debug.Assert( Handle != IntPtr.Zero );
-				// Registration is attempted only when the major version is at least 5 and the
-				// minor version is above 0; otherwise the window exists but receives no session
-				// messages.
-				if ((Environment.OSVersion.Version.Major >= 5) &&
-					(Environment.OSVersion.Version.Minor > 0))
+				// Registration is attempted only from version 5.1 on, where the session API first
+				// came; otherwise the window exists but receives no session messages.
+				if (Environment.OSVersion.Version >= new Version(5, 1))
 				{
 					try
 					{
@@ -99,8 +97,7 @@ namespace CallaTor.Win32
 			{
 				// Uses the same version test as the constructor, so unregistering is tried only
 				// where registering was.
-				if ((Environment.OSVersion.Version.Major >= 5) &&
-					(Environment.OSVersion.Version.Minor > 0))
+				if (Environment.OSVersion.Version >= new Version(5, 1))
 				{
 					try
 					{
