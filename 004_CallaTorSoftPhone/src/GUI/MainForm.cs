@@ -371,6 +371,7 @@ namespace CallaTor.SoftPhone.GUI
 			audioDevices.Dispose();
 			tray.Dispose();
 			endpoint.Dispose();
+			sessionNotifier.Dispose();
 			connectionForm.Dispose();
 			appPref.lastLocationXpos = this.Left;
 			appPref.lastLocationYpos = this.Top;

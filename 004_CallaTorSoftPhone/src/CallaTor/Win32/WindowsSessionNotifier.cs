@@ -3,8 +3,8 @@
  * session change messages of the current session. Each such message becomes a SessionChange event
  * on the WindowsSessionNotifier. The notifier builds its private listener in its constructor, and
  * the listener keeps a reference back to the notifier. WndProc calls OnSessionChange, which wraps
- * the session code from WParam in a WindowsSessionEventArgs. The listener's finalizer undoes the
- * registration and destroys the window.
+ * the session code from WParam in a WindowsSessionEventArgs. The notifier's Dispose, or else the
+ * listener's finalizer, undoes the registration and destroys the window.
  */
 using System;
 using System.Windows.Forms;
@@ -20,7 +20,7 @@ namespace CallaTor.Win32
 	/// window is created. This class creates a hidden window and 
 	/// uses it for this purpose.
 	/// </summary>
-	public class WindowsSessionNotifier
+	public class WindowsSessionNotifier : IDisposable
 	{
 		/// <summary>
 		/// Receive notification about Windows Sessions.
@@ -95,6 +95,14 @@ namespace CallaTor.Win32
 			/// </summary>
 			~WSNWindowListener() 
 			{
+				Dispose();
+			}
+
+			/// <summary>
+			/// Undoes the registration and destroys the window, on the thread that calls it.
+			/// </summary>
+			public void Dispose()
+			{
 				// Uses the same version test as the constructor, so unregistering is tried only
 				// where registering was.
 				if (Environment.OSVersion.Version >= new Version(5, 1))
@@ -124,6 +132,7 @@ namespace CallaTor.Win32
 				catch( InvalidCastException )
 				{
 				}
+				GC.SuppressFinalize( this );
 			}
 
 			/// <summary>
@@ -161,6 +170,15 @@ namespace CallaTor.Win32
 		public WindowsSessionNotifier()
 		{
 			listener = new WSNWindowListener( this );
+		}
+
+		/// <summary>
+		/// Releases the registration and the hidden window; call it on the thread that made the
+		/// notifier.
+		/// </summary>
+		public void Dispose()
+		{
+			listener.Dispose();
 		}
 
 		/// <summary>
