@@ -161,6 +161,9 @@ namespace Tests
 				raise.Invoke(notifier, new object[] { WindowsSessionEvent.SessionUnlock });
 				Assert.Equal("<get_is_configured/>", face.Engine.Receive());
 				Assert.Equal(ConnectionState.waitingForConfigOK, face.Form.Status);
+				// A notice that comes before anyone listens is dropped.
+				using (WindowsSessionNotifier early = new WindowsSessionNotifier())
+					raise.Invoke(early, new object[] { WindowsSessionEvent.SessionLock });
 			}
 		}
 	}

@@ -194,7 +194,8 @@ namespace CallaTor.Win32
 		{
 			// We could just use Invoke, but this extra function lets us
 			// raise the event from inside the WindowListener.
-			SessionChange( this, new WindowsSessionEventArgs( wse ) );
+			if ( SessionChange != null )
+				SessionChange( this, new WindowsSessionEventArgs( wse ) );
 		}
 	} // class WindowsSessionNotifier
 
