@@ -103,6 +103,11 @@ namespace Tests
 			Assert.True(link.Disconnect());
 			Assert.False(link.IsConnected);
 			Assert.False(link.Command("<get_cfg_info/>"));
+			// Connecting again gives a working link both ways.
+			Assert.True(link.Connect());
+			link.Command("<get_cfg_info/>");
+			Assert.Equal("<get_cfg_info/>", engine.Receive());
+			Assert.NotNull(Next<DisplayEventArgs>("<display row=\"1\" col=\"0\">ok</display>"));
 		}
 	}
 }

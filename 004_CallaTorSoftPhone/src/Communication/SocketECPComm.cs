@@ -21,8 +21,8 @@ using System.Xml;
 namespace CallaTor.SoftPhone.Communication {
 
     /// <summary>
-    /// Each instance owns one socket and one reader thread. The reader thread is created with the
-    /// object and started by Connect, and Dispose is what closes the socket.
+    /// Each instance owns one socket and one reader thread at a time. The reader thread is created
+    /// with the object and started by Connect, and Dispose, or the next Connect, closes the socket.
     /// </summary>
     public class SocketECPComm : LocalComm, IDisposable {
 
@@ -38,8 +38,8 @@ namespace CallaTor.SoftPhone.Communication {
         /// </summary>
         private System.Net.Sockets.Socket mSocket;
         /// <summary>
-        /// Built once in the constructor and started in Connect. A Thread object can be started
-        /// only once, so this instance has exactly one reader for its lifetime.
+        /// Built in the constructor and started in Connect. A Thread object can be started only
+        /// once, so Connect builds a new one when the link connects again.
         /// </summary>
         private Thread mReader;
         /// <summary>
@@ -293,6 +293,9 @@ namespace CallaTor.SoftPhone.Communication {
             
             //mEcpHost is already set
             try {
+                // A socket left by an earlier connection was only shut down; it is closed here.
+                if(this.mSocket != null)
+                    this.mSocket.Close();
                 this.mSocket = new System.Net.Sockets.Socket
                     (
                     AddressFamily.InterNetwork,
@@ -324,6 +327,12 @@ namespace CallaTor.SoftPhone.Communication {
             this.connected = true;
             Console.WriteLine("Starting GUI ECP Reader Thread");
             LogMsg(LogErrEnum.ErrorLogType.DBG, "Starting GUI ECP Reader Thread.");
+            // A Thread object starts only once, so a link connected before gets a new reader.
+            if((this.mReader.ThreadState & ThreadState.Unstarted) == 0) {
+                this.mReader = new Thread(new ThreadStart(this.ReadThread));
+                this.mReader.Name = "GUI.ECPReader";
+                this.mReader.IsBackground = true;
+            }
             // Start returns at once, and the reader then blocks in Receive on its own thread.
             this.mReader.Start();
             Console.WriteLine("Connect Complete.");
