@@ -55,6 +55,7 @@ namespace Tests
 			Assert.Equal(2, d.Row);
 			Assert.Equal(10, d.Col);
 			Assert.True(d.Cls);
+			Assert.Equal("DisplayEventArgs [1:0] |{1}|", Next<DisplayEventArgs>("<display row=\"1\" col=\"0\">{1}</display>").ToString());
 
 			LampEventArgs l = Next<LampEventArgs>("<lamp id=\"F1\" ipm=\"B\" color=\"yellow\"/>");
 			Assert.Equal("F1", l.Id);

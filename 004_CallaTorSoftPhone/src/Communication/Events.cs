@@ -32,11 +32,10 @@ namespace CallaTor.SoftPhone.Communication
 		string ToString()
 		{
 			string clearScreen = cls ? "Clear Screen, " : "";
-			// The clear-screen prefix is placed into {0} by string.Format, so text "Hi" at row 1,
+			// The prefix, row, column and text are placed by string.Format, so text "Hi" at row 1,
 			// column 5 with cls set gives DisplayEventArgs Clear Screen, [1:5] |Hi|.
-			string toString = "DisplayEventArgs {0}[" + this.Row + ":" + this.Col + "] |" + 
-				this.DisplayText + "|";
-			return string.Format(toString, clearScreen);
+			string toString = "DisplayEventArgs {0}[{1}:{2}] |{3}|";
+			return string.Format(toString, clearScreen, this.Row, this.Col, this.DisplayText);
 		}
 	}
 
