@@ -74,7 +74,7 @@ namespace CallaTor.SoftPhone.Communication
 			string parsed = "";
 
 			// Every '&' starts a new part. The first part is text that came before any '&', so it
-			// is copied as-is.
+			// is copied as-is; a later part with no ';' gets its '&' back.
 			String[] parts = encodedString.Split('&');
 			int i = 0;
 			foreach ( Object o in parts ) 
@@ -85,7 +85,7 @@ namespace CallaTor.SoftPhone.Communication
 				int separatorLoc = part.IndexOf(";", 0);
 				if ( separatorLoc == -1 || parts.Length == 1 || i == 1) 
 				{
-					parsed += part;
+					parsed += (i > 1 ? "&" : "") + part;
 				} 
 				else 
 				{
@@ -117,13 +117,13 @@ namespace CallaTor.SoftPhone.Communication
 							}
 							catch ( Exception ) 
 							{
-								parsed += part;
+								parsed += "&" + part.Substring(0, separatorLoc + 1);
 							}
 						} 
 						else 
 						{
 							//Have & but mis-structured... write it back out.
-							parsed += part.Substring(0, separatorLoc +1);
+							parsed += "&" + part.Substring(0, separatorLoc +1);
 						}
 					}
 
