@@ -92,6 +92,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheDialogsAnimationGoesOnWhenAskedForASequenceItLacks()
+		{
+			CallaTor.Animation.Animator animation = new CallaTor.Animation.Animator(new PictureBox());
+			Assert.False(animation.playSequence("InProgress"));
+			animation.startNewSequence("InProgress");
+			animation.addFrame(new Bitmap(1, 1), 250);
+			animation.endNewSequence();
+			Assert.True(animation.playSequence("InProgress"));
+			Assert.False(animation.playSequence("Connecting"));
+			Assert.True(animation.stopPlaying());
+		}
+
+		[Fact]
 		public void AboutShowsTheVersions()
 		{
 			using (FaceOnPeer face = new FaceOnPeer())
@@ -148,6 +161,9 @@ namespace Tests
 				raise.Invoke(notifier, new object[] { WindowsSessionEvent.SessionUnlock });
 				Assert.Equal("<get_is_configured/>", face.Engine.Receive());
 				Assert.Equal(ConnectionState.waitingForConfigOK, face.Form.Status);
+				// A notice that comes before anyone listens is dropped.
+				using (WindowsSessionNotifier early = new WindowsSessionNotifier())
+					raise.Invoke(early, new object[] { WindowsSessionEvent.SessionLock });
 			}
 		}
 	}

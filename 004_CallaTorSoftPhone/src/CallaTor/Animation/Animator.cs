@@ -40,14 +40,15 @@ namespace CallaTor.Animation
 		protected	ArrayList			currentSequence = null;
 		protected	string				currentSequenceName = null;
 		/// <summary>
-		/// Maps each sequence name to its ArrayList of Frame objects, and is created on the first
+		/// Maps each sequence name to its ArrayList of Frame objects; it is empty until the first
 		/// endNewSequence.
 		/// </summary>
-		protected	Hashtable			allSequences = null;
+		protected	Hashtable			allSequences = new Hashtable();
 		protected	ArrayList			playingSequence = null;
 		protected	System.Windows.Forms.Timer				freeRunningTimer;
 		/// <summary>
-		/// Index into playingSequence of the frame now on display.
+		/// Index into playingSequence of the frame now on display, or -1 until the first tick of a
+		/// newly selected sequence.
 		/// </summary>
 		protected	int					playingFrame = 0;
 		/// <summary>
@@ -258,12 +259,6 @@ namespace CallaTor.Animation
 		/// </returns>
 		public bool playSequence(string sequenceName, bool startAnimating)
 		{
-			if (timerRunning)
-			{
-				freeRunningTimer.Stop();
-				timerRunning = false;
-			}
-
 			// A linear scan that compares keys with ordinal string equality; the first matching
 			// key wins, and a name that is not stored leaves foundIt null.
 			System.Collections.IDictionaryEnumerator thisSeq = allSequences.GetEnumerator();
@@ -279,11 +274,19 @@ namespace CallaTor.Animation
 			} // while
 			if (foundIt != null)
 			{
+				if (timerRunning)
+				{
+					freeRunningTimer.Stop();
+					timerRunning = false;
+				}
 
 				try
 				{
 					Monitor.Enter(this);
-					playingFrame = 0;
+					// One before the first frame with no time left, so the first tick steps onto
+					// the first frame (the last when playing backward) at once.
+					playingFrame = -1;
+					timeToSwitch = -1;
 					playingSequence = foundIt;
 					// With startAnimating false the sequence is only selected, and a later
 					// playSequence() starts the timer.

@@ -3,8 +3,8 @@
  * session change messages of the current session. Each such message becomes a SessionChange event
  * on the WindowsSessionNotifier. The notifier builds its private listener in its constructor, and
  * the listener keeps a reference back to the notifier. WndProc calls OnSessionChange, which wraps
- * the session code from WParam in a WindowsSessionEventArgs. The listener's finalizer undoes the
- * registration and destroys the window.
+ * the session code from WParam in a WindowsSessionEventArgs. The notifier's Dispose, or else the
+ * listener's finalizer, undoes the registration and destroys the window.
  */
 using System;
 using System.Windows.Forms;
@@ -20,7 +20,7 @@ namespace CallaTor.Win32
 	/// window is created. This class creates a hidden window and 
 	/// uses it for this purpose.
 	/// </summary>
-	public class WindowsSessionNotifier
+	public class WindowsSessionNotifier : IDisposable
 	{
 		/// <summary>
 		/// Receive notification about Windows Sessions.
@@ -66,11 +66,9 @@ namespace CallaTor.Win32
 				// Registration needs a real handle, so a failed CreateHandle is caught here in
 				// debug builds.
 				System.Diagnostics.Debug.Assert( Handle != IntPtr.Zero );
-				// Registration is attempted only when the major version is at least 5 and the
-				// minor version is above 0; otherwise the window exists but receives no session
-				// messages.
-				if ((Environment.OSVersion.Version.Major >= 5) &&
-					(Environment.OSVersion.Version.Minor > 0))
+				// Registration is attempted only from version 5.1 on, where the session API first
+				// came; otherwise the window exists but receives no session messages.
+				if (Environment.OSVersion.Version >= new Version(5, 1))
 				{
 					try
 					{
@@ -97,10 +95,17 @@ namespace CallaTor.Win32
 			/// </summary>
 			~WSNWindowListener() 
 			{
+				Dispose();
+			}
+
+			/// <summary>
+			/// Undoes the registration and destroys the window, on the thread that calls it.
+			/// </summary>
+			public void Dispose()
+			{
 				// Uses the same version test as the constructor, so unregistering is tried only
 				// where registering was.
-				if ((Environment.OSVersion.Version.Major >= 5) &&
-					(Environment.OSVersion.Version.Minor > 0))
+				if (Environment.OSVersion.Version >= new Version(5, 1))
 				{
 					try
 					{
@@ -127,6 +132,7 @@ namespace CallaTor.Win32
 				catch( InvalidCastException )
 				{
 				}
+				GC.SuppressFinalize( this );
 			}
 
 			/// <summary>
@@ -167,6 +173,15 @@ namespace CallaTor.Win32
 		}
 
 		/// <summary>
+		/// Releases the registration and the hidden window; call it on the thread that made the
+		/// notifier.
+		/// </summary>
+		public void Dispose()
+		{
+			listener.Dispose();
+		}
+
+		/// <summary>
 		/// Invoking SessionChange raises a session change event.
 		/// </summary>
 		public event WindowsSessionEventHandler SessionChange;
@@ -179,7 +194,8 @@ namespace CallaTor.Win32
 		{
 			// We could just use Invoke, but this extra function lets us
 			// raise the event from inside the WindowListener.
-			SessionChange( this, new WindowsSessionEventArgs( wse ) );
+			if ( SessionChange != null )
+				SessionChange( this, new WindowsSessionEventArgs( wse ) );
 		}
 	} // class WindowsSessionNotifier
 
