@@ -436,6 +436,9 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 				else
 					saveConfigControl();
 
+				// Rows made with the parameterless constructor (Status) get their provider here.
+				if(errorProvider == null)
+					errorProvider = new ErrorProvider(this.components);
 				// A null message clears the error icon; a non-null one shows it beside the box.
 				errorProvider.SetError((Control) sender, message);
 			}// if parmModifiable
