@@ -569,11 +569,11 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 
 		/// <summary>
 		/// Both the box events and the Ctrl+V key path call this; a valid address fills all four
-		/// boxes, whichever box has focus.
+		/// boxes, whichever box has focus, unless setModifiable made them read-only.
 		/// </summary>
 		private void serverIPAddr_tbx_PasteEventHandler(object sender, System.EventArgs e)
 		{
-			if (System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.Text))
+			if (!serverIPAddr1_tbx.ReadOnly && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.Text))
 			{
 				string s = System.Windows.Forms.Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.Text).ToString().Trim();
 
