@@ -335,7 +335,7 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 			//
 			if (s == string.Empty)
 			{
-				errorText = INVALID;
+				errorText = EMPTY;
 			} 
 				//
 				// make sure text is digits
