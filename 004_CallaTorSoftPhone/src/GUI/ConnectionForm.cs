@@ -559,11 +559,11 @@ namespace CallaTor.SoftPhone.GUI {
 
       // Each edge within 5 pixels of the working area, or past it, snaps the form inside. With a
       // working-area right of 1920 and a width of 544, a right edge of 1918 moves Left to 1376;
-      // the last check lifts a form whose top is near the bottom.
+      // the last check lifts a form whose bottom is near or past the bottom.
       if (this.Left < Screen.GetWorkingArea (this).Left+ 5) this.Left = Screen.GetWorkingArea(this).Left;
       if (this.Top < Screen.GetWorkingArea (this).Top + 5) this.Top = Screen.GetWorkingArea(this).Top;
       if (this.Right > Screen.GetWorkingArea (this).Right - 5) this.Left = Screen.GetWorkingArea(this).Right - this.Width;
-      if (this.Top > Screen.GetWorkingArea (this).Bottom - 5) this.Top = Screen.GetWorkingArea(this).Bottom - this.Height;
+      if (this.Bottom > Screen.GetWorkingArea (this).Bottom - 5) this.Top = Screen.GetWorkingArea(this).Bottom - this.Height;
     }
 
     private void ConnectionForm_Activated(object sender, System.EventArgs e) {
