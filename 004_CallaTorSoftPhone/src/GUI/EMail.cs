@@ -426,7 +426,7 @@ public class EMail
 			catch(Exception ex)
 			{
 				Console.WriteLine("MoveFilesForFreeze(): " + ex.ToString());
-				string strMessage = String.Format("MoveFilesForFreeze(): " + ex.ToString(), "");
+				string strMessage = String.Format("MoveFilesForFreeze(): {0}", ex.ToString());
 				LogMsg(LogErrEnum.ErrorLogType.ERR, strMessage);
 			}
 		}
