@@ -520,11 +520,12 @@ public class EMail
 		bool blSuccess = true;
 		try
 		{
-			System.IO.StreamWriter errFile = System.IO.File.AppendText(path);
-			errFile.WriteLine(DateTime.Now.ToString());
-			errFile.WriteLine(exceptionString);
-			errFile.WriteLine("-" + Environment.NewLine);
-			errFile.Close();
+			using (System.IO.StreamWriter errFile = System.IO.File.AppendText(path))
+			{
+				errFile.WriteLine(DateTime.Now.ToString());
+				errFile.WriteLine(exceptionString);
+				errFile.WriteLine("-" + Environment.NewLine);
+			}
 		}
 		catch (Exception)
 		{
