@@ -206,9 +206,10 @@ namespace CallaTor.SoftPhone.GUI
 				if (result == DialogResult.OK)
 				{
 					// The false argument overwrites an existing file instead of appending to it.
-					exceptOut = new System.IO.StreamWriter(dlg.FileName,false);
-					exceptOut.Write(messageHeader+exceptionMessage+messageFooter);
-					exceptOut.Close();
+					using (exceptOut = new System.IO.StreamWriter(dlg.FileName,false))
+					{
+						exceptOut.Write(messageHeader+exceptionMessage+messageFooter);
+					}
 				}
 			}
 			catch (Exception ex)
