@@ -196,6 +196,7 @@ namespace CallaTor.SoftPhone.GUI
             }
 
             g.DrawString(label, font, brush, r);
+            brush.Dispose();
         }
 	}
 }
