@@ -125,6 +125,7 @@ namespace CallaTor.SoftPhone.GUI
 			DialogResult res = setLabel.ShowDialog(this.FindForm());
 			if (res == DialogResult.Cancel)
 				Label = label;
+			setLabel.Dispose();
 		}
 
         private void Review_Click(object sender, EventArgs e)
