@@ -293,7 +293,10 @@ namespace CallaTor.SoftPhone.GUI
 				Control ctl = dynamicControls_pnl.Controls[i];
 
 				if(ctl != null && ctl.GetType() == typeof(GroupBox))
+				{
 					dynamicControls_pnl.Controls.RemoveAt(i);
+					ctl.Dispose();
+				}
 			}
 		}
 
