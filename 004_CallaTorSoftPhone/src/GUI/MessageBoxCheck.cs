@@ -58,6 +58,8 @@ namespace CallaTor.SoftPhone.GUI
             // Both arguments are kept as given; ShowDialog and the closing handler use them.
             uniqueID = uniqueIdentifier;
             database = appPref;
+            // Applies the OK style that CurrentButtonStyle reports until another is set.
+            UpdateButtonStyle(currentStyle);
           
 		}
 
@@ -411,13 +413,13 @@ namespace CallaTor.SoftPhone.GUI
                     break;
 
                 // Generic styles keep whatever captions the buttons already have, whether from the
-                // designer or set through Button1Text and Button2Text.
+                // style before (OK from the constructor) or set through Button1Text and Button2Text.
                 case MessageBoxCheck.ButtonStyle.GENERIC_1_BUTTON:
-                    // Button1.Text will be default as set in the designer
+                    // Button1.Text stays as it is
                     break;
 
                 case MessageBoxCheck.ButtonStyle.GENERIC_2_BUTTON:
-                    // Button1 and Button2 text will be default as set in designer.
+                    // Button1 and Button2 text stay as they are.
                     break;
             }
 
