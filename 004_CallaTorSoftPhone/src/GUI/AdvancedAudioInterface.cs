@@ -93,9 +93,11 @@ namespace CallaTor.SoftPhone.GUI
 
 
             // Attaches the help handler to each direct child of the form. Controls inside
-            // buttonPanel are not direct children and are not reached.
+            // buttonPanel are not direct children and are not reached. Those that
+            // InitializeComponent already wired lose that copy first, so one F1 opens the help once.
             foreach (Control lbl in this.Controls)
             {
+                lbl.HelpRequested -= new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
                 lbl.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
             }
 

@@ -38,8 +38,11 @@ namespace CallaTor.SoftPhone.GUI
     public CompletePage(CydeLia.AppPref _appPref)
     {
       InitializeComponent();
+      // The labels that InitializeComponent already wired lose that copy first, so one F1 opens
+      // the help once.
       foreach (Control control in Controls)
       {
+        control.HelpRequested -= new HelpEventHandler(this.control_HelpRequested);
         control.HelpRequested += new HelpEventHandler(this.control_HelpRequested);
       }
 

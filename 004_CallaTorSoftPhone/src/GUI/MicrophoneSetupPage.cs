@@ -193,8 +193,10 @@ namespace CallaTor.SoftPhone.GUI
 			InitializeComponent();
 
 			// An F1 request on each child goes to control_HelpRequested, which opens the topic
-			// named by that control's help keyword.
+			// named by that control's help keyword. Those that InitializeComponent already wired
+			// lose that copy first, so one F1 opens the help once.
 			foreach( Control c in Controls ) {
+				c.HelpRequested -= new HelpEventHandler( this.control_HelpRequested );
 				c.HelpRequested += new HelpEventHandler( this.control_HelpRequested );
             }
 

@@ -141,9 +141,11 @@ namespace CallaTor.SoftPhone.GUI
             SetToolTips();
 
             // Only direct children of the form are walked, so the buttons inside buttonPanel do
-            // not get this handler.
+            // not get this handler. Those that InitializeComponent already wired lose that copy
+            // first, so one F1 opens the help once.
             foreach (Control child in this.Controls)
             {
+                child.HelpRequested -= new HelpEventHandler(this.control_HelpRequested);
                 child.HelpRequested += new HelpEventHandler(this.control_HelpRequested);
             }
 

@@ -111,9 +111,11 @@ namespace CallaTor.SoftPhone.GUI
 			InitializeComponent();
 
             // Routes F1 on every child control to control_HelpRequested, which opens a topic from
-            // the numeric keyword each control holds.
+            // the numeric keyword each control holds. Those that InitializeComponent already wired
+            // lose that copy first, so one F1 opens the help once.
             foreach (Control c in this.Controls)
             {
+                c.HelpRequested -= new HelpEventHandler(control_HelpRequested);
                 c.HelpRequested += new HelpEventHandler(control_HelpRequested);
             }
             string path = string.Empty;
