@@ -254,7 +254,7 @@ namespace CallaTor.SoftPhone.GUI
 		}//End of ApplicationSettingsPage( CydeLia.AppPref _appPref )
 
 		/*
-		 *  Allocated custom device type to audio_ddb's selected text
+		 *  Selects the custom device type in audio_ddb
 		 */
 		public void	SelCustomedItem()
 		{
@@ -263,11 +263,11 @@ namespace CallaTor.SoftPhone.GUI
 			{
 				if (appPref.getVistaOS())
 				{
-					audio_ddb.SelectedText		= CUSTOM_IF_TEXT_VISTA;
+					audio_ddb.SelectedItem		= CUSTOM_IF_TEXT_VISTA;
 				}
 				else
 				{
-					audio_ddb.SelectedText		= CUSTOM_IF_TEXT_XP;
+					audio_ddb.SelectedItem		= CUSTOM_IF_TEXT_XP;
 				}
 			}
 
