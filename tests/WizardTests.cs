@@ -1,6 +1,7 @@
 /*
  * The configuration wizard: the sheet walks its four pages with Next and Back and disposes them
- * when it closes, a bad e-mail keeps Next disabled, and the microphone page's Record, Stop and Play.
+ * when it closes, a bad e-mail keeps Next disabled, and the speaker and microphone pages follow the
+ * devices' volume and mute and the microphone's Record, Stop and Play on the window thread.
  */
 using System.Linq;
 using System.Windows.Forms;
@@ -18,6 +19,8 @@ namespace Tests
 		{
 			AppPref pref = new AppPref();
 			pref.openPreferences();
+			// A sound card, not Custom, which an earlier test may have saved and which loads no mixer.
+			TestEnv.SaveAudioInterface(pref);
 			WizardSheet wizard = new WizardSheet(new ApplicationSettingsPage(pref), new SpeakerSetupPage(pref), new MicrophoneSetupPage(pref), new CompletePage(pref));
 			wizard.Show();
 			return wizard;
@@ -70,21 +73,39 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheMicrophonePageReturnsToItsIdleButtonsWhenPlaybackEnds()
+		public void TheSetupPagesFollowTheDevicesAndThePlaybackOnTheWindowThread()
 		{
-			using (WizardSheet wizard = ShowWizard())
+			// The check that Windows makes under a debugger: a control touched from another thread throws.
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
 			{
-				Button(wizard, "nextButton").PerformClick();
-				Button(wizard, "nextButton").PerformClick();
-				Button record = TestEnv.Find<Button>(wizard, "recordBtn"), stop = TestEnv.Find<Button>(wizard, "stopBtn"), play = TestEnv.Find<Button>(wizard, "playBtn");
-				record.PerformClick();
-				System.Threading.Thread.Sleep(300);
-				stop.PerformClick();
-				Assert.True(record.Enabled && play.Enabled && !stop.Enabled);
-				play.PerformClick();
-				Assert.True(stop.Enabled && !play.Enabled);
-				Assert.True(TestEnv.PumpUntil(() => record.Enabled && play.Enabled && !stop.Enabled));
-				wizard.Close();
+				using (WizardSheet wizard = ShowWizard())
+				{
+					Button(wizard, "nextButton").PerformClick();
+					SpeakerSetupPage.SetSpeakerVolume(200);
+					SelAudioDeviceInfo.Instance().setSpkMute(1);
+					Assert.True(TestEnv.PumpUntil(() => TestEnv.Find<TrackBar>(wizard, "spkVolAdjustBar").Value == 200 && TestEnv.Find<CheckBox>(wizard, "muteChkBox").Checked));
+					Button(wizard, "nextButton").PerformClick();
+					SelAudioDeviceInfo.Instance().setMicMute(1);
+					CheckBox mute = TestEnv.Find<CheckBox>(wizard, "micMuteChkBox");
+					Assert.True(TestEnv.PumpUntil(() => mute.Checked && mute.Enabled));
+					SelAudioDeviceInfo.Instance().setSpkMute(0);
+					SelAudioDeviceInfo.Instance().setMicMute(0);
+					Button record = TestEnv.Find<Button>(wizard, "recordBtn"), stop = TestEnv.Find<Button>(wizard, "stopBtn"), play = TestEnv.Find<Button>(wizard, "playBtn");
+					record.PerformClick();
+					System.Threading.Thread.Sleep(300);
+					stop.PerformClick();
+					Assert.True(record.Enabled && play.Enabled && !stop.Enabled);
+					play.PerformClick();
+					Assert.True(stop.Enabled && !play.Enabled);
+					Assert.True(TestEnv.PumpUntil(() => record.Enabled && play.Enabled && !stop.Enabled));
+					wizard.Close();
+				}
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+				SpeakerSetupPage.SetSpeakerVolume(127);
 			}
 		}
 	}

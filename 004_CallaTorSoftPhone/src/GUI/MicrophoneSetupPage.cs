@@ -735,14 +735,16 @@ namespace CallaTor.SoftPhone.GUI
 					}
 
 					SpeechLevelProgress();
-					SetMicMuteChkbox();
+					// The box and the buttons belong to the window thread, so their updates are
+					// queued to it.
+					BeginInvoke(new MethodInvoker(SetMicMuteChkbox));
 
 					// Moving to stopPlaying makes ConfigAudioBtns re-enable Record and Play, and
 					// HandleStateAction then stops playback and returns to idle.
 					if(curState == states.playing && IsPlayingFileAsMic() == false) 
 					{
 						curState = states.stopPlaying;
-						ConfigAudioBtns();
+						BeginInvoke(new MethodInvoker(ConfigAudioBtns));
 					}
 					// Sleeps 100 ms, the value of MAX_SPEECH_LEVEL.
 					Thread.Sleep(MAX_SPEECH_LEVEL);

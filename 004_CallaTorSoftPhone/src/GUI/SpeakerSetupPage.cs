@@ -221,8 +221,9 @@ namespace CallaTor.SoftPhone.GUI
                     spkStopThread = true;
                     if (spkThread != null)
                     {
-                        // Joining before base.Dispose means the listener has stopped reading the
-                        // level bar, slider and checkbox before those controls are released.
+                        // Joining before base.Dispose means the listener has stopped queueing
+                        // updates of the level bar, slider and checkbox before those controls are
+                        // released.
                         spkThread.Join();
                         spkThread = null;
                     }
@@ -549,8 +550,9 @@ namespace CallaTor.SoftPhone.GUI
                         OnSpeakerCheck();
                         startSpkCheck = false;
                     }
-                    SpkSpeechLevelProgress();
-                    SetSpkMuteChkbox();
+                    // The controls belong to the window thread, so the updates are queued to it.
+                    BeginInvoke(new MethodInvoker(SpkSpeechLevelProgress));
+                    BeginInvoke(new MethodInvoker(SetSpkMuteChkbox));
                     System.Threading.Thread.Sleep(100);
                 }
 
