@@ -1527,6 +1527,16 @@ namespace CallaTor.SoftPhone.GUI
 			}
 		}
 
+		private void removeLabel(object sender, System.EventArgs e)
+		{
+			Control control = sender as Control;
+			
+			if(control != null) 
+			{
+				this.Controls.Remove(control);
+			}
+		}
+
 		private void setEmptyText(object sender, System.EventArgs e)
 		{
 			Control control = sender as Control;
@@ -1673,9 +1683,18 @@ namespace CallaTor.SoftPhone.GUI
 			{
 				// Once removed, these labels stay off the page even if DisplayInstruction later
 				// makes them visible.
-				this.Controls.Remove(label3);
-				this.Controls.Remove(label4);
-				this.Controls.Remove(label5);			
+				if(this.InvokeRequired) 
+				{
+					this.BeginInvoke(new EventHandler(removeLabel), label3, EventArgs.Empty);
+					this.BeginInvoke(new EventHandler(removeLabel), label4, EventArgs.Empty);
+					this.BeginInvoke(new EventHandler(removeLabel), label5, EventArgs.Empty);
+				}
+				else 
+				{
+					this.Controls.Remove(label3);
+					this.Controls.Remove(label4);
+					this.Controls.Remove(label5);			
+				}
 			
 				if(label6.InvokeRequired) 
 				{
