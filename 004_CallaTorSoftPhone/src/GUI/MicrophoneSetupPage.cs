@@ -193,8 +193,10 @@ namespace CallaTor.SoftPhone.GUI
 			InitializeComponent();
 
 			// An F1 request on each child goes to control_HelpRequested, which opens the topic
-			// named by that control's help keyword.
+			// named by that control's help keyword. Those that InitializeComponent already wired
+			// lose that copy first, so one F1 opens the help once.
 			foreach( Control c in Controls ) {
+				c.HelpRequested -= new HelpEventHandler( this.control_HelpRequested );
 				c.HelpRequested += new HelpEventHandler( this.control_HelpRequested );
             }
 
@@ -733,14 +735,16 @@ namespace CallaTor.SoftPhone.GUI
 					}
 
 					SpeechLevelProgress();
-					SetMicMuteChkbox();
+					// The box and the buttons belong to the window thread, so their updates are
+					// queued to it.
+					BeginInvoke(new MethodInvoker(SetMicMuteChkbox));
 
 					// Moving to stopPlaying makes ConfigAudioBtns re-enable Record and Play, and
 					// HandleStateAction then stops playback and returns to idle.
 					if(curState == states.playing && IsPlayingFileAsMic() == false) 
 					{
 						curState = states.stopPlaying;
-						ConfigAudioBtns();
+						BeginInvoke(new MethodInvoker(ConfigAudioBtns));
 					}
 					// Sleeps 100 ms, the value of MAX_SPEECH_LEVEL.
 					Thread.Sleep(MAX_SPEECH_LEVEL);
@@ -1523,6 +1527,16 @@ namespace CallaTor.SoftPhone.GUI
 			}
 		}
 
+		private void removeLabel(object sender, System.EventArgs e)
+		{
+			Control control = sender as Control;
+			
+			if(control != null) 
+			{
+				this.Controls.Remove(control);
+			}
+		}
+
 		private void setEmptyText(object sender, System.EventArgs e)
 		{
 			Control control = sender as Control;
@@ -1669,9 +1683,18 @@ namespace CallaTor.SoftPhone.GUI
 			{
 				// Once removed, these labels stay off the page even if DisplayInstruction later
 				// makes them visible.
-				this.Controls.Remove(label3);
-				this.Controls.Remove(label4);
-				this.Controls.Remove(label5);			
+				if(this.InvokeRequired) 
+				{
+					this.BeginInvoke(new EventHandler(removeLabel), label3, EventArgs.Empty);
+					this.BeginInvoke(new EventHandler(removeLabel), label4, EventArgs.Empty);
+					this.BeginInvoke(new EventHandler(removeLabel), label5, EventArgs.Empty);
+				}
+				else 
+				{
+					this.Controls.Remove(label3);
+					this.Controls.Remove(label4);
+					this.Controls.Remove(label5);			
+				}
 			
 				if(label6.InvokeRequired) 
 				{

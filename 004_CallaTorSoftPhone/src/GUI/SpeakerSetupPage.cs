@@ -111,9 +111,11 @@ namespace CallaTor.SoftPhone.GUI
 			InitializeComponent();
 
             // Routes F1 on every child control to control_HelpRequested, which opens a topic from
-            // the numeric keyword each control holds.
+            // the numeric keyword each control holds. Those that InitializeComponent already wired
+            // lose that copy first, so one F1 opens the help once.
             foreach (Control c in this.Controls)
             {
+                c.HelpRequested -= new HelpEventHandler(control_HelpRequested);
                 c.HelpRequested += new HelpEventHandler(control_HelpRequested);
             }
             string path = string.Empty;
@@ -219,8 +221,9 @@ namespace CallaTor.SoftPhone.GUI
                     spkStopThread = true;
                     if (spkThread != null)
                     {
-                        // Joining before base.Dispose means the listener has stopped reading the
-                        // level bar, slider and checkbox before those controls are released.
+                        // Joining before base.Dispose means the listener has stopped queueing
+                        // updates of the level bar, slider and checkbox before those controls are
+                        // released.
                         spkThread.Join();
                         spkThread = null;
                     }
@@ -547,8 +550,9 @@ namespace CallaTor.SoftPhone.GUI
                         OnSpeakerCheck();
                         startSpkCheck = false;
                     }
-                    SpkSpeechLevelProgress();
-                    SetSpkMuteChkbox();
+                    // The controls belong to the window thread, so the updates are queued to it.
+                    BeginInvoke(new MethodInvoker(SpkSpeechLevelProgress));
+                    BeginInvoke(new MethodInvoker(SetSpkMuteChkbox));
                     System.Threading.Thread.Sleep(100);
                 }
 
