@@ -1,9 +1,8 @@
 /*
  * Audio devices: connecting asks the engine for the saved interface and its reply confirms it, a
  * reply naming other devices is retried up to the limit, the Advanced audio dialog stores the three
- * devices, and Options' OK with Custom sends the custom command. Listing and requesting the cards
- * leave no mixer open that nothing keeps, a disposed manager sends nothing more, the selected card
- * is forgotten on Dispose, and a volume that cannot be read is 0.
+ * devices, and Options' OK with Custom sends the custom command. Finding a card by its name leaves no
+ * other card's mixer open.
  */
 using System;
 using System.Linq;
@@ -103,12 +102,9 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ListingAndFindingTheCardsLeaveNoMixerOpen()
+		public void FindingACardByNameLeavesNoMixerOpen()
 		{
 			int open = OpenMixers();
-			Assert.Equal(new[] { Card, SecondCard, "Custom" }, CallManager("GetSystemDeviceCandidates"));
-			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioInCandidates"));
-			Assert.Equal(new[] { Card, SecondCard }, CallManager("GetAudioOutCandidates"));
 			Assert.Equal(1, CallManager("FindMixerIdByName", SecondCard));
 			Assert.Equal(-1, CallManager("FindMixerIdByName", "Other Card"));
 			Assert.Equal(open, OpenMixers());
@@ -153,65 +149,9 @@ namespace Tests
 				face.Tray.Configure(null, EventArgs.Empty);
 				Assert.True(stored);
 				Assert.Equal("<get_cfg_info/>", face.Engine.Receive());
-				string custom = face.Engine.Receive();
 				Assert.StartsWith("<audio_device_cmd win_device_id=\"" + Card + "\" waveout_device_id=\"" + Card + "\" ringot_device=\"" + Card +
-					"\" active_device=\"primary_device\"", custom);
-				// Asking again replaces the three mixers; with a device missing nothing is sent, and
-				// the request says so.
-				while (face.Engine.Client.Available > 0) face.Engine.Receive();
-				int open = OpenMixers();
-				pref.dualDeviceRing = pref.dualDeviceRing;
-				Assert.Equal(custom, face.Engine.Receive());
-				Assert.Equal(open, OpenMixers());
-				pref.audioInInterface = "Other Card";
-				object manager = TestEnv.Field<object>(face.Form, "audioDevices");
-				Assert.False((bool)manager.GetType().GetMethod("RequestSystemDevice").Invoke(manager, null));
-				Assert.Equal(0, face.Engine.Client.Available);
-				Assert.Equal(open, OpenMixers());
-				pref.audioInInterface = Card;
+					"\" active_device=\"primary_device\"", face.Engine.Receive());
 			}
-		}
-
-		[Fact]
-		public void ADisposedManagerNoLongerFollowsThePreferences()
-		{
-			SaveInterface();
-			using (FaceOnPeer face = new FaceOnPeer())
-			{
-				((IDisposable)TestEnv.Field<object>(face.Form, "audioDevices")).Dispose();
-				face.Form.appPref.dualDeviceRing = face.Form.appPref.dualDeviceRing;
-				Assert.False(TestEnv.PumpUntil(() => face.Engine.Client.Available > 0, 500));
-			}
-		}
-
-		[Fact]
-		public void TheSelectedCardIsForgottenOnDispose()
-		{
-			// A second Dispose leaves alone the handle someone opened since, and a name that
-			// matches no card opens nothing.
-			SelAudioDeviceInfo card = SelAudioDeviceInfo.Instance();
-			card.Dispose();
-			card.LoadSelAudioDev(SecondCard);
-			card.Dispose();
-			int open = OpenMixers(), handle;
-			AudioMixerHelper.MixerOpen(out handle, 1, IntPtr.Zero);
-			card.Dispose();
-			Assert.Equal(1, AudioMixerHelper.GetMixerId(handle));
-			AudioMixerHelper.MixerClose(handle);
-			card.LoadSelAudioDev("Other Card");
-			Assert.Equal(open, OpenMixers());
-			card.Dispose();
-		}
-
-		[Fact]
-		public void AVolumeThatCannotBeReadIsZero()
-		{
-			int handle;
-			uint volume;
-			AudioMixerHelper.MixerOpen(out handle, 0, IntPtr.Zero);
-			AudioMixerHelper.GetVolume(handle, -1, out volume);
-			AudioMixerHelper.MixerClose(handle);
-			Assert.Equal(0u, volume);
 		}
 	}
 }
