@@ -41,7 +41,7 @@ namespace PlantronicsDevice {
             IConnectionPoint ppcp = null;
             Guid riid = new Guid(new byte[] { 0xd7, 0x1e, 0x1f, 0x8e, 0x52, 0x13, 0x88, 0x49, 0x9f, 0xec, 0x26, 0x7b, 0x3f, 0x29, 250, 0xad });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppcp);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)ppcp;
+            this.m_ConnectionPoint = ppcp;
             // Replacing the list here loses no helpers: Init runs only while m_ConnectionPoint is
             // null, and the remove methods set that field to null only together with the list.
             this.m_aEventSinkHelpers = new ArrayList();
