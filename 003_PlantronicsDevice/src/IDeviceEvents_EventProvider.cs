@@ -69,12 +69,10 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
                     // Advise registers the helper with the COM object and returns the cookie needed to
                     // unregister it. If Advise throws, the helper is never stored and no delegate is
                     // set.
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // The delegate is set only after Advise returns, so an event the component raises
                     // in between reaches a helper with a null field and is dropped.
                     element.m_AudioEnabledChangedDelegate = value;
@@ -138,9 +136,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // Only the ButtonPressed field is filled, so this helper forwards button events
                     // and returns at once from every other callback.
                     element.m_ButtonPressedDelegate = value;
@@ -189,9 +185,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // Only the DeviceAttached field is filled; the helper's other callbacks find null
                     // and do nothing.
                     element.m_DeviceAttachedDelegate = value;
@@ -241,9 +235,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_DeviceDetachedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -288,9 +280,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // FlashPressed handlers receive the duration argument exactly as the component
                     // passes it; the helper does not change it.
                     element.m_FlashPressedDelegate = value;
@@ -340,9 +330,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_MuteChangedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -389,9 +377,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_SmartPressedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -436,9 +422,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // As in the other add_ methods, the cookie is stored before the delegate, so any
                     // helper a remove can find by delegate already carries its cookie.
                     element.m_TalkPressedDelegate = value;
