@@ -504,8 +504,8 @@ namespace PlantronicsDevice {
         /// InvalidCastException if the object does not support that interface. The connection point
         /// is not looked up until the first add.
         /// </summary>
-        public IDeviceEvents_EventProvider(object A_1) {
-            this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)A_1;
+        public IDeviceEvents_EventProvider(object comObject) {
+            this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)comObject;
         }
     }
 }
