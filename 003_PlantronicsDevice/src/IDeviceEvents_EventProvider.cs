@@ -52,8 +52,6 @@ namespace PlantronicsDevice {
         /// methods below do the same for their event and differ only in which delegate field they
         /// set. Adding the same delegate twice creates two helpers and two advises, so it is then
         /// called twice per event.
-        /// </summary>
-        /// <summary>
         /// Unsubscribes one registration of value; the other remove_ methods repeat this logic for
         /// their own delegate field. Nothing happens if no helper list exists or no helper holds an
         /// equal delegate. Only the first match is removed, so a delegate added twice needs two
