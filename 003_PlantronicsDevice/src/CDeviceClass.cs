@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace PlantronicsDevice {
-    [ComSourceInterfaces("PlantronicsDevice.IDeviceEvents\0\0"), TypeLibType((short)2), Guid("5A4D0BA9-741D-4BBA-AAF9-3DBA499C41EB"), ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces("PlantronicsDevice.IDeviceEvents\0\0"), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("5A4D0BA9-741D-4BBA-AAF9-3DBA499C41EB"), ClassInterface(ClassInterfaceType.None)]
     [ComImport]
     public class CDeviceClass : IDevice, CDevice, IDeviceEvents_Event, IDevice1 {
         /// <summary>
