@@ -41,7 +41,7 @@ namespace PlantronicsDevice {
             IConnectionPoint ppcp = null;
             Guid riid = new Guid(new byte[] { 0xd7, 0x1e, 0x1f, 0x8e, 0x52, 0x13, 0x88, 0x49, 0x9f, 0xec, 0x26, 0x7b, 0x3f, 0x29, 250, 0xad });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppcp);
-            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)ppcp;
+            this.m_ConnectionPoint = ppcp;
             // Replacing the list here loses no helpers: Init runs only while m_ConnectionPoint is
             // null, and the remove methods set that field to null only together with the list.
             this.m_aEventSinkHelpers = new ArrayList();
@@ -52,8 +52,6 @@ namespace PlantronicsDevice {
         /// methods below do the same for their event and differ only in which delegate field they
         /// set. Adding the same delegate twice creates two helpers and two advises, so it is then
         /// called twice per event.
-        /// </summary>
-        /// <summary>
         /// Unsubscribes one registration of value; the other remove_ methods repeat this logic for
         /// their own delegate field. Nothing happens if no helper list exists or no helper holds an
         /// equal delegate. Only the first match is removed, so a delegate added twice needs two
@@ -69,12 +67,10 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
                     // Advise registers the helper with the COM object and returns the cookie needed to
                     // unregister it. If Advise throws, the helper is never stored and no delegate is
                     // set.
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // The delegate is set only after Advise returns, so an event the component raises
                     // in between reaches a helper with a null field and is dropped.
                     element.m_AudioEnabledChangedDelegate = value;
@@ -138,9 +134,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // Only the ButtonPressed field is filled, so this helper forwards button events
                     // and returns at once from every other callback.
                     element.m_ButtonPressedDelegate = value;
@@ -189,9 +183,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // Only the DeviceAttached field is filled; the helper's other callbacks find null
                     // and do nothing.
                     element.m_DeviceAttachedDelegate = value;
@@ -241,9 +233,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_DeviceDetachedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -288,9 +278,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // FlashPressed handlers receive the duration argument exactly as the component
                     // passes it; the helper does not change it.
                     element.m_FlashPressedDelegate = value;
@@ -340,9 +328,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_MuteChangedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -389,9 +375,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     element.m_SmartPressedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);
                 } finally {
@@ -436,9 +420,7 @@ namespace PlantronicsDevice {
                         this.Init();
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
-                    int num = 0;
-                    this.m_ConnectionPoint.Advise(element, out num);
-                    element.m_dwCookie = num;
+                    this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
                     // As in the other add_ methods, the cookie is stored before the delegate, so any
                     // helper a remove can find by delegate already carries its cookie.
                     element.m_TalkPressedDelegate = value;
@@ -520,8 +502,8 @@ namespace PlantronicsDevice {
         /// InvalidCastException if the object does not support that interface. The connection point
         /// is not looked up until the first add.
         /// </summary>
-        public IDeviceEvents_EventProvider(object A_1) {
-            this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)A_1;
+        public IDeviceEvents_EventProvider(object comObject) {
+            this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)comObject;
         }
     }
 }
