@@ -116,8 +116,8 @@ namespace CydeLia
 
 		CHelpData IContextHelper.FindByID(int id)
 		{
-			// Mend: the entry whose helpid equals the ID (an XPath number comparison), read as
-			// FindByKey reads it; was CHelpData.Unknown for every ID.
+			// The entry whose helpid equals the ID (an XPath number comparison), read as
+			// FindByKey reads it.
 			XmlElement elem = Xdoc.SelectSingleNode("//*[@" + ID_ATTR + "=" + id + "]") as XmlElement;
 			if ( elem == null ) return CHelpData.Unknown;
 			return (this as IContextHelper).FindByKey(elem.GetAttribute("key"));
