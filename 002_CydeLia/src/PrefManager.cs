@@ -64,9 +64,9 @@ namespace CydeLia
 		static public string GetDirectory()
 		{
 			string pref_name = string.Empty;
-			bool is_allusers = ! IsAllUsersInstall();
+			bool is_peruser = ! IsAllUsersInstall();
 
-			if ( ! is_allusers )
+			if ( ! is_peruser )
 			{
 				/// The following folder is under the \Documents and Settings\All Users\Application Data folder
 				pref_name = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), APPDATA_FOLDER);
