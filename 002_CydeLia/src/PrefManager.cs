@@ -179,7 +179,6 @@ namespace CydeLia
 		string IPrefManager.GetFileName()
 		{
 			string filename = null;
-			IPrefManager prefs = this;
 			filename = GetDirectory();
 			filename = Path.Combine(filename, default_filename);
 			return filename;
