@@ -1222,18 +1222,18 @@ namespace CallaTor.SoftPhone
 
 				// Only source 0 of each destination is asked for. The loop stops as soon as both
 				// kinds have been seen.
-				for (int j = 0; j < (int)mc.cDestinations; j++)
+				for (int j = 0; j < mc.cDestinations; j++)
 				{
 					mixerline.dwDestination = j;
 					mixerline.dwSource = 0;
 
-					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, 0);
+					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
 					// dwType 2 sets got_playback and dwType 1 sets got_capture. Other values leave
 					// both flags unchanged.
-					if (mixerline.dwType == 2)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
 						got_playback = true;
-					if (mixerline.dwType == 1)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
 						got_capture = true;
 					
 					if (got_playback && got_capture)
@@ -1314,16 +1314,16 @@ namespace CallaTor.SoftPhone
 				bool got_wavein = false;
 				bool got_speaker = false;
 
-				for (int j = 0; j < (int)mc.cDestinations; j++)
+				for (int j = 0; j < mc.cDestinations; j++)
 				{
 					mixerline.dwDestination = j;
 					mixerline.dwSource = 0;
 
-					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, 0);
+					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
-					if (mixerline.dwType == 2)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
 						got_speaker = true;
-					if (mixerline.dwType == 1)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
 						got_wavein = true;
 					
 					// Both branches break, so scanning ends on the first dwType 2 destination.
@@ -1390,16 +1390,16 @@ namespace CallaTor.SoftPhone
 				bool got_wavein = false;
 				bool got_speaker = false;
 
-				for (int j = 0; j < (int)mc.cDestinations; j++)
+				for (int j = 0; j < mc.cDestinations; j++)
 				{
 					mixerline.dwDestination = j;
 					mixerline.dwSource = 0;
 
-					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, 0);
+					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
-					if (mixerline.dwType == 2)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
 						got_speaker = true;
-					if (mixerline.dwType == 1)
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
 						got_wavein = true;
 					
                     // Both branches break, so scanning ends on the first dwType 1 destination.
