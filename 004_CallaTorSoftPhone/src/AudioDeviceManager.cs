@@ -1217,8 +1217,8 @@ namespace CallaTor.SoftPhone
 				int tmpHandle = OpenMixerByName(mc.szPname);
 
 				AudioMixerHelper.MIXERLINE mixerline = new AudioMixerHelper.MIXERLINE ();
-				bool got_playback = false;
-				bool got_capture = false;
+				bool got_wavein = false;
+				bool got_waveout = false;
 
 				// Only source 0 of each destination is asked for. The loop stops as soon as both
 				// kinds have been seen.
@@ -1229,14 +1229,14 @@ namespace CallaTor.SoftPhone
 
 					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
-					// dwType 2 sets got_playback and dwType 1 sets got_capture. Other values leave
+					// dwType 2 sets got_wavein and dwType 1 sets got_waveout. Other values leave
 					// both flags unchanged.
 					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
-						got_playback = true;
+						got_wavein = true;
 					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
-						got_capture = true;
+						got_waveout = true;
 					
-					if (got_playback && got_capture)
+					if (got_wavein && got_waveout)
 					{
 						break;
 					}
@@ -1248,7 +1248,7 @@ namespace CallaTor.SoftPhone
 
 				// Only devices that have both kinds of line are kept. Reading pdev.DeviceName here
 				// refreshes the static headset-name cache, and the device is not filtered by it.
-				if (got_playback && got_capture )
+				if (got_wavein && got_waveout )
 				{
 					string hn = plantronicsHeadsetDeviceName;
                     if (pdev != null && pdev.IsAttached)
@@ -1288,8 +1288,8 @@ namespace CallaTor.SoftPhone
 
 		/// <summary>
 		/// Keeps mixers for which a dwType 2 destination was seen. The loop stops at the first
-		/// dwType 2, so got_wavein matters only when a dwType 1 comes earlier. Either way the kept
-		/// condition reduces to got_speaker. Unlike GetSystemDeviceCandidates, no Custom label is
+		/// dwType 2, so got_waveout matters only when a dwType 1 comes earlier. Either way the kept
+		/// condition reduces to got_wavein. Unlike GetSystemDeviceCandidates, no Custom label is
 		/// added.
 		/// </summary>
 		public static string[] GetAudioInCandidates()
@@ -1311,8 +1311,8 @@ namespace CallaTor.SoftPhone
 				int tmpHandle = OpenMixerByName(mc.szPname);
 
 				AudioMixerHelper.MIXERLINE mixerline = new AudioMixerHelper.MIXERLINE ();
+				bool got_waveout = false;
 				bool got_wavein = false;
-				bool got_speaker = false;
 
 				for (int j = 0; j < mc.cDestinations; j++)
 				{
@@ -1322,25 +1322,25 @@ namespace CallaTor.SoftPhone
 					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
 					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
-						got_speaker = true;
-					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
 						got_wavein = true;
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
+						got_waveout = true;
 					
 					// Both branches break, so scanning ends on the first dwType 2 destination.
-					if (got_wavein && got_speaker)
+					if (got_waveout && got_wavein)
 					{
 						break;
 					}
-					else if (got_speaker)
+					else if (got_wavein)
 					{
 						break;
 					}
 				} // end of for loop
 				AudioMixerHelper.MixerClose(tmpHandle);
 				
-				// Equivalent to got_speaker alone, since the second operand of the OR already
+				// Equivalent to got_wavein alone, since the second operand of the OR already
 				// covers the first.
-				if (got_wavein && got_speaker || got_speaker)
+				if (got_waveout && got_wavein || got_wavein)
 				{
 					hn = plantronicsHeadsetDeviceName;
                     if (pdev != null && pdev.IsAttached)
@@ -1387,8 +1387,8 @@ namespace CallaTor.SoftPhone
 				int tmpHandle = OpenMixerByName(mc.szPname);
 
 				AudioMixerHelper.MIXERLINE mixerline = new AudioMixerHelper.MIXERLINE ();
+				bool got_waveout = false;
 				bool got_wavein = false;
-				bool got_speaker = false;
 
 				for (int j = 0; j < mc.cDestinations; j++)
 				{
@@ -1398,24 +1398,24 @@ namespace CallaTor.SoftPhone
 					AudioMixerHelper.GetLineInfo(tmpHandle, ref mixerline, AudioMixerHelper.MIXER_GETLINEINFOF_DESTINATION);
 
 					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEIN)
-						got_speaker = true;
-					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
 						got_wavein = true;
+					if (mixerline.dwType == AudioMixerHelper.MIXERLINE_TARGETTYPE_WAVEOUT)
+						got_waveout = true;
 					
                     // Both branches break, so scanning ends on the first dwType 1 destination.
-                    if (got_speaker && got_wavein)
+                    if (got_wavein && got_waveout)
                     {
                         break;
                     }
-                    else if (got_wavein)
+                    else if (got_waveout)
                     {
                         break;
                     }
                 } // end of for loop
 				AudioMixerHelper.MixerClose(tmpHandle);
-				// Equivalent to got_wavein alone. The headset name cache is refreshed as a side
+				// Equivalent to got_waveout alone. The headset name cache is refreshed as a side
 				// effect, as in the other listing methods.
-				if (got_speaker && got_wavein || got_wavein)
+				if (got_wavein && got_waveout || got_waveout)
 				{
 					hn = plantronicsHeadsetDeviceName;
                     if (pdev != null && pdev.IsAttached)
