@@ -349,7 +349,7 @@ namespace CallaTor.SoftPhone
 		{
 			// request the selected device or auto-select a device
 			bool sentCommand = false;
-			bool calledCustomeAPI = false;
+			bool calledSingleDeviceAPI = false;
 			LogMsg(LogErrEnum.ErrorLogType.DBG, "In RequestSystemDevice().");
 			
 			String dispString;
@@ -379,14 +379,14 @@ namespace CallaTor.SoftPhone
                         useCustomedIF = true;
 					}
 				}
-				// calledCustomeAPI is set only on this single-device path, so the fallback below
+				// calledSingleDeviceAPI is set only on this path, so the fallback below
 				// can run only after a single-device request returned false.
 				if (!useCustomedIF)
 				{
 					dispString = string.Format("In RequestSystemDevice(): calling RequestAudioDevice({0})...", this.appPrefs.systemAudioInterface);
 					LogMsg(LogErrEnum.ErrorLogType.DBG, dispString);
 					sentCommand = RequestAudioDevice(this.appPrefs.systemAudioInterface, false);
-					calledCustomeAPI = true;
+					calledSingleDeviceAPI = true;
 				}
 				else
 				{
@@ -415,7 +415,7 @@ namespace CallaTor.SoftPhone
 			// Fallback after a failed single-device request: the first entry from
 			// GetSystemDeviceCandidates is requested once, unless the list holds only the Custom
 			// label. Its result does not change the value returned.
-			if (calledCustomeAPI && !sentCommand)
+			if (calledSingleDeviceAPI && !sentCommand)
 			{
 				string[] dev = GetSystemDeviceCandidates();
 				if (dev.Length > 1)
