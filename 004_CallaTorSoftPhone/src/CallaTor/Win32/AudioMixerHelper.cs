@@ -354,14 +354,14 @@ namespace CallaTor.Win32
         }
         
         /// <summary>
-        /// Asks for the single control whose type is componentType on line ml. The value goes into
+        /// Asks for the single control whose type is controlType on line ml. The value goes into
         /// dwControl with ONEBYTYPE, so it must be a control type such as
         /// MIXERCONTROL_CONTROLTYPE_MUTE. It returns that control's ID, or -1 on failure. The
         /// request and the decoded MIXERCONTROL are handed back too, so callers can read names or
         /// bounds; on failure mxc stays default. The control buffer is freed before returning, so
         /// the request's pamxctrl no longer points at it.
         /// </summary>
-        public static int FindCtrlInfoByType(int mixerHandle, MIXERLINE ml, int componentType, out MIXERLINECONTROLS mxlc, out MIXERCONTROL mxc)
+        public static int FindCtrlInfoByType(int mixerHandle, MIXERLINE ml, int controlType, out MIXERLINECONTROLS mxlc, out MIXERCONTROL mxc)
         {
             int theControlID = -1;
             mxlc = new MIXERLINECONTROLS();
@@ -373,7 +373,7 @@ namespace CallaTor.Win32
             // The API reads cbStruct to learn the size of the structure it was given.
             mxlc.cbStruct = Marshal.SizeOf(mxlc);
             mxlc.dwLineID = ml.dwLineID; 
-            mxlc.dwControl = componentType;
+            mxlc.dwControl = controlType;
             mxlc.cControls = 1;                                        
             mxlc.cbmxctrl = sizeMixerCtrl;
                     
