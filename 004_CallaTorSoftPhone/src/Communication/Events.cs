@@ -34,8 +34,7 @@ namespace CallaTor.SoftPhone.Communication
 			string clearScreen = cls ? "Clear Screen, " : "";
 			// The prefix, row, column and text are placed by string.Format, so text "Hi" at row 1,
 			// column 5 with cls set gives DisplayEventArgs Clear Screen, [1:5] |Hi|.
-			string toString = "DisplayEventArgs {0}[{1}:{2}] |{3}|";
-			return string.Format(toString, clearScreen, this.Row, this.Col, this.DisplayText);
+			return string.Format("DisplayEventArgs {0}[{1}:{2}] |{3}|", clearScreen, this.Row, this.Col, this.DisplayText);
 		}
 	}
 
