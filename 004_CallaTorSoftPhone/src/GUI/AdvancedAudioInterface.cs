@@ -95,10 +95,10 @@ namespace CallaTor.SoftPhone.GUI
             // Attaches the help handler to each direct child of the form. Controls inside
             // buttonPanel are not direct children and are not reached. Those that
             // InitializeComponent already wired lose that copy first, so one F1 opens the help once.
-            foreach (Control lbl in this.Controls)
+            foreach (Control child in this.Controls)
             {
-                lbl.HelpRequested -= new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
-                lbl.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
+                child.HelpRequested -= new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
+                child.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.control_HelpRequested);
             }
 
             // Set up help file
@@ -185,20 +185,20 @@ namespace CallaTor.SoftPhone.GUI
             // First tries an exact match on the saved name. The loop below then chooses the index,
             // which overrides this assignment.
             audioIn_ddb.SelectedItem = appPref.audioInInterface;
-            int jj = -1;
+            int inSel = -1;
             for (int ii = 0; ii < (int)(aidevList.Length); ii++)
             {
                 // Picks the device whose name is the saved one, so a saved "Speakers (USB)" is
                 // not taken for "Speakers".
                 if (appPref.audioInInterface.Equals(aidevList[ii]))
                 {
-                    jj = ii;
+                    inSel = ii;
                     break;
                 }
             }//end for
             // No device matched the saved name. The list is known to be non-empty at this point,
             // so the first device is selected.
-            if (jj < 0)
+            if (inSel < 0)
             {
                 if (aidevList.Length > 0)
                 {
@@ -207,7 +207,7 @@ namespace CallaTor.SoftPhone.GUI
             }
             else
             {
-                audioIn_ddb.SelectedIndex = jj;
+                audioIn_ddb.SelectedIndex = inSel;
             }
 
 
@@ -254,16 +254,16 @@ namespace CallaTor.SoftPhone.GUI
 
             audioOut_ddb.SelectedItem = appPref.audioOutInterface;
             int kk = 0;
-            int mm = -1;
+            int outSel = -1;
             for (kk = 0; kk < (int)(aodevList.Length); kk++)
             {
                 if (appPref.audioOutInterface.Equals(aodevList[kk]))
                 {
-                    mm = kk;
+                    outSel = kk;
                     break;
                 }
             }//end for
-            if (mm < 0)
+            if (outSel < 0)
             {
                 if (aodevList.Length > 0)
                 {
@@ -272,23 +272,23 @@ namespace CallaTor.SoftPhone.GUI
             }
             else
             {
-                audioOut_ddb.SelectedIndex = mm;
+                audioOut_ddb.SelectedIndex = outSel;
             }
 
             // Ring-out is matched against its own saved name in the same way, and falls back to
             // index 0 when nothing matches.
             ringOut_ddb.SelectedItem = appPref.ringOutInterface;
             int rr = 0;
-            int hh = -1;
+            int ringSel = -1;
             for (rr = 0; rr < (int)(aodevList.Length); rr++)
             {
                 if (appPref.ringOutInterface.Equals(aodevList[rr]))
                 {
-                    hh = rr;
+                    ringSel = rr;
                     break;
                 }
             }//end for
-            if (hh < 0)
+            if (ringSel < 0)
             {
                 if (aodevList.Length > 0)
                 {
@@ -297,7 +297,7 @@ namespace CallaTor.SoftPhone.GUI
             }
             else
             {
-                ringOut_ddb.SelectedIndex = hh;
+                ringOut_ddb.SelectedIndex = ringSel;
             }
 
             // bRet is never changed, so reaching this point always reports 0.
@@ -549,7 +549,7 @@ namespace CallaTor.SoftPhone.GUI
 
         private void save_btn_Click(System.Object sender, System.EventArgs e)
         {
-            string aaurl = null;
+            string errorMsg = null;
             bool isReady = false;
 
             // Because all three boxes are drop-down lists, a selection can only be an item from
@@ -598,13 +598,13 @@ namespace CallaTor.SoftPhone.GUI
                     appPref.ringOutSelID = ringOut_ddb.SelectedIndex;
                 }                
 
-                // A null aaurl is what ResetNextButton receives on success. Cancel passes a
+                // A null errorMsg is what ResetNextButton receives on success. Cancel passes a
                 // message text instead.
                 if (parent != null)
                 {
                     parent.SelCustomedItem();
                     // enable NEXT button
-                    parent.ResetNextButton(aaurl);
+                    parent.ResetNextButton(errorMsg);
                 }
 
                 // OK has no DialogResult set, so the dialog is closed explicitly here.
@@ -619,11 +619,11 @@ namespace CallaTor.SoftPhone.GUI
         /// </summary>
         private void cancel_btn_Click(System.Object sender, System.EventArgs e)
         {
-            string aaurl = "Unspecified customed audio interfaces!"; // AAURL will be set to failed status
+            string errorMsg = "Unspecified customed audio interfaces!"; // the settings page marks the audio interface as failed
             if (parent != null)
             {
                 // enable NEXT button
-                parent.ResetNextButton(aaurl);
+                parent.ResetNextButton(errorMsg);
             }
             Close();
         }// end private void cancel_btn_Click(System.Object sender, System.EventArgs e)
