@@ -181,12 +181,12 @@ namespace CallaTor.SoftPhone.GUI
                 if (aidevList.Length <= 0)
                     return -1;
             }
-            audioIn_ddb.Items.AddRange((object[])aidevList);
+            audioIn_ddb.Items.AddRange(aidevList);
             // First tries an exact match on the saved name. The loop below then chooses the index,
             // which overrides this assignment.
             audioIn_ddb.SelectedItem = appPref.audioInInterface;
             int inSel = -1;
-            for (int ii = 0; ii < (int)(aidevList.Length); ii++)
+            for (int ii = 0; ii < aidevList.Length; ii++)
             {
                 // Picks the device whose name is the saved one, so a saved "Speakers (USB)" is
                 // not taken for "Speakers".
@@ -248,14 +248,14 @@ namespace CallaTor.SoftPhone.GUI
                     return -1;
             }
 
-            audioOut_ddb.Items.AddRange((object[])aodevList);
+            audioOut_ddb.Items.AddRange(aodevList);
             // Ringing uses the same playback devices as the audio output.
-            ringOut_ddb.Items.AddRange((object[])aodevList);
+            ringOut_ddb.Items.AddRange(aodevList);
 
             audioOut_ddb.SelectedItem = appPref.audioOutInterface;
             int kk = 0;
             int outSel = -1;
-            for (kk = 0; kk < (int)(aodevList.Length); kk++)
+            for (kk = 0; kk < aodevList.Length; kk++)
             {
                 if (appPref.audioOutInterface.Equals(aodevList[kk]))
                 {
@@ -280,7 +280,7 @@ namespace CallaTor.SoftPhone.GUI
             ringOut_ddb.SelectedItem = appPref.ringOutInterface;
             int rr = 0;
             int ringSel = -1;
-            for (rr = 0; rr < (int)(aodevList.Length); rr++)
+            for (rr = 0; rr < aodevList.Length; rr++)
             {
                 if (appPref.ringOutInterface.Equals(aodevList[rr]))
                 {
@@ -313,7 +313,7 @@ namespace CallaTor.SoftPhone.GUI
         private void AdvancedAudioInterface_SetActive(object sender, System.ComponentModel.CancelEventArgs e)
         {
             LogMsg(LogErrEnum.ErrorLogType.DBG, "AdvancedAudioInterface.cs: AdvancedAudioInterface_SetActive");
-            int ret = LoadAudioDevices();
+            LoadAudioDevices();
 
         }// end private void AdvancedAudioInterface_SetActive(object sender, System.ComponentModel.CancelEventArgs e)
 
