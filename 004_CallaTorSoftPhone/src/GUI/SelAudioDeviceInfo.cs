@@ -286,7 +286,7 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
                             // The mute state is read only when a mute control was found; otherwise
                             // m_spkMute keeps its earlier value.
                             if (-1 != m_volCtrlIdx)
@@ -333,7 +333,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
+                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
                                     if (-1 != m_woCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_woCtrlIdx, out m_woMute);
@@ -355,7 +355,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
+                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
                                     if (-1 != m_micCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_micCtrlIdx, out m_micMute);
@@ -427,7 +427,7 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
                             if (-1 != m_volCtrlIdx)
                             {
                                 // Get the current Control status
@@ -461,7 +461,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
+                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
                                     if (-1 != m_woCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_woCtrlIdx, out m_woMute);
@@ -481,7 +481,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
+                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
                                     if (-1 != m_micCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_micCtrlIdx, out m_micMute);
@@ -602,8 +602,7 @@ namespace CallaTor.SoftPhone.GUI
         public String getSpkCtrlType()
         {
             // A fixed label, since every line here is searched only for a mute control.
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getSpkCtrlFlags()
@@ -666,8 +665,7 @@ namespace CallaTor.SoftPhone.GUI
 
         public String getWOCtrlType()
         {
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getWOCtrlFlags()
@@ -748,8 +746,7 @@ namespace CallaTor.SoftPhone.GUI
 
         public String getWICtrlType()
         {
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getWICtrlFlags()
