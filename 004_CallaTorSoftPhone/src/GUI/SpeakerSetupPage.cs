@@ -575,16 +575,16 @@ namespace CallaTor.SoftPhone.GUI
 
 		private void SpkSpeechLevelProgress()
 		{
-			int ck;
+			int outputLevel;
             int vol;
 
             try
             {
                 // Negative readings are treated as silence. The level is multiplied by 15 to fill
                 // the 0–100 bar, so a level of 5 shows as 75.
-                ck = GetOutputLevel();
-                if (ck < 0) ck = 0;
-                spkProgressBar.SetPos(ck*15);
+                outputLevel = GetOutputLevel();
+                if (outputLevel < 0) outputLevel = 0;
+                spkProgressBar.SetPos(outputLevel*15);
 
                 if (appPref != null && appPref.getVistaOS())
                 {
@@ -849,7 +849,7 @@ namespace CallaTor.SoftPhone.GUI
                 }
                 else
                 {
-                    System.Drawing.Font fontName;
+                    System.Drawing.Font font;
                     FontStyle Style;
 
                     // Slider range 0..255. At 10 or below, a low-volume warning is shown in
@@ -859,15 +859,15 @@ namespace CallaTor.SoftPhone.GUI
                     // stay hidden from above.
                     if (spkVolAdjustBar.Value <= 10)
                     {
-                        fontName = label3.Font;
+                        font = label3.Font;
                         Style = FontStyle.Regular;
 
-                        label3.Font = new System.Drawing.Font(fontName.FontFamily, fontName.Size, Style);
+                        label3.Font = new System.Drawing.Font(font.FontFamily, font.Size, Style);
                         label3.TextAlign = System.Drawing.ContentAlignment.TopCenter;
                         label4.TextAlign = System.Drawing.ContentAlignment.TopCenter;
                         label3.Text = "Warning: Your volume slider is too far to the left. ";
-                        label4.Font = new System.Drawing.Font(fontName.FontFamily, fontName.Size, Style);
-                        label5.Font = new System.Drawing.Font(fontName.FontFamily, fontName.Size, Style);
+                        label4.Font = new System.Drawing.Font(font.FontFamily, font.Size, Style);
+                        label5.Font = new System.Drawing.Font(font.FontFamily, font.Size, Style);
                         label4.Text = "Move it to the right to increase the volume.";
                         label5.Text = "";
                         label3.Visible = true;
@@ -876,10 +876,10 @@ namespace CallaTor.SoftPhone.GUI
                     }
                     else if (spkVolAdjustBar.Value > 150)
                     {
-                        fontName = label3.Font;
+                        font = label3.Font;
                         Style = FontStyle.Bold;
 
-                        label3.Font = new System.Drawing.Font(fontName.FontFamily, fontName.Size, Style);
+                        label3.Font = new System.Drawing.Font(font.FontFamily, font.Size, Style);
                         label3.Image = null;
                         label3.TextAlign = System.Drawing.ContentAlignment.TopLeft;
                         label4.TextAlign = System.Drawing.ContentAlignment.TopLeft;
