@@ -642,9 +642,8 @@ namespace CallaTor.SoftPhone.GUI
 		/// </summary>
 		private int convert2MICAdjustBarVolume(float scalarVol)
 		{
-			float f = (float) (255f * scalarVol) ;
-			Int32 dValue = (Int32)f ;	
-			return dValue;
+			float f = 255f * scalarVol;
+			return (Int32)f;
 		}
 
 		/// <summary>
@@ -1365,8 +1364,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// </summary>
 		private float convert2DevVolume(int value) 
 		{
-			float v = value * 1000/255;
-			return v;
+			return value * 1000/255;
 		}
 
 		//Set tool tips for buttons

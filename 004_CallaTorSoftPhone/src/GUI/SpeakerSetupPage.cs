@@ -251,12 +251,10 @@ namespace CallaTor.SoftPhone.GUI
 		private int convert2SpkAdjustBarVolume(float scalarVol)
 		{
 			float vol;
-			int intVol;
 
 			vol = 255f * scalarVol;
-			intVol = (int)vol;
 
-			return(intVol);
+			return (int)vol;
 		}
 
 		private void stopSpkThread(object sender, System.EventArgs e)
@@ -927,10 +925,7 @@ namespace CallaTor.SoftPhone.GUI
 
 		private float convert2DevVolume(int value)
 		{
-			float newVal;
-
-			newVal = (float)((int)(value*1000/255.00));
-			return(newVal);
+			return (float)((int)(value*1000/255.00));
 		}
 #endregion TrackBar Helpers
 
