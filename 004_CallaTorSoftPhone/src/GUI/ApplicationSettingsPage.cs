@@ -683,8 +683,7 @@ namespace CallaTor.SoftPhone.GUI
 						bCanClose = false;
 						// Keeps the wizard open and marks audio_ddb invalid, which disables Next.
 						SetCloseFlag(false);
-						string errMsg = AUDIO_INTERFACE;
-						updateInvalidHash(audio_ddb, errMsg);
+						updateInvalidHash(audio_ddb, AUDIO_INTERFACE);
 					}
 
 					if ( bCanClose == true )

@@ -77,8 +77,7 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationWizard
 		/// </summary>
 		protected WizardSheet GetWizard()
 		{
-			WizardSheet sheet = (WizardSheet)this.ParentForm;
-			return sheet;
+			return (WizardSheet)this.ParentForm;
 		}
 
 		protected void WizardNextButtonEnabled(bool enabled)
