@@ -271,7 +271,7 @@ namespace CallaTor.SoftPhone.GUI
             if (null != appPref &&
                 appPref.getVistaOS())
             {
-                String[] rpcsList = null;
+                String[] playoutList = null;
 
                 LogMsg(LogErrEnum.ErrorLogType.DBG, "OptionsAdvancedAudioInterface.cs: calling VE APIs to get playout devices()...");
                 int num_channels_out = 0;
@@ -280,7 +280,7 @@ namespace CallaTor.SoftPhone.GUI
                 num_channels_out = GetNumDevsPlayout();
                 if (0 < num_channels_out)
                 {
-                    rpcsList = new string[num_channels_out];
+                    playoutList = new string[num_channels_out];
                     for (int j = 0; j < num_channels_out; j++)
                     {
                         StringBuilder devName = new StringBuilder(256);
@@ -288,7 +288,7 @@ namespace CallaTor.SoftPhone.GUI
                         strLog = string.Format("OptionsAdvancedAudioInterface.cs: playout device[{0}]: {1}", j, devName.ToString());
                         LogMsg(LogErrEnum.ErrorLogType.DBG, strLog);
 
-                        rpcsList[j] = devName.ToString();
+                        playoutList[j] = devName.ToString();
                     }
                 }
                 else
@@ -296,7 +296,7 @@ namespace CallaTor.SoftPhone.GUI
                     return -1; // FAIL
                 }
 
-                aodevList = rpcsList;
+                aodevList = playoutList;
             }
             else
             {
