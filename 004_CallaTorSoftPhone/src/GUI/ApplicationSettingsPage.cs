@@ -184,21 +184,21 @@ namespace CallaTor.SoftPhone.GUI
 						// the search below chooses the item.
 						audio_ddb.SelectedItem = appPref.systemAudioInterface;
 						int num = 0;
-						int pcsIdx = -1;
+						int savedIdx = -1;
 
 						// Linear search for the saved name; for items {"A","B","Custom"} and saved
-						// "B", pcsIdx becomes 1, and it stays -1 when there is no match.
+						// "B", savedIdx becomes 1, and it stays -1 when there is no match.
 						for (num	= 0; num < m_devList.Length; num++)
 						{
 							if ( appPref.systemAudioInterface.Equals(m_devList[num]) )
 							{
-								pcsIdx	= num;
+								savedIdx	= num;
 								break;
 							}
 						}
 
 						// If there is no saved sound device, or saved one is not valid, set the first one in drop-down list.
-						if (pcsIdx < 0)
+						if (savedIdx < 0)
 						{
 							// With no usable saved device, the first entry is selected and the two
 							// hint lines are shown.
@@ -214,7 +214,7 @@ namespace CallaTor.SoftPhone.GUI
 						}
 						else
 						{
-							audio_ddb.SelectedIndex	= pcsIdx;
+							audio_ddb.SelectedIndex	= savedIdx;
 						}
 
 						// If device value is "Custom" or "Vista Audio Devices" we make adnaced buton enable.
