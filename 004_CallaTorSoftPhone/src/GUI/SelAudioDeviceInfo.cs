@@ -76,7 +76,7 @@ namespace CallaTor.SoftPhone.GUI
         /// Value from FindCtrlInfoByType for the speaker mute control, passed to GetMuteState and
         /// SetMuteState; the code treats -1 as no control found.
         /// </summary>
-        private int m_volCtrlIdx = -1;
+        private int m_spkCtrlIdx = -1;
         private AudioMixerHelper.MIXERLINECONTROLS m_spkMuteCtrlMxlc;
         private AudioMixerHelper.MIXERCONTROL m_spkMuteCtrlParamInfo;
 
@@ -286,13 +286,13 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            m_spkCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
                             // The mute state is read only when a mute control was found; otherwise
                             // m_spkMute keeps its earlier value.
-                            if (-1 != m_volCtrlIdx)
+                            if (-1 != m_spkCtrlIdx)
                             {
                                 // Get the current Control status
-                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_volCtrlIdx, out m_spkMute);
+                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_spkCtrlIdx, out m_spkMute);
                             }
 
                             //
@@ -427,11 +427,11 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
-                            if (-1 != m_volCtrlIdx)
+                            m_spkCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            if (-1 != m_spkCtrlIdx)
                             {
                                 // Get the current Control status
-                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_volCtrlIdx, out m_spkMute);
+                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_spkCtrlIdx, out m_spkMute);
                             }
 
                             //
@@ -516,7 +516,7 @@ namespace CallaTor.SoftPhone.GUI
             m_mixerIdx = -1;
             m_spkLineIdx = -1;
             m_woSrcLineIdx = -1;
-            m_volCtrlIdx = -1;
+            m_spkCtrlIdx = -1;
             m_woCtrlIdx = -1;
             m_micCtrlIdx = -1;
 
@@ -617,7 +617,7 @@ namespace CallaTor.SoftPhone.GUI
             // does, because no result is checked.
             m_spkMute = val;
 
-            AudioMixerHelper.SetMuteState(m_mixerHandle, m_volCtrlIdx, val);
+            AudioMixerHelper.SetMuteState(m_mixerHandle, m_spkCtrlIdx, val);
         }
 
         public int getSpkMute()
@@ -625,7 +625,7 @@ namespace CallaTor.SoftPhone.GUI
             //
             // Get up-to-date status
             //
-            AudioMixerHelper.GetMuteState( m_mixerHandle, m_volCtrlIdx, out m_spkMute );
+            AudioMixerHelper.GetMuteState( m_mixerHandle, m_spkCtrlIdx, out m_spkMute );
 
             // The hardware value has just been written into m_spkMute, so this call also refreshes
             // what getSpkCtrlFlags returns later.
