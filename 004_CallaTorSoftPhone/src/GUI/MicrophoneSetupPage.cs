@@ -135,7 +135,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
 		/// <summary>
-		/// Kept as a field so DisplayCompleteMsg and setFontStyleText can reload label7's image,
+		/// Kept as a field so DisplayCompleteMsg and setLabelText can reload label7's image,
 		/// which the constructor clears.
 		/// </summary>
 		private System.Resources.ResourceManager resources;
@@ -1550,7 +1550,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// DisplayCompleteMsg write inline; for label7 it also reloads the success image. It leaves
 		/// the font as is, so the regular style is applied only by the inline branches.
 		/// </summary>
-		private void setFontStyleText(object sender, System.EventArgs e)
+		private void setLabelText(object sender, System.EventArgs e)
 		{
 			Control control = sender as Control;
 			
@@ -1601,7 +1601,7 @@ namespace CallaTor.SoftPhone.GUI
 			
 				if(label3.InvokeRequired) 
 				{
-					label3.BeginInvoke(new EventHandler(setFontStyleText));
+					label3.BeginInvoke(new EventHandler(setLabelText));
 				}
 				else 
 				{
@@ -1611,7 +1611,7 @@ namespace CallaTor.SoftPhone.GUI
 
 				if(label4.InvokeRequired) 
 				{
-					label4.BeginInvoke(new EventHandler(setFontStyleText));
+					label4.BeginInvoke(new EventHandler(setLabelText));
 				}
 				else 
 				{
@@ -1621,7 +1621,7 @@ namespace CallaTor.SoftPhone.GUI
 
 				if(label5.InvokeRequired) 
 				{
-					label5.BeginInvoke(new EventHandler(setFontStyleText));
+					label5.BeginInvoke(new EventHandler(setLabelText));
 				}
 				else 
 				{				
@@ -1631,7 +1631,7 @@ namespace CallaTor.SoftPhone.GUI
 
 				if(label6.InvokeRequired) 
 				{
-					label6.BeginInvoke(new EventHandler(setFontStyleText));
+					label6.BeginInvoke(new EventHandler(setLabelText));
 				}
 				else 
 				{
@@ -1716,7 +1716,7 @@ namespace CallaTor.SoftPhone.GUI
 
 				if(label7.InvokeRequired) 
 				{				
-					label7.BeginInvoke(new EventHandler(setFontStyleText));
+					label7.BeginInvoke(new EventHandler(setLabelText));
 					label7.BeginInvoke(new EventHandler(enableLabel));
 				}
 				else 
