@@ -76,7 +76,7 @@ namespace CallaTor.SoftPhone.GUI
         /// Value from FindCtrlInfoByType for the speaker mute control, passed to GetMuteState and
         /// SetMuteState; the code treats -1 as no control found.
         /// </summary>
-        private int m_volCtrlIdx = -1;
+        private int m_spkCtrlIdx = -1;
         private AudioMixerHelper.MIXERLINECONTROLS m_spkMuteCtrlMxlc;
         private AudioMixerHelper.MIXERCONTROL m_spkMuteCtrlParamInfo;
 
@@ -286,13 +286,13 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            m_spkCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
                             // The mute state is read only when a mute control was found; otherwise
                             // m_spkMute keeps its earlier value.
-                            if (-1 != m_volCtrlIdx)
+                            if (-1 != m_spkCtrlIdx)
                             {
                                 // Get the current Control status
-                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_volCtrlIdx, out m_spkMute);
+                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_spkCtrlIdx, out m_spkMute);
                             }
 
                             //
@@ -333,7 +333,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
+                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
                                     if (-1 != m_woCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_woCtrlIdx, out m_woMute);
@@ -355,7 +355,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int) AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
+                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
                                     if (-1 != m_micCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_micCtrlIdx, out m_micMute);
@@ -427,11 +427,11 @@ namespace CallaTor.SoftPhone.GUI
                             //
                             // Get Volume/Mute control
                             //
-                            m_volCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
-                            if (-1 != m_volCtrlIdx)
+                            m_spkCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, m_destSpkMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_spkMuteCtrlMxlc, out m_spkMuteCtrlParamInfo);
+                            if (-1 != m_spkCtrlIdx)
                             {
                                 // Get the current Control status
-                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_volCtrlIdx, out m_spkMute);
+                                AudioMixerHelper.GetMuteState(m_mixerHandle, m_spkCtrlIdx, out m_spkMute);
                             }
 
                             //
@@ -461,7 +461,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
+                                    m_woCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_woMuteCtrlMxlc, out m_woMuteCtrlParamInfo);
                                     if (-1 != m_woCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_woCtrlIdx, out m_woMute);
@@ -481,7 +481,7 @@ namespace CallaTor.SoftPhone.GUI
                                     //
                                     // Get Volume/Mute control
                                     //
-                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, (int)AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
+                                    m_micCtrlIdx = AudioMixerHelper.FindCtrlInfoByType(m_mixerHandle, sourceMixerLine, AudioMixerHelper.MIXERCONTROL_CONTROLTYPE_MUTE, out m_micMuteCtrlMxlc, out m_micMuteCtrlParamInfo);
                                     if (-1 != m_micCtrlIdx)
                                     {
                                         AudioMixerHelper.GetMuteState(m_mixerHandle, m_micCtrlIdx, out m_micMute);
@@ -516,7 +516,7 @@ namespace CallaTor.SoftPhone.GUI
             m_mixerIdx = -1;
             m_spkLineIdx = -1;
             m_woSrcLineIdx = -1;
-            m_volCtrlIdx = -1;
+            m_spkCtrlIdx = -1;
             m_woCtrlIdx = -1;
             m_micCtrlIdx = -1;
 
@@ -602,8 +602,7 @@ namespace CallaTor.SoftPhone.GUI
         public String getSpkCtrlType()
         {
             // A fixed label, since every line here is searched only for a mute control.
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getSpkCtrlFlags()
@@ -618,7 +617,7 @@ namespace CallaTor.SoftPhone.GUI
             // does, because no result is checked.
             m_spkMute = val;
 
-            AudioMixerHelper.SetMuteState(m_mixerHandle, m_volCtrlIdx, val);
+            AudioMixerHelper.SetMuteState(m_mixerHandle, m_spkCtrlIdx, val);
         }
 
         public int getSpkMute()
@@ -626,7 +625,7 @@ namespace CallaTor.SoftPhone.GUI
             //
             // Get up-to-date status
             //
-            AudioMixerHelper.GetMuteState( m_mixerHandle, m_volCtrlIdx, out m_spkMute );
+            AudioMixerHelper.GetMuteState( m_mixerHandle, m_spkCtrlIdx, out m_spkMute );
 
             // The hardware value has just been written into m_spkMute, so this call also refreshes
             // what getSpkCtrlFlags returns later.
@@ -666,8 +665,7 @@ namespace CallaTor.SoftPhone.GUI
 
         public String getWOCtrlType()
         {
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getWOCtrlFlags()
@@ -748,8 +746,7 @@ namespace CallaTor.SoftPhone.GUI
 
         public String getWICtrlType()
         {
-            String value = "MIXERCONTROL_CONTROLTYPE_MUTE";
-            return value;
+            return "MIXERCONTROL_CONTROLTYPE_MUTE";
         }
 
         public Int32 getWICtrlFlags()
