@@ -8,7 +8,7 @@ internal partial class Module1 {
 	internal static unsafe cpcom.MediaManager* mediaManager;
 	/// <summary>The core's database manager, which the address, port and password setters write into.</summary>
 	internal static unsafe cpcom.DBManager* abk;
-	/// <summary>The media manager whose name GetMediaName gives.</summary>
+	/// <summary>The media manager whose name GetRxRtcpHostName gives.</summary>
 	internal static unsafe cpcom.MediaManager* abi;
 
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bqw", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]

@@ -42,36 +42,36 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SetMicrophoneMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe bool EnableHidInput(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?EnableVqe@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SetSpeakerMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe bool EnableVqe(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SendUdpData@MediaManager@cpcom@@QAEHIPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecParameters(cpcom.MediaManager* p0, int p1, int p2, int p3);
+    public static extern unsafe int SendUdpData(cpcom.MediaManager* p0, int p1, int p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetMmTicTime@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecPriority(cpcom.MediaManager* p0, int p1, int p2);
+    public static extern unsafe int SetMmTicTime(cpcom.MediaManager* p0, int p1, int p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetVoiceQuality@MediaManager@cpcom@@QAEHIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecName(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
+    public static extern unsafe int SetVoiceQuality(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetAcceptedTelephoneEvent@MediaManager@cpcom@@QAEHHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecValue(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
+    public static extern unsafe int SetAcceptedTelephoneEvent(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetBroadcastMode@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetCodecCount(cpcom.MediaManager* p0);
+    public static extern unsafe int SetBroadcastMode(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetCodecIndex(cpcom.MediaManager* p0);
+    public static extern unsafe int StartPlayout(cpcom.MediaManager* p0);
     /// <summary>
     /// Returns the calling thread's numeric id, which, unlike a thread handle, never needs closing.
     /// </summary>
@@ -278,7 +278,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaManagerReady(cpcom.MediaManager* p0);
+    public static extern unsafe bool IsMediaRunning(cpcom.MediaManager* p0);
     /// <summary>
     /// Puts the COM object behind p0 into its running state. A negative result signals failure,
     /// following the HRESULT sign rule.
@@ -386,19 +386,19 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IMediaListener* AddMediaListenerRef(IMediaListener* p0);
+    public static extern unsafe IMediaListener* AddMediaListener(IMediaListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseMediaListener(IMediaListener* p0);
+    public static extern unsafe void RemoveMediaListener(IMediaListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IToneListener* AddToneListenerRef(IToneListener* p0);
+    public static extern unsafe IToneListener* AddToneListener(IToneListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseToneListener(IToneListener* p0);
+    public static extern unsafe void RemoveToneListener(IToneListener* p0);
     /// <summary>
     /// Imports the entry bzh from the library bzh as a cdecl function with no arguments that
     /// returns an ITPcore pointer.
@@ -426,7 +426,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartVoiceAndRtpStacks@MediaManager@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetMediaEnabled(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe void RestartVoiceAndRtpStacks(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -442,7 +442,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StopPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void DestroyDatabase(cpcom.DBManager* p0);
+    public static extern unsafe void StopPlayout(cpcom.DBManager* p0);
     /// <summary>
     /// Must run once on a critical section before any EnterCriticalSection or LeaveCriticalSection
     /// is applied to it.
@@ -564,41 +564,41 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDnsIp1@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe uint GetMediaFlags(cpcom.MediaManager* p0);
+    public static extern unsafe uint GetDnsIp1(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRtpPort@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaPort(cpcom.MediaManager* p0);
+    public static extern unsafe ushort GetRtpPort(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioPort@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaState(cpcom.MediaManager* p0);
+    public static extern unsafe int GetDtmfAudioPort(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioCodec@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaLevel(cpcom.MediaManager* p0);
+    public static extern unsafe int GetDtmfAudioCodec(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetBroadcastMode@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaCount(cpcom.MediaManager* p0);
+    public static extern unsafe int GetBroadcastMode(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpHostName@MediaManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe sbyte* GetMediaName(cpcom.MediaManager* p0);
+    public static extern unsafe sbyte* GetRxRtcpHostName(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpSendDscp@MediaManager@cpcom@@QAEEXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe byte GetMediaStatus(cpcom.MediaManager* p0);
+    public static extern unsafe byte GetRxRtcpSendDscp(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetAutoNatDetect@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaActive(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetAutoNatDetect(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableHidInput@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaMuted(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetEnableHidInput(cpcom.MediaManager* p0);
     /// <summary>
     /// Binds the static MediaManager::Version, a cdecl call that takes no object. It returns a
     /// pointer to null-terminated text, which CopyVersionText copies out.
@@ -610,25 +610,25 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetPayloadType@MediaManager@cpcom@@QAEHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int ReadMediaData(cpcom.MediaManager* p0, sbyte* p1, int p2);
+    public static extern unsafe int GetPayloadType(cpcom.MediaManager* p0, sbyte* p1, int p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetNatMedia@MediaManager@cpcom@@QAE_NPAGPAI2222@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool QueryMediaInfo(cpcom.MediaManager* p0, ushort* p1, uint* p2, uint* p3, uint* p4);
+    public static extern unsafe bool GetNatMedia(cpcom.MediaManager* p0, ushort* p1, uint* p2, uint* p3, uint* p4);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetMmTicTime@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaChannelCount(cpcom.MediaManager* p0);
+    public static extern unsafe int GetMmTicTime(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableMmTic@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaReady(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetEnableMmTic(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCodingDelay@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe uint GetMediaTimestamp(cpcom.MediaManager* p0);
+    public static extern unsafe uint GetCodingDelay(cpcom.MediaManager* p0);
     /// <summary>
     /// Converts a 32-bit value from host to network byte order. On little-endian x86 this reverses
     /// the bytes, so 0x0A000001 becomes 0x0100000A.
@@ -640,11 +640,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartServer@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaSequence(cpcom.MediaManager* p0);
+    public static extern unsafe ushort StartServer(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTxRtcpReceiveDscp@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaChecksum(cpcom.MediaManager* p0);
+    public static extern unsafe ushort GetTxRtcpReceiveDscp(cpcom.MediaManager* p0);
     /// <summary>
     /// Binds ConnManager::GetPrimaryDestIp. It returns a pointer to text that GetConnectionAddress
     /// copies into a caller buffer.
@@ -1344,7 +1344,7 @@ internal partial class Module1 {
         bqw((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Copies the text GetMediaName returns for abi into description, then cuts it off at the first
+    /// Copies the text GetRxRtcpHostName returns for abi into description, then cuts it off at the first
     /// character isprint rejects, so control bytes never reach the caller. When abi is null it
     /// returns false and leaves description untouched; otherwise it returns true.
     /// </summary>
@@ -1355,7 +1355,7 @@ internal partial class Module1 {
         }
         // The copy has no length limit and includes the terminator, so description must hold the
         // whole text plus one byte.
-        sbyte* source = GetMediaName(abi);
+        sbyte* source = GetRxRtcpHostName(abi);
         sbyte* target = description;
         sbyte current;
         do {

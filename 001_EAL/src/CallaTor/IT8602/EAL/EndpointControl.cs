@@ -22,7 +22,7 @@ namespace CallaTor.IT8602.EAL
             // With no media manager yet, both audio calls do nothing rather than fail.
             if (Module1.mediaManager != null)
             {
-                Module1.SetMediaEnabled(Module1.mediaManager, true);
+                Module1.RestartVoiceAndRtpStacks(Module1.mediaManager, true);
             }
         }
 
@@ -30,7 +30,7 @@ namespace CallaTor.IT8602.EAL
         {
             if (Module1.mediaManager != null)
             {
-                Module1.SetMediaEnabled(Module1.mediaManager, false);
+                Module1.RestartVoiceAndRtpStacks(Module1.mediaManager, false);
             }
         }
 
