@@ -122,12 +122,12 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ClearLog@DBManager@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void CloseDatabase(cpcom.DBManager* p0);
+    public static extern unsafe void ClearLog(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsDatabaseOpen(cpcom.DBManager* p0);
+    public static extern unsafe bool ConnectDB(cpcom.DBManager* p0);
     /// <summary>
     /// Binds the C runtime atoi. It skips leading whitespace, reads an optional sign and decimal
     /// digits, and stops at the first other character. "12ab" gives 12, and text with no leading
@@ -148,16 +148,16 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddVariableToSet@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseName(cpcom.DBManager* p0, sbyte* p1);
+    public static extern unsafe void AddVariableToSet(cpcom.DBManager* p0, sbyte* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogErrToDB@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabasePath(cpcom.DBManager* p0, sbyte* p1);
+    public static extern unsafe void AddLogErrToDB(cpcom.DBManager* p0, sbyte* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogStringToDB@DBManager@cpcom@@QAE_NPBDW4EStringPos@1@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool ReadDatabaseRecord(cpcom.DBManager* p0, byte* p1);
+    public static extern unsafe bool AddLogStringToDB(cpcom.DBManager* p0, byte* p1);
     /// <summary>
     /// Binds the static ConnManager::Get accessor, which takes no object and returns a ConnManager
     /// pointer. GetConnectionAddress calls it on every use instead of keeping the pointer.
@@ -165,7 +165,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Get@ConnManager@cpcom@@SAPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe cpcom.ConnManager* CreateConnManager();
+    public static extern unsafe cpcom.ConnManager* GetConnManager();
     /// <summary>
     /// Binds ConnManager::GetClientPort on the object p0, returning a 16-bit value.
     /// </summary>
@@ -176,15 +176,15 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioPort@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabasePort(cpcom.DBManager* p0, ushort p1);
+    public static extern unsafe void SetCurrentAudioPort(cpcom.DBManager* p0, ushort p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioPort@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetDatabasePort(cpcom.DBManager* p0);
+    public static extern unsafe ushort GetCurrentAudioPort(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioCodec@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseBackupPort(cpcom.DBManager* p0, ushort p1);
+    public static extern unsafe void SetCurrentAudioCodec(cpcom.DBManager* p0, ushort p1);
     /// <summary>
     /// Binds atol, whose result is int-sized on Windows just like atoi's. SetPrimaryPort and
     /// SetSecondaryPort parse port text with it, so the same stop-at-first-non-digit rule applies.
@@ -196,16 +196,16 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioCodec@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetDatabaseBackupPort(cpcom.DBManager* p0);
+    public static extern unsafe ushort GetCurrentAudioCodec(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetTelephoneEventPayload@DBManager@cpcom@@QAEXHPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseAddress(cpcom.DBManager* p0, int p1, sbyte* p2);
+    public static extern unsafe void SetTelephoneEventPayload(cpcom.DBManager* p0, int p1, sbyte* p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTelephoneEventPayload@DBManager@cpcom@@QAE_NHPADK@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SendDatabaseRequest(cpcom.DBManager* p0, int p1, sbyte* p2, uint p3);
+    public static extern unsafe bool GetTelephoneEventPayload(cpcom.DBManager* p0, int p1, sbyte* p2, uint p3);
     /// <summary>
     /// Binds the exported _ITPcore_GetControllerObject function. It returns an ITPcore pointer of
     /// the kind the this-call imports taking cpcom.ITPcore* operate on.
@@ -483,7 +483,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsDatabaseConnected(cpcom.DBManager* p0);
+    public static extern unsafe bool ConnectDatabase(cpcom.DBManager* p0);
     /// <summary>
     /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in abk, which the
     /// address, port and password setters below write into.
@@ -1030,7 +1030,7 @@ internal partial class Module1 {
         return helpData;
     }
     /// <summary>
-    /// Hands the primary server address to SetDatabaseAddress on abk with index 0. The text is
+    /// Hands the primary server address to SetTelephoneEventPayload on abk with index 0. The text is
     /// passed through unparsed. The result is false, with nothing stored, only when abk is null,
     /// and true otherwise.
     /// </summary>
@@ -1041,23 +1041,23 @@ internal partial class Module1 {
         if (abk == null) {
             return false;
         }
-        SetDatabaseAddress(abk, 0, ipAddr);
+        SetTelephoneEventPayload(abk, 0, ipAddr);
         return true;
     }
     /// <summary>
     /// Same as SetPrimaryIpAddress except that the address goes to index 1, the secondary slot, of
-    /// SetDatabaseAddress.
+    /// SetTelephoneEventPayload.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetSecondaryIpAddress(sbyte* ipAddr) {
         if (abk == null) {
             return false;
         }
-        SetDatabaseAddress(abk, 1, ipAddr);
+        SetTelephoneEventPayload(abk, 1, ipAddr);
         return true;
     }
     /// <summary>
-    /// Parses the port text with atol and stores it on abk through SetDatabaseBackupPort. The
+    /// Parses the port text with atol and stores it on abk through SetCurrentAudioCodec. The
     /// result is false only when abk is null; text without a number still stores port 0 and reports
     /// true.
     /// </summary>
@@ -1070,11 +1070,11 @@ internal partial class Module1 {
         int portNumber = atol(port);
         // The cast keeps only the low 16 bits: 70000 becomes 70000 - 65536 = 4464, and -1 becomes
         // 65535.
-        SetDatabaseBackupPort(abk, (ushort)portNumber);
+        SetCurrentAudioCodec(abk, (ushort)portNumber);
         return true;
     }
     /// <summary>
-    /// Mirror of SetPrimaryPort for the other port, stored through SetDatabasePort. The same atol
+    /// Mirror of SetPrimaryPort for the other port, stored through SetCurrentAudioPort. The same atol
     /// parsing, null-abk check and 16-bit truncation apply.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1083,7 +1083,7 @@ internal partial class Module1 {
             return false;
         }
         int portNumber = atol(port);
-        SetDatabasePort(abk, (ushort)portNumber);
+        SetCurrentAudioPort(abk, (ushort)portNumber);
         return true;
     }
     /// <summary>
@@ -1097,7 +1097,7 @@ internal partial class Module1 {
         return true;
     }
     /// <summary>
-    /// Passes the password text to SetDatabaseName on abk. As with the other setters, the result is
+    /// Passes the password text to AddVariableToSet on abk. As with the other setters, the result is
     /// false only when abk is null.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -1105,7 +1105,7 @@ internal partial class Module1 {
         if (abk == null) {
             return false;
         }
-        SetDatabaseName(abk, password);
+        AddVariableToSet(abk, password);
         return true;
     }
     /// <summary>
@@ -1381,7 +1381,7 @@ internal partial class Module1 {
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool GetConnectionAddress(sbyte* ipAddr) {
-        cpcom.ConnManager* connManager = CreateConnManager();
+        cpcom.ConnManager* connManager = GetConnManager();
         // strncpy writes no terminator when the source fills all 15 characters, so the next line
         // places one at byte 15. A shorter source is zero-padded up to byte 15 by strncpy itself.
         strncpy(ipAddr, GetConnAddress(connManager), 15u);
