@@ -370,19 +370,19 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ILampWatcher* AddLampWatcherRef(ILampWatcher* p0);
+    public static extern unsafe ILampWatcher* AddLampWatcher(ILampWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseLampWatcher(ILampWatcher* p0);
+    public static extern unsafe void RemoveLampWatcher(ILampWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IDisplayWatcher* AddDisplayWatcherRef(IDisplayWatcher* p0);
+    public static extern unsafe IDisplayWatcher* AddDisplayWatcher(IDisplayWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseDisplayWatcher(IDisplayWatcher* p0);
+    public static extern unsafe void RemoveDisplayWatcher(IDisplayWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -418,7 +418,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetTelephonyEnabled(cpcom.ITPcore* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe void RestartServer(cpcom.ITPcore* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("WS2_32.dll", EntryPoint = "inet_ntoa", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -430,7 +430,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void RefreshDisplay(Display* p0);
+    public static extern unsafe void DestroyDisplayVirtual(Display* p0);
     /// <summary>
     /// Releases a critical section's resources. No thread may own it or wait on it at that point,
     /// and it cannot be entered again until InitializeCriticalSection runs on it anew.
@@ -495,7 +495,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ShutdownTelephonyCore(cpcom.ITPcore* p0);
+    public static extern unsafe void RestartServer(cpcom.ITPcore* p0);
     /// <summary>
     /// Suspends the calling thread for p0 milliseconds. With 0, it only gives up the rest of the
     /// time slice to another ready thread, which is how ResetEventSystem uses it.
@@ -780,7 +780,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsCoreInitialized(cpcom.ITPcore* p0);
+    public static extern unsafe bool IsRestarting(cpcom.ITPcore* p0);
     /// <summary>
     /// Sends p2 bytes from p1 on socket p0 to the address p4 of length p5. It returns the number of
     /// bytes sent, or -1 on failure, with the reason available from WSAGetLastError. SendUdpBuffer
@@ -933,11 +933,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Execute@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void StartTimedEvent(timed.Event* p0);
+    public static extern unsafe void ExecuteTimedEvent(timed.Event* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Start@Event@timed@@QAEPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe timed.Event* NextTimedEvent(timed.Event* p0);
+    public static extern unsafe timed.Event* StartTimedEvent(timed.Event* p0);
     /// <summary>
     /// Parses p0 as an integer in base p2; base 0 lets a 0x or leading-0 prefix choose the base. It
     /// stores at *p1 where parsing stopped and clamps out-of-range values to the long limits.
