@@ -13,7 +13,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, std.String* p1);
+    public static extern unsafe std.String* CopyString(std.String* p0, std.String* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?_Tidy@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -25,11 +25,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@GU?$char_traits@G@std@@V?$allocator@G@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueA* AssignDeque(std.NativeValueA* p0, std.NativeValueA* p1);
+    public static extern unsafe std.NativeValueA* CopyUShortString(std.NativeValueA* p0, std.NativeValueA* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueB* AssignSequence(std.NativeValueB* p0, std.NativeValueB* p1);
+    public static extern unsafe std.NativeValueB* CopyWString(std.NativeValueB* p0, std.NativeValueB* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "GetPlayoutDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -237,7 +237,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* AssignException(std.exception* p0, std.exception* p1);
+    public static extern unsafe std.exception* CopyException(std.exception* p0, std.exception* p1);
     /// <summary>
     /// Binds the runtime's scalar operator delete, the release counterpart of the operator new
     /// bound by AllocateBlock.
@@ -255,16 +255,16 @@ internal partial class Module1 {
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void* AllocateBlock(uint p0);
     /// <summary>
-    /// Binds the C runtime free under the name delete. DestroyVector, FreeVectorStorage and
+    /// Binds the C runtime free. DestroyVector, FreeVectorStorage and
     /// DeallocateBlock hand element storage to it.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void delete(void* p0);
+    public static extern unsafe void free(void* p0);
     /// <summary>
     /// Binds the virtual std::exception destructor. It must run exactly once for each object built
-    /// by AssignException or another constructor.
+    /// by CopyException or another constructor.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -362,7 +362,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "??$_set_new_handler@$0A@@@YAP6AHI@ZP6AH0@Z@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void* @new(uint p0);
+    public static extern unsafe void* _set_new_handler(uint p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@AAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -660,7 +660,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1, uint p2);
+    public static extern unsafe std.String* ConstructString(std.String* p0, sbyte* p1, uint p2);
     /// <summary>
     /// Binds the std::string constructor that takes a null-terminated char pointer. p0 is the
     /// uninitialised string storage, p1 the source characters, and p0 is returned once built.
@@ -668,7 +668,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1);
+    public static extern unsafe std.String* ConstructString(std.String* p0, sbyte* p1);
     /// <summary>
     /// Binds std::string::compare against a C string. The result is zero when the texts are equal,
     /// negative when p0 sorts first, and positive otherwise.
@@ -722,7 +722,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?what@exception@std@@UBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* ResetException(std.exception* p0);
+    public static extern unsafe std.exception* GetExceptionMessage(std.exception* p0);
     /// <summary>
     /// Copies p3 bytes from p2 to p0 correctly even when the areas overlap, after checking that the
     /// destination space p1 is at least p3. It returns zero on success. The range helpers pass the
@@ -735,7 +735,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* GetExceptionMessage(std.exception* p0, sbyte** p1);
+    public static extern unsafe std.exception* ConstructException(std.exception* p0, sbyte** p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??_7type_info@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -954,7 +954,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "_tolower", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern int tolower(int p0);
+    public static extern int _tolower(int p0);
     /// <summary>
     /// Copies p2 bytes from p1 to p0, handling overlapping areas, and returns p0.
     /// </summary>
@@ -1437,14 +1437,14 @@ internal partial class Module1 {
         return vector;
     }
     /// <summary>
-    /// Frees the element block through delete when one exists, then nulls all three pointers. A
+    /// Frees the element block through free when one exists, then nulls all three pointers. A
     /// later GetVectorSize or GetVectorCapacity then returns 0, and a repeated call frees nothing
     /// twice.
     /// </summary>
     internal static unsafe void DestroyVector(std.Vector* vector) {
         uint first = (uint)(*(int*)((nint)vector + 4));
         if (first != 0u) {
-            delete((void*)first);
+            free((void*)first);
         }
         *(int*)((nint)vector + 4) = 0;
         *(int*)((nint)vector + 8) = 0;
@@ -1546,7 +1546,7 @@ internal partial class Module1 {
     internal static unsafe void FreeVectorStorage(std.Vector* vector) {
         uint first = (uint)(*(int*)((nint)vector + 4));
         if (first != 0u) {
-            delete((void*)first);
+            free((void*)first);
         }
         *(int*)((nint)vector + 4) = 0;
         *(int*)((nint)vector + 8) = 0;
@@ -1646,10 +1646,10 @@ internal partial class Module1 {
         return (EAL.EALCommand_t**)((int)(_Count * 4u) + (nint)_Ptr);
     }
     /// <summary>
-    /// Releases the whole block through delete at once, so the element count is not needed.
+    /// Releases the whole block through free at once, so the element count is not needed.
     /// </summary>
     internal static unsafe void DeallocateBlock(std.NativeValueC* allocator, EAL.EALCommand_t** _Ptr, uint count) {
-        delete((void*)_Ptr);
+        free((void*)_Ptr);
     }
     /// <summary>
     /// Const counterpart of InitVectorIterator, with the same owner and range checks.
