@@ -24,7 +24,7 @@ internal partial class Module1 {
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bpc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
 	internal static extern void bpc();
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bpe", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe EAL.EALCommand_t** bpe(std.NativeValueC* allocator, uint count);
+	internal static extern unsafe EAL.EALCommand_t** bpe(std.Allocator* allocator, uint count);
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bui", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
 	internal static extern unsafe uint bui(EAL.EALUDP_t* udp, void* param);
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "buq", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]

@@ -25,11 +25,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@GU?$char_traits@G@std@@V?$allocator@G@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueA* CopyUShortString(std.NativeValueA* p0, std.NativeValueA* p1);
+    public static extern unsafe std.UShortString* CopyUShortString(std.UShortString* p0, std.UShortString* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueB* CopyWString(std.NativeValueB* p0, std.NativeValueB* p1);
+    public static extern unsafe std.WString* CopyWString(std.WString* p0, std.WString* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "GetPlayoutDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -1533,7 +1533,7 @@ internal partial class Module1 {
         }
         // After allocation the vector holds no elements yet: first and end of elements coincide,
         // and only the capacity pointer moves ahead.
-        EAL.EALCommand_t** storage = bpe((std.NativeValueC*)vector, _Capacity);
+        EAL.EALCommand_t** storage = bpe((std.Allocator*)vector, _Capacity);
         *(EAL.EALCommand_t***)((nint)vector + 4) = storage;
         *(EAL.EALCommand_t***)((nint)vector + 8) = storage;
         *(int*)((nint)vector + 12) = (int)((int)_Capacity * 4 + (nint)storage);
@@ -1555,13 +1555,13 @@ internal partial class Module1 {
     /// <summary>
     /// The allocator holds no state, so constructing one just returns the object passed in.
     /// </summary>
-    internal static unsafe std.AllocatorRef* InitAllocator(std.AllocatorRef* allocator, std.NativeValueC* _Al) {
+    internal static unsafe std.AllocatorRef* InitAllocator(std.AllocatorRef* allocator, std.Allocator* _Al) {
         return allocator;
     }
     /// <summary>
     /// Stateless allocator access: the allocator given is the allocator returned.
     /// </summary>
-    internal static unsafe std.NativeValueC* GetAllocator(std.NativeValueC* allocator) {
+    internal static unsafe std.Allocator* GetAllocator(std.Allocator* allocator) {
         return allocator;
     }
     /// <summary>
@@ -1569,7 +1569,7 @@ internal partial class Module1 {
     /// is.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.NativeValueC* AssignAllocator(std.NativeValueC* allocator, std.NativeValueC* other) {
+    internal static unsafe std.Allocator* AssignAllocator(std.Allocator* allocator, std.Allocator* other) {
         return allocator;
     }
     /// <summary>
@@ -1648,7 +1648,7 @@ internal partial class Module1 {
     /// <summary>
     /// Releases the whole block through free at once, so the element count is not needed.
     /// </summary>
-    internal static unsafe void DeallocateBlock(std.NativeValueC* allocator, EAL.EALCommand_t** _Ptr, uint count) {
+    internal static unsafe void DeallocateBlock(std.Allocator* allocator, EAL.EALCommand_t** _Ptr, uint count) {
         free((void*)_Ptr);
     }
     /// <summary>
@@ -1684,7 +1684,7 @@ internal partial class Module1 {
     /// <summary>
     /// The allocator reports the same 1073741823-element limit as GetVectorMaxSize.
     /// </summary>
-    internal static unsafe uint GetAllocatorMaxSize(std.NativeValueC* allocator) {
+    internal static unsafe uint GetAllocatorMaxSize(std.Allocator* allocator) {
         return 1073741823u;
     }
     /// <summary>
@@ -1739,13 +1739,13 @@ internal partial class Module1 {
     /// <summary>
     /// Pointer elements need no destruction, so the range is left as is.
     /// </summary>
-    internal static unsafe void DestroyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.NativeValueC* _Al) {
+    internal static unsafe void DestroyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.Allocator* _Al) {
     }
     /// <summary>
     /// Fills _Count slots from _First with *_Val. The allocator is not used because pointer slots
     /// need no construction.
     /// </summary>
-    internal static unsafe void FillCountWithAlloc(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.NativeValueC* _Al) {
+    internal static unsafe void FillCountWithAlloc(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.Allocator* _Al) {
         EAL.EALCommand_t** position;
         uint remaining = _Count;
         position = _First;
@@ -1761,7 +1761,7 @@ internal partial class Module1 {
     /// Forward copy with the same arithmetic as MoveVectorRange, returning _Dest plus the bytes
     /// copied. The allocator plays no part.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeWithAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeWithAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1827,13 +1827,13 @@ internal partial class Module1 {
     /// <summary>
     /// Scalar pointer elements: no per-element destruction is needed.
     /// </summary>
-    internal static unsafe void DestroyRangeScalar(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.NativeValueC* _Al, std._Scalar_ptr_iterator_tag scalarTag) {
+    internal static unsafe void DestroyRangeScalar(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.Allocator* _Al, std._Scalar_ptr_iterator_tag scalarTag) {
     }
     /// <summary>
     /// Same counted fill as FillCountWithAlloc. The tag arguments only select this overload and are
     /// not read.
     /// </summary>
-    internal static unsafe void FillCountDispatch(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.NativeValueC* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe void FillCountDispatch(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.Allocator* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
         EAL.EALCommand_t** position;
         uint remaining = _Count;
         position = _First;
@@ -1848,7 +1848,7 @@ internal partial class Module1 {
     /// <summary>
     /// Forward copy identical to MoveRangeWithAlloc, returning _Dest plus the bytes copied.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeAllocDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeAllocDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1900,7 +1900,7 @@ internal partial class Module1 {
     /// Forward copy returning the slot after the last copied element, as in the other forward
     /// moves.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1935,7 +1935,7 @@ internal partial class Module1 {
     /// Forward copy with scalar-pointer tags and the same arithmetic as the other forward moves: 2
     /// elements copied to 0x3000 end at 0x3008.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeScalarDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeScalarDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;

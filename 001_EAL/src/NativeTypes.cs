@@ -17,9 +17,9 @@ namespace std
 	internal struct AllocatorRef { }
 	internal struct ConstVectorIterator { }
 	internal struct IteratorBase { }
-	internal struct NativeValueA { }
-	internal struct NativeValueB { }
-	internal struct NativeValueC { }
+	internal struct UShortString { }
+	internal struct WString { }
+	internal struct Allocator { }
 	internal struct String { }
 	internal struct Vector { }
 	internal struct VectorIterator { }
