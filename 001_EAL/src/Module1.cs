@@ -1456,7 +1456,7 @@ internal partial class Module1 {
     /// _invalid_parameter_noinfo otherwise. The iterator records the vector in its first word and
     /// the position in its second.
     /// </summary>
-    internal static unsafe std.VectorIterator* CreateVectorIterator(std.Vector* vector, std.VectorIterator* iterator) {
+    internal static unsafe std.VectorIterator* CreateVectorEndIterator(std.Vector* vector, std.VectorIterator* iterator) {
         EAL.EALCommand_t** last = *(EAL.EALCommand_t***)((nint)vector + 8);
         *(int*)iterator = 0;
         // For an empty vector both pointers are null, so 0 <= 0 passes.
@@ -1499,7 +1499,7 @@ internal partial class Module1 {
     /// Builds a checked iterator positioned at the first-element pointer at byte 4, after checking
     /// that it does not exceed the end-of-elements pointer at byte 8.
     /// </summary>
-    internal static unsafe std.VectorIterator* CreateVectorEndIterator(std.Vector* vector, std.VectorIterator* iterator) {
+    internal static unsafe std.VectorIterator* CreateVectorBeginIterator(std.Vector* vector, std.VectorIterator* iterator) {
         EAL.EALCommand_t** first = *(EAL.EALCommand_t***)((nint)vector + 4);
         *(int*)iterator = 0;
         if (!((nuint)(nint)first <= (uint)(*(int*)((nint)vector + 8)))) {
@@ -1782,7 +1782,7 @@ internal partial class Module1 {
     /// Fills [_First, _Last) with *_Val, advancing _First itself instead of a local copy; equal
     /// bounds store nothing.
     /// </summary>
-    internal static unsafe void CopyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Val) {
+    internal static unsafe void FillRangeDirect(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Val) {
         if ((nint)_First != (nint)_Last) {
             do {
                 *(int*)_First = *(int*)_Val;
