@@ -7,26 +7,26 @@ internal partial class Module1 {
 	/// <summary>The core's media manager, which EnableAudioDx and DisableAudioDx switch.</summary>
 	internal static unsafe cpcom.MediaManager* mediaManager;
 	/// <summary>The core's database manager, which the address, port and password setters write into.</summary>
-	internal static unsafe cpcom.DBManager* abk;
-	/// <summary>The media manager whose name GetRxRtcpHostName gives.</summary>
-	internal static unsafe cpcom.MediaManager* abi;
+	internal static unsafe cpcom.DBManager* dbManager;
+	/// <summary>The media manager whose RTCP host name CopyDescriptionFiltered copies.</summary>
+	internal static unsafe cpcom.MediaManager* descriptionMediaManager;
 
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bqw", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe void bqw(EAL.EALEvent_t* evt);
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bkx", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe void bkx(CallaTor.IT8602.EAL.HelpManager* manager);
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "blc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe int blc(ComPointer* pointer, _GUID* clsid, IUnknown* pOuter, uint dwClsContext);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "RaiseEvent", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe void RaiseEvent(EAL.EALEvent_t* evt);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "ReleaseLastReference", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe void ReleaseLastReference(CallaTor.IT8602.EAL.HelpManager* manager);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "CreateInstance", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe int CreateInstance(ComPointer* pointer, _GUID* clsid, IUnknown* pOuter, uint dwClsContext);
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "blz", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
 	internal static extern void blz();
 	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "blx", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
 	internal static extern void blx();
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bpc", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern void bpc();
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bpe", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe EAL.EALCommand_t** bpe(std.Allocator* allocator, uint count);
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "bui", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe uint bui(EAL.EALUDP_t* udp, void* param);
-	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "buq", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal static extern unsafe uint buq(uint character, sbyte* buffer, uint bufferSize);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "ReportLengthError", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern void ReportLengthError();
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "Allocate", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe EAL.EALCommand_t** Allocate(std.Allocator* allocator, uint count);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "RunUdpThread", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe uint RunUdpThread(EAL.EALUDP_t* udp, void* param);
+	[System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "EncodeCharacter", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+	internal static extern unsafe uint EncodeCharacter(uint character, sbyte* buffer, uint bufferSize);
 }

@@ -485,8 +485,8 @@ internal partial class Module1 {
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public static extern unsafe bool ConnectDatabase(cpcom.DBManager* p0);
     /// <summary>
-    /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in abk, which the
-    /// address, port and password setters below write into.
+    /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in dbManager,
+    /// which the address, port and password setters below write into.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDBManager@ITPcore@cpcom@@QAEPAVDBManager@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -1030,18 +1030,18 @@ internal partial class Module1 {
         return helpData;
     }
     /// <summary>
-    /// Hands the primary server address to SetTelephoneEventPayload on abk with index 0. The text is
-    /// passed through unparsed. The result is false, with nothing stored, only when abk is null,
-    /// and true otherwise.
+    /// Hands the primary server address to SetTelephoneEventPayload on dbManager with index 0. The
+    /// text is passed through unparsed. The result is false, with nothing stored, only when
+    /// dbManager is null, and true otherwise.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPrimaryIpAddress(sbyte* ipAddr) {
-        // A null abk means there is nothing to write into. The method reports failure instead of
-        // passing a null object to the this-call import.
-        if (abk == null) {
+        // A null dbManager means there is nothing to write into. The method reports failure instead
+        // of passing a null object to the this-call import.
+        if (dbManager == null) {
             return false;
         }
-        SetTelephoneEventPayload(abk, 0, ipAddr);
+        SetTelephoneEventPayload(dbManager, 0, ipAddr);
         return true;
     }
     /// <summary>
@@ -1050,40 +1050,40 @@ internal partial class Module1 {
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetSecondaryIpAddress(sbyte* ipAddr) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
-        SetTelephoneEventPayload(abk, 1, ipAddr);
+        SetTelephoneEventPayload(dbManager, 1, ipAddr);
         return true;
     }
     /// <summary>
-    /// Parses the port text with atol and stores it on abk through SetCurrentAudioCodec. The
-    /// result is false only when abk is null; text without a number still stores port 0 and reports
-    /// true.
+    /// Parses the port text with atol and stores it on dbManager through SetCurrentAudioCodec. The
+    /// result is false only when dbManager is null; text without a number still stores port 0 and
+    /// reports true.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPrimaryPort(sbyte* port) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
         // atol stops at the first non-digit, so "5060x" gives 5060 and "x" gives 0.
         int portNumber = atol(port);
         // The cast keeps only the low 16 bits: 70000 becomes 70000 - 65536 = 4464, and -1 becomes
         // 65535.
-        SetCurrentAudioCodec(abk, (ushort)portNumber);
+        SetCurrentAudioCodec(dbManager, (ushort)portNumber);
         return true;
     }
     /// <summary>
-    /// Mirror of SetPrimaryPort for the other port, stored through SetCurrentAudioPort. The same atol
-    /// parsing, null-abk check and 16-bit truncation apply.
+    /// Mirror of SetPrimaryPort for the other port, stored through SetCurrentAudioPort. The same
+    /// atol parsing, null-dbManager check and 16-bit truncation apply.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetSecondaryPort(sbyte* port) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
         int portNumber = atol(port);
-        SetCurrentAudioPort(abk, (ushort)portNumber);
+        SetCurrentAudioPort(dbManager, (ushort)portNumber);
         return true;
     }
     /// <summary>
@@ -1097,30 +1097,30 @@ internal partial class Module1 {
         return true;
     }
     /// <summary>
-    /// Passes the password text to AddVariableToSet on abk. As with the other setters, the result is
-    /// false only when abk is null.
+    /// Passes the password text to AddVariableToSet on dbManager. As with the other setters, the
+    /// result is false only when dbManager is null.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPassword(sbyte* password) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
-        AddVariableToSet(abk, password);
+        AddVariableToSet(dbManager, password);
         return true;
     }
     /// <summary>
-    /// Upcasts the event to the common EALEvent_t and hands it to bqw. The cast is sound only
-    /// because every specific event type begins with the EALEvent_t layout, which the offset
+    /// Upcasts the event to the common EALEvent_t and hands it to RaiseEvent. The cast is sound
+    /// only because every specific event type begins with the EALEvent_t layout, which the offset
     /// readers further down also rely on.
     /// </summary>
     internal static unsafe void RaiseIsConfigEvent(EAL.EALIsConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Configuration-info event, upcast and passed to bqw like the other Raise helpers.
+    /// Configuration-info event, upcast and passed to RaiseEvent like the other Raise helpers.
     /// </summary>
     internal static unsafe void RaiseConfigInfoEvent(EAL.EALConfigInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Keeps the standard strstr name for callers and delegates to the FindSubstring import.
@@ -1129,10 +1129,10 @@ internal partial class Module1 {
         return FindSubstring(_Str, _SubStr);
     }
     /// <summary>
-    /// Debug-info event, upcast to EALEvent_t and passed to bqw.
+    /// Debug-info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseGetDbgInfoEvent(EAL.EALGetDbgInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Treats the byte at offset 4 of the help manager as "active" when nonzero. ReleaseHelpManager
@@ -1206,8 +1206,8 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Drops one reference kept in the byte at offset 4. A count of 0 is left alone, a count above
-    /// 1 is decremented, and the last reference (count 1) is handed to bkx instead of being
-    /// decremented to zero here.
+    /// 1 is decremented, and the last reference (count 1) is handed to ReleaseLastReference instead
+    /// of being decremented to zero here.
     /// </summary>
     internal static unsafe void ReleaseHelpManager(CallaTor.IT8602.EAL.HelpManager* manager) {
         byte refCount = *(byte*)((nint)manager + 4);
@@ -1217,21 +1217,21 @@ internal partial class Module1 {
             if (refCount > 1u) {
                 *(sbyte*)((nint)manager + 4) = (sbyte)(refCount + 255);
             } else {
-                bkx(manager);
+                ReleaseLastReference(manager);
             }
         }
     }
     /// <summary>
-    /// Asks blc to create the COM object of class clsid into the smart pointer, and returns the
-    /// same pointer. Negative results raise a _com_error, except for one specific failure code,
-    /// which is let through silently. The caller must therefore be ready for an empty pointer,
-    /// which GetComInterface checks for.
+    /// Asks CreateInstance to create the COM object of class clsid into the smart pointer, and
+    /// returns the same pointer. Negative results raise a _com_error, except for one specific
+    /// failure code, which is let through silently. The caller must therefore be ready for an empty
+    /// pointer, which GetComInterface checks for.
     /// </summary>
     internal static unsafe ComPointer* CreateComInstance(ComPointer* pointer, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) {
         *(int*)pointer = 0;
-        // The stored interface was zeroed just above, so it has a defined null value before blc
-        // runs; that is the value GetComInterface tests.
-        int hr = blc(pointer, clsid, pOuter, dwClsContext);
+        // The stored interface was zeroed just above, so it has a defined null value before
+        // CreateInstance runs; that is the value GetComInterface tests.
+        int hr = CreateInstance(pointer, clsid, pOuter, dwClsContext);
         if (hr < 0 && hr != -2147467262) {
             _com_issue_error(hr);
         }
@@ -1299,10 +1299,10 @@ internal partial class Module1 {
         *(IKeysetListener**)((nint)command + 8) = listener;
     }
     /// <summary>
-    /// Info event, upcast to EALEvent_t and passed to bqw.
+    /// Info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInfoEvent(EAL.EALInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Calls blz, yields the rest of the time slice with Sleep(0) so other ready threads can run,
@@ -1314,48 +1314,49 @@ internal partial class Module1 {
         blx();
     }
     /// <summary>
-    /// Display event, upcast to EALEvent_t and passed to bqw.
+    /// Display event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseDisplayEvent(EAL.EALDisplayEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Progress event, upcast to EALEvent_t and passed to bqw.
+    /// Progress event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseProgressEvent(EAL.EALProgressEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Lamp event, upcast to EALEvent_t and passed to bqw.
+    /// Lamp event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseLampEvent(EAL.EALLampEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Tone event, upcast to EALEvent_t and passed to bqw.
+    /// Tone event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseToneEvent(EAL.EALToneEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Media event, upcast to EALEvent_t and passed to bqw.
+    /// Media event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseMediaEvent(EAL.EALMediaEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Copies the text GetRxRtcpHostName returns for abi into description, then cuts it off at the first
-    /// character isprint rejects, so control bytes never reach the caller. When abi is null it
-    /// returns false and leaves description untouched; otherwise it returns true.
+    /// Copies the text GetRxRtcpHostName returns for descriptionMediaManager into description, then
+    /// cuts it off at the first character isprint rejects, so control bytes never reach the caller.
+    /// When descriptionMediaManager is null it returns false and leaves description untouched;
+    /// otherwise it returns true.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool CopyDescriptionFiltered(sbyte* description) {
-        if (abi == null) {
+        if (descriptionMediaManager == null) {
             return false;
         }
         // The copy has no length limit and includes the terminator, so description must hold the
         // whole text plus one byte.
-        sbyte* source = GetRxRtcpHostName(abi);
+        sbyte* source = GetRxRtcpHostName(descriptionMediaManager);
         sbyte* target = description;
         sbyte current;
         do {
@@ -1406,10 +1407,10 @@ internal partial class Module1 {
         return true;
     }
     /// <summary>
-    /// Status-info event, upcast to EALEvent_t and passed to bqw.
+    /// Status-info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseStatusInfoEvent(EAL.EALStatusInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Clears the first word of an iterator base, leaving it attached to no container, and returns
@@ -1511,9 +1512,9 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Empties the vector and, for a nonzero capacity, allocates room for that many elements
-    /// through bpe. The first and end-of-elements pointers are set to the block start, and the end
-    /// of storage to start + capacity * 4; capacity 5 at 0x2000 gives 0x2014. The result is true
-    /// after allocating.
+    /// through Allocate. The first and end-of-elements pointers are set to the block start, and the
+    /// end of storage to start + capacity * 4; capacity 5 at 0x2000 gives 0x2014. The result is
+    /// true after allocating.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReserveVectorCapacity(std.Vector* vector, uint _Capacity) {
@@ -1526,14 +1527,14 @@ internal partial class Module1 {
             return false;
         }
         // 1073741823 is the largest element count whose byte size still fits in 32 bits
-        // (1073741823 * 4 = 4294967292). Larger requests go to bpc before any byte size is
-        // computed.
+        // (1073741823 * 4 = 4294967292). Larger requests go to ReportLengthError before any byte
+        // size is computed.
         if (1073741823u < _Capacity) {
-            bpc();
+            ReportLengthError();
         }
         // After allocation the vector holds no elements yet: first and end of elements coincide,
         // and only the capacity pointer moves ahead.
-        EAL.EALCommand_t** storage = bpe((std.Allocator*)vector, _Capacity);
+        EAL.EALCommand_t** storage = Allocate((std.Allocator*)vector, _Capacity);
         *(EAL.EALCommand_t***)((nint)vector + 4) = storage;
         *(EAL.EALCommand_t***)((nint)vector + 8) = storage;
         *(int*)((nint)vector + 12) = (int)((int)_Capacity * 4 + (nint)storage);
@@ -1958,34 +1959,34 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Audio-device event, upcast to EALEvent_t and passed to bqw.
+    /// Audio-device event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseAudioDeviceEvent(EAL.EALAudioDeviceEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid get-config event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid get-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidGetConfigEvent(EAL.EALInvalidGetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid get-status event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid get-status event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidGetStatusEvent(EAL.EALInvalidGetStatusEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid set-config event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid set-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidSetConfigEvent(EAL.EALInvalidSetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Valid set-config event, upcast to EALEvent_t and passed to bqw.
+    /// Valid set-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseValidSetConfigEvent(EAL.EALValidSetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Returns the address of the text stored inline from byte 4 of the event, not a separate
@@ -2022,10 +2023,10 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Thread start routine with the Windows signature. The untyped parameter is the EALUDP_t; it
-    /// is passed to bui both typed and raw, and bui's result is returned.
+    /// is passed to RunUdpThread both typed and raw, and RunUdpThread's result is returned.
     /// </summary>
     internal static unsafe uint UdpThreadEntry(void* param) {
-        return bui((EAL.EALUDP_t*)param, param);
+        return RunUdpThread((EAL.EALUDP_t*)param, param);
     }
     /// <summary>
     /// Sends iStillToSend bytes from pBuffer to the destination stored in the UDP object, repeating
@@ -2059,9 +2060,9 @@ internal partial class Module1 {
         return totalSent;
     }
     /// <summary>
-    /// Encodes each byte of unencodedString through buq into encodedStringBuffer, appends a
-    /// terminator when room remains, and returns the space left in the buffer, not the length
-    /// written.
+    /// Encodes each byte of unencodedString through EncodeCharacter into encodedStringBuffer,
+    /// appends a terminator when room remains, and returns the space left in the buffer, not the
+    /// length written.
     /// </summary>
     internal static unsafe int EncodeStringToBuffer(sbyte* unencodedString, sbyte* encodedStringBuffer, uint bufferSize) {
         sbyte* source = unencodedString;
@@ -2069,18 +2070,18 @@ internal partial class Module1 {
         bool encoded = true;
         while (*source != 0) {
             // The loop stops at the source terminator, when the space reaches 0, or after a byte
-            // for which buq wrote nothing.
+            // for which EncodeCharacter wrote nothing.
             if (bufferSize == 0u || !encoded) {
                 break;
             }
             // Masking with 255 passes bytes above 127 as 128 to 255 instead of the negative value
             // an sbyte would sign-extend to, so -23 becomes 233.
-            int written = (int)buq((uint)(*source & 255), target, bufferSize);
+            int written = (int)EncodeCharacter((uint)(*source & 255), target, bufferSize);
             target = target + written;
             bufferSize = bufferSize - (uint)written;
             source++;
-            // A count of zero or less from buq ends the loop at the next check, though source has
-            // already moved past that byte.
+            // A count of zero or less from EncodeCharacter ends the loop at the next check, though
+            // source has already moved past that byte.
             encoded = written > 0;
         }
         // With bufferSize 10 and "ab" encoded at one byte each, 8 remains, so the terminator goes
