@@ -1,7 +1,6 @@
 /*
- * The Module1 members that its code uses and the decompiled file does not declare: the core's
- * managers that it keeps, and the core's own functions that it calls. Their types are those of
- * their uses. EndpointControl sets mediaManager when it starts the core.
+ * Module1's fields for the core's managers it keeps, and the core's own functions that its helpers
+ * call. EndpointControl sets mediaManager when it starts the core.
  */
 internal partial class Module1 {
 	/// <summary>The core's media manager, which EnableAudioDx and DisableAudioDx switch.</summary>

@@ -1,6 +1,8 @@
-// Mends: each DllImport that named no library names the core, "cpcom"; the eight with an empty
-// EntryPoint take their method's name; the three externs that had no DllImport (_com_issue_error,
-// _getFiberPtrId, __security_init_cookie) import from cpcom too.
+/*
+ * The functions the endpoint layer imports from the core (cpcom), the C runtime, Windows, bxl and
+ * bzh, and the helpers built on them: the address, port and password setters, the event raisers,
+ * and the std::vector, _bstr_t and _variant_t helpers.
+ */
 internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "???0MediaManager@cpcom@@QAE@PAUITPcore@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]

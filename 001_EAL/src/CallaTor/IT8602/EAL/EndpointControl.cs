@@ -39,7 +39,6 @@ namespace CallaTor.IT8602.EAL
             // Suppressing finalization first stops the garbage collector from running Finalize a
             // second time after this direct call.
             GC.SuppressFinalize(this);
-            // C# cannot call Finalize(); the finalizer's cleanup is called instead.
             ReleaseCore();
         }
     }
