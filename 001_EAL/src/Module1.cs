@@ -1,6 +1,8 @@
-// Mends: each DllImport that named no library names the core, "cpcom"; the eight with an empty
-// EntryPoint take their method's name; the three externs that had no DllImport (_com_issue_error,
-// _getFiberPtrId, __security_init_cookie) import from cpcom too.
+/*
+ * The functions the endpoint layer imports from the core (cpcom), the C runtime, Windows, bxl and
+ * bzh, and the helpers built on them: the address, port and password setters, the event raisers,
+ * and the std::vector, _bstr_t and _variant_t helpers.
+ */
 internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "???0MediaManager@cpcom@@QAE@PAUITPcore@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -13,7 +15,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, std.String* p1);
+    public static extern unsafe std.String* CopyString(std.String* p0, std.String* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?_Tidy@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -25,11 +27,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@GU?$char_traits@G@std@@V?$allocator@G@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueA* AssignDeque(std.NativeValueA* p0, std.NativeValueA* p1);
+    public static extern unsafe std.UShortString* CopyUShortString(std.UShortString* p0, std.UShortString* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.NativeValueB* AssignSequence(std.NativeValueB* p0, std.NativeValueB* p1);
+    public static extern unsafe std.WString* CopyWString(std.WString* p0, std.WString* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "GetPlayoutDevName", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -42,36 +44,36 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SetMicrophoneMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe bool EnableHidInput(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?EnableVqe@MediaManager@cpcom@@QAE_N_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SetSpeakerMute(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe bool EnableVqe(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SendUdpData@MediaManager@cpcom@@QAEHIPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecParameters(cpcom.MediaManager* p0, int p1, int p2, int p3);
+    public static extern unsafe int SendUdpData(cpcom.MediaManager* p0, int p1, int p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetMmTicTime@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecPriority(cpcom.MediaManager* p0, int p1, int p2);
+    public static extern unsafe int SetMmTicTime(cpcom.MediaManager* p0, int p1, int p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetVoiceQuality@MediaManager@cpcom@@QAEHIPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecName(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
+    public static extern unsafe int SetVoiceQuality(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetAcceptedTelephoneEvent@MediaManager@cpcom@@QAEHHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int SetCodecValue(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
+    public static extern unsafe int SetAcceptedTelephoneEvent(cpcom.MediaManager* p0, int p1, sbyte* p2, int p3);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetBroadcastMode@MediaManager@cpcom@@QAEHH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetCodecCount(cpcom.MediaManager* p0);
+    public static extern unsafe int SetBroadcastMode(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetCodecIndex(cpcom.MediaManager* p0);
+    public static extern unsafe int StartPlayout(cpcom.MediaManager* p0);
     /// <summary>
     /// Returns the calling thread's numeric id, which, unlike a thread handle, never needs closing.
     /// </summary>
@@ -122,12 +124,12 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ClearLog@DBManager@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void CloseDatabase(cpcom.DBManager* p0);
+    public static extern unsafe void ClearLog(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?ConnectDB@DBManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsDatabaseOpen(cpcom.DBManager* p0);
+    public static extern unsafe bool ConnectDB(cpcom.DBManager* p0);
     /// <summary>
     /// Binds the C runtime atoi. It skips leading whitespace, reads an optional sign and decimal
     /// digits, and stops at the first other character. "12ab" gives 12, and text with no leading
@@ -148,16 +150,16 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddVariableToSet@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseName(cpcom.DBManager* p0, sbyte* p1);
+    public static extern unsafe void AddVariableToSet(cpcom.DBManager* p0, sbyte* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogErrToDB@DBManager@cpcom@@QAEXPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabasePath(cpcom.DBManager* p0, sbyte* p1);
+    public static extern unsafe void AddLogErrToDB(cpcom.DBManager* p0, sbyte* p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddLogStringToDB@DBManager@cpcom@@QAE_NPBDW4EStringPos@1@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool ReadDatabaseRecord(cpcom.DBManager* p0, byte* p1);
+    public static extern unsafe bool AddLogStringToDB(cpcom.DBManager* p0, byte* p1);
     /// <summary>
     /// Binds the static ConnManager::Get accessor, which takes no object and returns a ConnManager
     /// pointer. GetConnectionAddress calls it on every use instead of keeping the pointer.
@@ -165,7 +167,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Get@ConnManager@cpcom@@SAPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe cpcom.ConnManager* CreateConnManager();
+    public static extern unsafe cpcom.ConnManager* GetConnManager();
     /// <summary>
     /// Binds ConnManager::GetClientPort on the object p0, returning a 16-bit value.
     /// </summary>
@@ -176,15 +178,15 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioPort@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabasePort(cpcom.DBManager* p0, ushort p1);
+    public static extern unsafe void SetCurrentAudioPort(cpcom.DBManager* p0, ushort p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioPort@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetDatabasePort(cpcom.DBManager* p0);
+    public static extern unsafe ushort GetCurrentAudioPort(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetCurrentAudioCodec@DBManager@cpcom@@QAEXG@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseBackupPort(cpcom.DBManager* p0, ushort p1);
+    public static extern unsafe void SetCurrentAudioCodec(cpcom.DBManager* p0, ushort p1);
     /// <summary>
     /// Binds atol, whose result is int-sized on Windows just like atoi's. SetPrimaryPort and
     /// SetSecondaryPort parse port text with it, so the same stop-at-first-non-digit rule applies.
@@ -196,16 +198,16 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCurrentAudioCodec@DBManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetDatabaseBackupPort(cpcom.DBManager* p0);
+    public static extern unsafe ushort GetCurrentAudioCodec(cpcom.DBManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?SetTelephoneEventPayload@DBManager@cpcom@@QAEXHPAD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetDatabaseAddress(cpcom.DBManager* p0, int p1, sbyte* p2);
+    public static extern unsafe void SetTelephoneEventPayload(cpcom.DBManager* p0, int p1, sbyte* p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTelephoneEventPayload@DBManager@cpcom@@QAE_NHPADK@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool SendDatabaseRequest(cpcom.DBManager* p0, int p1, sbyte* p2, uint p3);
+    public static extern unsafe bool GetTelephoneEventPayload(cpcom.DBManager* p0, int p1, sbyte* p2, uint p3);
     /// <summary>
     /// Binds the exported _ITPcore_GetControllerObject function. It returns an ITPcore pointer of
     /// the kind the this-call imports taking cpcom.ITPcore* operate on.
@@ -237,7 +239,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABV01@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* AssignException(std.exception* p0, std.exception* p1);
+    public static extern unsafe std.exception* CopyException(std.exception* p0, std.exception* p1);
     /// <summary>
     /// Binds the runtime's scalar operator delete, the release counterpart of the operator new
     /// bound by AllocateBlock.
@@ -255,16 +257,16 @@ internal partial class Module1 {
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern unsafe void* AllocateBlock(uint p0);
     /// <summary>
-    /// Binds the C runtime free under the name delete. DestroyVector, FreeVectorStorage and
+    /// Binds the C runtime free. DestroyVector, FreeVectorStorage and
     /// DeallocateBlock hand element storage to it.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "free", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void delete(void* p0);
+    public static extern unsafe void free(void* p0);
     /// <summary>
     /// Binds the virtual std::exception destructor. It must run exactly once for each object built
-    /// by AssignException or another constructor.
+    /// by CopyException or another constructor.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -278,7 +280,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaManagerReady(cpcom.MediaManager* p0);
+    public static extern unsafe bool IsMediaRunning(cpcom.MediaManager* p0);
     /// <summary>
     /// Puts the COM object behind p0 into its running state. A negative result signals failure,
     /// following the HRESULT sign rule.
@@ -362,7 +364,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "??$_set_new_handler@$0A@@@YAP6AHI@ZP6AH0@Z@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void* @new(uint p0);
+    public static extern unsafe void* _set_new_handler(uint p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@AAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -370,35 +372,35 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ILampWatcher* AddLampWatcherRef(ILampWatcher* p0);
+    public static extern unsafe ILampWatcher* AddLampWatcher(ILampWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAULampWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseLampWatcher(ILampWatcher* p0);
+    public static extern unsafe void RemoveLampWatcher(ILampWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IDisplayWatcher* AddDisplayWatcherRef(IDisplayWatcher* p0);
+    public static extern unsafe IDisplayWatcher* AddDisplayWatcher(IDisplayWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@Display@cpcom@@QAEXPAUdisplayWatcher@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseDisplayWatcher(IDisplayWatcher* p0);
+    public static extern unsafe void RemoveDisplayWatcher(IDisplayWatcher* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IMediaListener* AddMediaListenerRef(IMediaListener* p0);
+    public static extern unsafe IMediaListener* AddMediaListener(IMediaListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUmediaListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseMediaListener(IMediaListener* p0);
+    public static extern unsafe void RemoveMediaListener(IMediaListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?AddWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe IToneListener* AddToneListenerRef(IToneListener* p0);
+    public static extern unsafe IToneListener* AddToneListener(IToneListener* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RemoveWatcher@MediaManager@cpcom@@QAEXPAUtoneListener@2@@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ReleaseToneListener(IToneListener* p0);
+    public static extern unsafe void RemoveToneListener(IToneListener* p0);
     /// <summary>
     /// Imports the entry bzh from the library bzh as a cdecl function with no arguments that
     /// returns an ITPcore pointer.
@@ -418,7 +420,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetTelephonyEnabled(cpcom.ITPcore* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe void RestartServer(cpcom.ITPcore* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("WS2_32.dll", EntryPoint = "inet_ntoa", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -426,11 +428,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartVoiceAndRtpStacks@MediaManager@cpcom@@QAEX_N@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void SetMediaEnabled(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
+    public static extern unsafe void RestartVoiceAndRtpStacks(cpcom.MediaManager* p0, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??1Display@cpcom@@UAE@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void RefreshDisplay(Display* p0);
+    public static extern unsafe void DestroyDisplayVirtual(Display* p0);
     /// <summary>
     /// Releases a critical section's resources. No thread may own it or wait on it at that point,
     /// and it cannot be entered again until InitializeCriticalSection runs on it anew.
@@ -442,7 +444,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StopPlayout@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void DestroyDatabase(cpcom.DBManager* p0);
+    public static extern unsafe void StopPlayout(cpcom.DBManager* p0);
     /// <summary>
     /// Must run once on a critical section before any EnterCriticalSection or LeaveCriticalSection
     /// is applied to it.
@@ -483,10 +485,10 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsDatabaseConnected(cpcom.DBManager* p0);
+    public static extern unsafe bool ConnectDatabase(cpcom.DBManager* p0);
     /// <summary>
-    /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in abk, which the
-    /// address, port and password setters below write into.
+    /// Binds ITPcore::GetDBManager. It returns a DBManager pointer, the type held in dbManager,
+    /// which the address, port and password setters below write into.
     /// </summary>
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDBManager@ITPcore@cpcom@@QAEPAVDBManager@2@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
@@ -495,7 +497,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?RestartServer@ITPcore@cpcom@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void ShutdownTelephonyCore(cpcom.ITPcore* p0);
+    public static extern unsafe void RestartServer(cpcom.ITPcore* p0);
     /// <summary>
     /// Suspends the calling thread for p0 milliseconds. With 0, it only gives up the rest of the
     /// time slice to another ready thread, which is how ResetEventSystem uses it.
@@ -564,41 +566,41 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDnsIp1@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe uint GetMediaFlags(cpcom.MediaManager* p0);
+    public static extern unsafe uint GetDnsIp1(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRtpPort@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaPort(cpcom.MediaManager* p0);
+    public static extern unsafe ushort GetRtpPort(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioPort@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaState(cpcom.MediaManager* p0);
+    public static extern unsafe int GetDtmfAudioPort(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetDtmfAudioCodec@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaLevel(cpcom.MediaManager* p0);
+    public static extern unsafe int GetDtmfAudioCodec(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetBroadcastMode@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaCount(cpcom.MediaManager* p0);
+    public static extern unsafe int GetBroadcastMode(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpHostName@MediaManager@cpcom@@QAEPADXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe sbyte* GetMediaName(cpcom.MediaManager* p0);
+    public static extern unsafe sbyte* GetRxRtcpHostName(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetRxRtcpSendDscp@MediaManager@cpcom@@QAEEXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe byte GetMediaStatus(cpcom.MediaManager* p0);
+    public static extern unsafe byte GetRxRtcpSendDscp(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetAutoNatDetect@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaActive(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetAutoNatDetect(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableHidInput@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaMuted(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetEnableHidInput(cpcom.MediaManager* p0);
     /// <summary>
     /// Binds the static MediaManager::Version, a cdecl call that takes no object. It returns a
     /// pointer to null-terminated text, which CopyVersionText copies out.
@@ -610,25 +612,25 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetPayloadType@MediaManager@cpcom@@QAEHPADH@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int ReadMediaData(cpcom.MediaManager* p0, sbyte* p1, int p2);
+    public static extern unsafe int GetPayloadType(cpcom.MediaManager* p0, sbyte* p1, int p2);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetNatMedia@MediaManager@cpcom@@QAE_NPAGPAI2222@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool QueryMediaInfo(cpcom.MediaManager* p0, ushort* p1, uint* p2, uint* p3, uint* p4);
+    public static extern unsafe bool GetNatMedia(cpcom.MediaManager* p0, ushort* p1, uint* p2, uint* p3, uint* p4);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetMmTicTime@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe int GetMediaChannelCount(cpcom.MediaManager* p0);
+    public static extern unsafe int GetMmTicTime(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetEnableMmTic@MediaManager@cpcom@@QAE_NXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsMediaReady(cpcom.MediaManager* p0);
+    public static extern unsafe bool GetEnableMmTic(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetCodingDelay@MediaManager@cpcom@@QAEIXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe uint GetMediaTimestamp(cpcom.MediaManager* p0);
+    public static extern unsafe uint GetCodingDelay(cpcom.MediaManager* p0);
     /// <summary>
     /// Converts a 32-bit value from host to network byte order. On little-endian x86 this reverses
     /// the bytes, so 0x0A000001 becomes 0x0100000A.
@@ -640,11 +642,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?StartServer@MediaManager@cpcom@@QAEHXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaSequence(cpcom.MediaManager* p0);
+    public static extern unsafe ushort StartServer(cpcom.MediaManager* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?GetTxRtcpReceiveDscp@MediaManager@cpcom@@QAEGXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe ushort GetMediaChecksum(cpcom.MediaManager* p0);
+    public static extern unsafe ushort GetTxRtcpReceiveDscp(cpcom.MediaManager* p0);
     /// <summary>
     /// Binds ConnManager::GetPrimaryDestIp. It returns a pointer to text that GetConnectionAddress
     /// copies into a caller buffer.
@@ -660,7 +662,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1, uint p2);
+    public static extern unsafe std.String* ConstructString(std.String* p0, sbyte* p1, uint p2);
     /// <summary>
     /// Binds the std::string constructor that takes a null-terminated char pointer. p0 is the
     /// uninitialised string storage, p1 the source characters, and p0 is returned once built.
@@ -668,7 +670,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.String* AppendString(std.String* p0, sbyte* p1);
+    public static extern unsafe std.String* ConstructString(std.String* p0, sbyte* p1);
     /// <summary>
     /// Binds std::string::compare against a C string. The result is zero when the texts are equal,
     /// negative when p0 sorts first, and positive otherwise.
@@ -722,7 +724,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?what@exception@std@@UBEPBDXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* ResetException(std.exception* p0);
+    public static extern unsafe std.exception* GetExceptionMessage(std.exception* p0);
     /// <summary>
     /// Copies p3 bytes from p2 to p0 correctly even when the areas overlap, after checking that the
     /// destination space p1 is at least p3. It returns zero on success. The range helpers pass the
@@ -735,7 +737,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe std.exception* GetExceptionMessage(std.exception* p0, sbyte** p1);
+    public static extern unsafe std.exception* ConstructException(std.exception* p0, sbyte** p1);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "??_7type_info@@6B@", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -780,7 +782,7 @@ internal partial class Module1 {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    public static extern unsafe bool IsCoreInitialized(cpcom.ITPcore* p0);
+    public static extern unsafe bool IsRestarting(cpcom.ITPcore* p0);
     /// <summary>
     /// Sends p2 bytes from p1 on socket p0 to the address p4 of length p5. It returns the number of
     /// bytes sent, or -1 on failure, with the reason available from WSAGetLastError. SendUdpBuffer
@@ -933,11 +935,11 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Execute@Event@timed@@QAEXXZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe void StartTimedEvent(timed.Event* p0);
+    public static extern unsafe void ExecuteTimedEvent(timed.Event* p0);
     [System.Runtime.InteropServices.DllImport("cpcom", EntryPoint = "?Start@Event@timed@@QAEPAV12@XZ", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern unsafe timed.Event* NextTimedEvent(timed.Event* p0);
+    public static extern unsafe timed.Event* StartTimedEvent(timed.Event* p0);
     /// <summary>
     /// Parses p0 as an integer in base p2; base 0 lets a 0x or leading-0 prefix choose the base. It
     /// stores at *p1 where parsing stopped and clamps out-of-range values to the long limits.
@@ -954,7 +956,7 @@ internal partial class Module1 {
     [System.Runtime.InteropServices.DllImport("msvcr71.dll", EntryPoint = "_tolower", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public static extern int tolower(int p0);
+    public static extern int _tolower(int p0);
     /// <summary>
     /// Copies p2 bytes from p1 to p0, handling overlapping areas, and returns p0.
     /// </summary>
@@ -1030,60 +1032,60 @@ internal partial class Module1 {
         return helpData;
     }
     /// <summary>
-    /// Hands the primary server address to SetDatabaseAddress on abk with index 0. The text is
-    /// passed through unparsed. The result is false, with nothing stored, only when abk is null,
-    /// and true otherwise.
+    /// Hands the primary server address to SetTelephoneEventPayload on dbManager with index 0. The
+    /// text is passed through unparsed. The result is false, with nothing stored, only when
+    /// dbManager is null, and true otherwise.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPrimaryIpAddress(sbyte* ipAddr) {
-        // A null abk means there is nothing to write into. The method reports failure instead of
-        // passing a null object to the this-call import.
-        if (abk == null) {
+        // A null dbManager means there is nothing to write into. The method reports failure instead
+        // of passing a null object to the this-call import.
+        if (dbManager == null) {
             return false;
         }
-        SetDatabaseAddress(abk, 0, ipAddr);
+        SetTelephoneEventPayload(dbManager, 0, ipAddr);
         return true;
     }
     /// <summary>
     /// Same as SetPrimaryIpAddress except that the address goes to index 1, the secondary slot, of
-    /// SetDatabaseAddress.
+    /// SetTelephoneEventPayload.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetSecondaryIpAddress(sbyte* ipAddr) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
-        SetDatabaseAddress(abk, 1, ipAddr);
+        SetTelephoneEventPayload(dbManager, 1, ipAddr);
         return true;
     }
     /// <summary>
-    /// Parses the port text with atol and stores it on abk through SetDatabaseBackupPort. The
-    /// result is false only when abk is null; text without a number still stores port 0 and reports
-    /// true.
+    /// Parses the port text with atol and stores it on dbManager through SetCurrentAudioCodec. The
+    /// result is false only when dbManager is null; text without a number still stores port 0 and
+    /// reports true.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPrimaryPort(sbyte* port) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
         // atol stops at the first non-digit, so "5060x" gives 5060 and "x" gives 0.
         int portNumber = atol(port);
         // The cast keeps only the low 16 bits: 70000 becomes 70000 - 65536 = 4464, and -1 becomes
         // 65535.
-        SetDatabaseBackupPort(abk, (ushort)portNumber);
+        SetCurrentAudioCodec(dbManager, (ushort)portNumber);
         return true;
     }
     /// <summary>
-    /// Mirror of SetPrimaryPort for the other port, stored through SetDatabasePort. The same atol
-    /// parsing, null-abk check and 16-bit truncation apply.
+    /// Mirror of SetPrimaryPort for the other port, stored through SetCurrentAudioPort. The same
+    /// atol parsing, null-dbManager check and 16-bit truncation apply.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetSecondaryPort(sbyte* port) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
         int portNumber = atol(port);
-        SetDatabasePort(abk, (ushort)portNumber);
+        SetCurrentAudioPort(dbManager, (ushort)portNumber);
         return true;
     }
     /// <summary>
@@ -1097,30 +1099,30 @@ internal partial class Module1 {
         return true;
     }
     /// <summary>
-    /// Passes the password text to SetDatabaseName on abk. As with the other setters, the result is
-    /// false only when abk is null.
+    /// Passes the password text to AddVariableToSet on dbManager. As with the other setters, the
+    /// result is false only when dbManager is null.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SetPassword(sbyte* password) {
-        if (abk == null) {
+        if (dbManager == null) {
             return false;
         }
-        SetDatabaseName(abk, password);
+        AddVariableToSet(dbManager, password);
         return true;
     }
     /// <summary>
-    /// Upcasts the event to the common EALEvent_t and hands it to bqw. The cast is sound only
-    /// because every specific event type begins with the EALEvent_t layout, which the offset
+    /// Upcasts the event to the common EALEvent_t and hands it to RaiseEvent. The cast is sound
+    /// only because every specific event type begins with the EALEvent_t layout, which the offset
     /// readers further down also rely on.
     /// </summary>
     internal static unsafe void RaiseIsConfigEvent(EAL.EALIsConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Configuration-info event, upcast and passed to bqw like the other Raise helpers.
+    /// Configuration-info event, upcast and passed to RaiseEvent like the other Raise helpers.
     /// </summary>
     internal static unsafe void RaiseConfigInfoEvent(EAL.EALConfigInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Keeps the standard strstr name for callers and delegates to the FindSubstring import.
@@ -1129,10 +1131,10 @@ internal partial class Module1 {
         return FindSubstring(_Str, _SubStr);
     }
     /// <summary>
-    /// Debug-info event, upcast to EALEvent_t and passed to bqw.
+    /// Debug-info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseGetDbgInfoEvent(EAL.EALGetDbgInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Treats the byte at offset 4 of the help manager as "active" when nonzero. ReleaseHelpManager
@@ -1206,8 +1208,8 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Drops one reference kept in the byte at offset 4. A count of 0 is left alone, a count above
-    /// 1 is decremented, and the last reference (count 1) is handed to bkx instead of being
-    /// decremented to zero here.
+    /// 1 is decremented, and the last reference (count 1) is handed to ReleaseLastReference instead
+    /// of being decremented to zero here.
     /// </summary>
     internal static unsafe void ReleaseHelpManager(CallaTor.IT8602.EAL.HelpManager* manager) {
         byte refCount = *(byte*)((nint)manager + 4);
@@ -1217,21 +1219,21 @@ internal partial class Module1 {
             if (refCount > 1u) {
                 *(sbyte*)((nint)manager + 4) = (sbyte)(refCount + 255);
             } else {
-                bkx(manager);
+                ReleaseLastReference(manager);
             }
         }
     }
     /// <summary>
-    /// Asks blc to create the COM object of class clsid into the smart pointer, and returns the
-    /// same pointer. Negative results raise a _com_error, except for one specific failure code,
-    /// which is let through silently. The caller must therefore be ready for an empty pointer,
-    /// which GetComInterface checks for.
+    /// Asks CreateInstance to create the COM object of class clsid into the smart pointer, and
+    /// returns the same pointer. Negative results raise a _com_error, except for one specific
+    /// failure code, which is let through silently. The caller must therefore be ready for an empty
+    /// pointer, which GetComInterface checks for.
     /// </summary>
     internal static unsafe ComPointer* CreateComInstance(ComPointer* pointer, _GUID* clsid, IUnknown* pOuter, uint dwClsContext) {
         *(int*)pointer = 0;
-        // The stored interface was zeroed just above, so it has a defined null value before blc
-        // runs; that is the value GetComInterface tests.
-        int hr = blc(pointer, clsid, pOuter, dwClsContext);
+        // The stored interface was zeroed just above, so it has a defined null value before
+        // CreateInstance runs; that is the value GetComInterface tests.
+        int hr = CreateInstance(pointer, clsid, pOuter, dwClsContext);
         if (hr < 0 && hr != -2147467262) {
             _com_issue_error(hr);
         }
@@ -1299,10 +1301,10 @@ internal partial class Module1 {
         *(IKeysetListener**)((nint)command + 8) = listener;
     }
     /// <summary>
-    /// Info event, upcast to EALEvent_t and passed to bqw.
+    /// Info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInfoEvent(EAL.EALInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Calls blz, yields the rest of the time slice with Sleep(0) so other ready threads can run,
@@ -1314,48 +1316,49 @@ internal partial class Module1 {
         blx();
     }
     /// <summary>
-    /// Display event, upcast to EALEvent_t and passed to bqw.
+    /// Display event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseDisplayEvent(EAL.EALDisplayEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Progress event, upcast to EALEvent_t and passed to bqw.
+    /// Progress event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseProgressEvent(EAL.EALProgressEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Lamp event, upcast to EALEvent_t and passed to bqw.
+    /// Lamp event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseLampEvent(EAL.EALLampEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Tone event, upcast to EALEvent_t and passed to bqw.
+    /// Tone event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseToneEvent(EAL.EALToneEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Media event, upcast to EALEvent_t and passed to bqw.
+    /// Media event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseMediaEvent(EAL.EALMediaEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Copies the text GetMediaName returns for abi into description, then cuts it off at the first
-    /// character isprint rejects, so control bytes never reach the caller. When abi is null it
-    /// returns false and leaves description untouched; otherwise it returns true.
+    /// Copies the text GetRxRtcpHostName returns for descriptionMediaManager into description, then
+    /// cuts it off at the first character isprint rejects, so control bytes never reach the caller.
+    /// When descriptionMediaManager is null it returns false and leaves description untouched;
+    /// otherwise it returns true.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool CopyDescriptionFiltered(sbyte* description) {
-        if (abi == null) {
+        if (descriptionMediaManager == null) {
             return false;
         }
         // The copy has no length limit and includes the terminator, so description must hold the
         // whole text plus one byte.
-        sbyte* source = GetMediaName(abi);
+        sbyte* source = GetRxRtcpHostName(descriptionMediaManager);
         sbyte* target = description;
         sbyte current;
         do {
@@ -1381,7 +1384,7 @@ internal partial class Module1 {
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool GetConnectionAddress(sbyte* ipAddr) {
-        cpcom.ConnManager* connManager = CreateConnManager();
+        cpcom.ConnManager* connManager = GetConnManager();
         // strncpy writes no terminator when the source fills all 15 characters, so the next line
         // places one at byte 15. A shorter source is zero-padded up to byte 15 by strncpy itself.
         strncpy(ipAddr, GetConnAddress(connManager), 15u);
@@ -1406,10 +1409,10 @@ internal partial class Module1 {
         return true;
     }
     /// <summary>
-    /// Status-info event, upcast to EALEvent_t and passed to bqw.
+    /// Status-info event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseStatusInfoEvent(EAL.EALStatusInfoEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Clears the first word of an iterator base, leaving it attached to no container, and returns
@@ -1437,14 +1440,14 @@ internal partial class Module1 {
         return vector;
     }
     /// <summary>
-    /// Frees the element block through delete when one exists, then nulls all three pointers. A
+    /// Frees the element block through free when one exists, then nulls all three pointers. A
     /// later GetVectorSize or GetVectorCapacity then returns 0, and a repeated call frees nothing
     /// twice.
     /// </summary>
     internal static unsafe void DestroyVector(std.Vector* vector) {
         uint first = (uint)(*(int*)((nint)vector + 4));
         if (first != 0u) {
-            delete((void*)first);
+            free((void*)first);
         }
         *(int*)((nint)vector + 4) = 0;
         *(int*)((nint)vector + 8) = 0;
@@ -1456,7 +1459,7 @@ internal partial class Module1 {
     /// _invalid_parameter_noinfo otherwise. The iterator records the vector in its first word and
     /// the position in its second.
     /// </summary>
-    internal static unsafe std.VectorIterator* CreateVectorIterator(std.Vector* vector, std.VectorIterator* iterator) {
+    internal static unsafe std.VectorIterator* CreateVectorEndIterator(std.Vector* vector, std.VectorIterator* iterator) {
         EAL.EALCommand_t** last = *(EAL.EALCommand_t***)((nint)vector + 8);
         *(int*)iterator = 0;
         // For an empty vector both pointers are null, so 0 <= 0 passes.
@@ -1499,7 +1502,7 @@ internal partial class Module1 {
     /// Builds a checked iterator positioned at the first-element pointer at byte 4, after checking
     /// that it does not exceed the end-of-elements pointer at byte 8.
     /// </summary>
-    internal static unsafe std.VectorIterator* CreateVectorEndIterator(std.Vector* vector, std.VectorIterator* iterator) {
+    internal static unsafe std.VectorIterator* CreateVectorBeginIterator(std.Vector* vector, std.VectorIterator* iterator) {
         EAL.EALCommand_t** first = *(EAL.EALCommand_t***)((nint)vector + 4);
         *(int*)iterator = 0;
         if (!((nuint)(nint)first <= (uint)(*(int*)((nint)vector + 8)))) {
@@ -1511,9 +1514,9 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Empties the vector and, for a nonzero capacity, allocates room for that many elements
-    /// through bpe. The first and end-of-elements pointers are set to the block start, and the end
-    /// of storage to start + capacity * 4; capacity 5 at 0x2000 gives 0x2014. The result is true
-    /// after allocating.
+    /// through Allocate. The first and end-of-elements pointers are set to the block start, and the
+    /// end of storage to start + capacity * 4; capacity 5 at 0x2000 gives 0x2014. The result is
+    /// true after allocating.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool ReserveVectorCapacity(std.Vector* vector, uint _Capacity) {
@@ -1526,14 +1529,14 @@ internal partial class Module1 {
             return false;
         }
         // 1073741823 is the largest element count whose byte size still fits in 32 bits
-        // (1073741823 * 4 = 4294967292). Larger requests go to bpc before any byte size is
-        // computed.
+        // (1073741823 * 4 = 4294967292). Larger requests go to ReportLengthError before any byte
+        // size is computed.
         if (1073741823u < _Capacity) {
-            bpc();
+            ReportLengthError();
         }
         // After allocation the vector holds no elements yet: first and end of elements coincide,
         // and only the capacity pointer moves ahead.
-        EAL.EALCommand_t** storage = bpe((std.NativeValueC*)vector, _Capacity);
+        EAL.EALCommand_t** storage = Allocate((std.Allocator*)vector, _Capacity);
         *(EAL.EALCommand_t***)((nint)vector + 4) = storage;
         *(EAL.EALCommand_t***)((nint)vector + 8) = storage;
         *(int*)((nint)vector + 12) = (int)((int)_Capacity * 4 + (nint)storage);
@@ -1546,7 +1549,7 @@ internal partial class Module1 {
     internal static unsafe void FreeVectorStorage(std.Vector* vector) {
         uint first = (uint)(*(int*)((nint)vector + 4));
         if (first != 0u) {
-            delete((void*)first);
+            free((void*)first);
         }
         *(int*)((nint)vector + 4) = 0;
         *(int*)((nint)vector + 8) = 0;
@@ -1555,13 +1558,13 @@ internal partial class Module1 {
     /// <summary>
     /// The allocator holds no state, so constructing one just returns the object passed in.
     /// </summary>
-    internal static unsafe std.AllocatorRef* InitAllocator(std.AllocatorRef* allocator, std.NativeValueC* _Al) {
+    internal static unsafe std.AllocatorRef* InitAllocator(std.AllocatorRef* allocator, std.Allocator* _Al) {
         return allocator;
     }
     /// <summary>
     /// Stateless allocator access: the allocator given is the allocator returned.
     /// </summary>
-    internal static unsafe std.NativeValueC* GetAllocator(std.NativeValueC* allocator) {
+    internal static unsafe std.Allocator* GetAllocator(std.Allocator* allocator) {
         return allocator;
     }
     /// <summary>
@@ -1569,7 +1572,7 @@ internal partial class Module1 {
     /// is.
     /// </summary>
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.NativeValueC* AssignAllocator(std.NativeValueC* allocator, std.NativeValueC* other) {
+    internal static unsafe std.Allocator* AssignAllocator(std.Allocator* allocator, std.Allocator* other) {
         return allocator;
     }
     /// <summary>
@@ -1646,10 +1649,10 @@ internal partial class Module1 {
         return (EAL.EALCommand_t**)((int)(_Count * 4u) + (nint)_Ptr);
     }
     /// <summary>
-    /// Releases the whole block through delete at once, so the element count is not needed.
+    /// Releases the whole block through free at once, so the element count is not needed.
     /// </summary>
-    internal static unsafe void DeallocateBlock(std.NativeValueC* allocator, EAL.EALCommand_t** _Ptr, uint count) {
-        delete((void*)_Ptr);
+    internal static unsafe void DeallocateBlock(std.Allocator* allocator, EAL.EALCommand_t** _Ptr, uint count) {
+        free((void*)_Ptr);
     }
     /// <summary>
     /// Const counterpart of InitVectorIterator, with the same owner and range checks.
@@ -1684,7 +1687,7 @@ internal partial class Module1 {
     /// <summary>
     /// The allocator reports the same 1073741823-element limit as GetVectorMaxSize.
     /// </summary>
-    internal static unsafe uint GetAllocatorMaxSize(std.NativeValueC* allocator) {
+    internal static unsafe uint GetAllocatorMaxSize(std.Allocator* allocator) {
         return 1073741823u;
     }
     /// <summary>
@@ -1739,13 +1742,13 @@ internal partial class Module1 {
     /// <summary>
     /// Pointer elements need no destruction, so the range is left as is.
     /// </summary>
-    internal static unsafe void DestroyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.NativeValueC* _Al) {
+    internal static unsafe void DestroyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.Allocator* _Al) {
     }
     /// <summary>
     /// Fills _Count slots from _First with *_Val. The allocator is not used because pointer slots
     /// need no construction.
     /// </summary>
-    internal static unsafe void FillCountWithAlloc(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.NativeValueC* _Al) {
+    internal static unsafe void FillCountWithAlloc(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.Allocator* _Al) {
         EAL.EALCommand_t** position;
         uint remaining = _Count;
         position = _First;
@@ -1761,7 +1764,7 @@ internal partial class Module1 {
     /// Forward copy with the same arithmetic as MoveVectorRange, returning _Dest plus the bytes
     /// copied. The allocator plays no part.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeWithAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeWithAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1782,7 +1785,7 @@ internal partial class Module1 {
     /// Fills [_First, _Last) with *_Val, advancing _First itself instead of a local copy; equal
     /// bounds store nothing.
     /// </summary>
-    internal static unsafe void CopyRange(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Val) {
+    internal static unsafe void FillRangeDirect(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Val) {
         if ((nint)_First != (nint)_Last) {
             do {
                 *(int*)_First = *(int*)_Val;
@@ -1827,13 +1830,13 @@ internal partial class Module1 {
     /// <summary>
     /// Scalar pointer elements: no per-element destruction is needed.
     /// </summary>
-    internal static unsafe void DestroyRangeScalar(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.NativeValueC* _Al, std._Scalar_ptr_iterator_tag scalarTag) {
+    internal static unsafe void DestroyRangeScalar(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, std.Allocator* _Al, std._Scalar_ptr_iterator_tag scalarTag) {
     }
     /// <summary>
     /// Same counted fill as FillCountWithAlloc. The tag arguments only select this overload and are
     /// not read.
     /// </summary>
-    internal static unsafe void FillCountDispatch(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.NativeValueC* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe void FillCountDispatch(EAL.EALCommand_t** _First, uint _Count, EAL.EALCommand_t** _Val, std.Allocator* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
         EAL.EALCommand_t** position;
         uint remaining = _Count;
         position = _First;
@@ -1848,7 +1851,7 @@ internal partial class Module1 {
     /// <summary>
     /// Forward copy identical to MoveRangeWithAlloc, returning _Dest plus the bytes copied.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeAllocDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeAllocDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1900,7 +1903,7 @@ internal partial class Module1 {
     /// Forward copy returning the slot after the last copied element, as in the other forward
     /// moves.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* _Al) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeAlloc(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* _Al) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1935,7 +1938,7 @@ internal partial class Module1 {
     /// Forward copy with scalar-pointer tags and the same arithmetic as the other forward moves: 2
     /// elements copied to 0x3000 end at 0x3008.
     /// </summary>
-    internal static unsafe EAL.EALCommand_t** MoveRangeScalarDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.NativeValueC* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe EAL.EALCommand_t** MoveRangeScalarDispatch(EAL.EALCommand_t** _First, EAL.EALCommand_t** _Last, EAL.EALCommand_t** _Dest, std.Allocator* allocator, std._Scalar_ptr_iterator_tag scalarTag, std._Range_checked_iterator_tag checkedTag) {
         int byteCount;
         uint count = (uint)(int)((nint)_Last - (nint)_First >> 2);
         byteCount = (int)count * 4;
@@ -1958,34 +1961,34 @@ internal partial class Module1 {
         }
     }
     /// <summary>
-    /// Audio-device event, upcast to EALEvent_t and passed to bqw.
+    /// Audio-device event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseAudioDeviceEvent(EAL.EALAudioDeviceEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid get-config event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid get-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidGetConfigEvent(EAL.EALInvalidGetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid get-status event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid get-status event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidGetStatusEvent(EAL.EALInvalidGetStatusEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Invalid set-config event, upcast to EALEvent_t and passed to bqw.
+    /// Invalid set-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseInvalidSetConfigEvent(EAL.EALInvalidSetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
-    /// Valid set-config event, upcast to EALEvent_t and passed to bqw.
+    /// Valid set-config event, upcast to EALEvent_t and passed to RaiseEvent.
     /// </summary>
     internal static unsafe void RaiseValidSetConfigEvent(EAL.EALValidSetConfigEvent_t* evt) {
-        bqw((EAL.EALEvent_t*)evt);
+        RaiseEvent((EAL.EALEvent_t*)evt);
     }
     /// <summary>
     /// Returns the address of the text stored inline from byte 4 of the event, not a separate
@@ -2022,10 +2025,10 @@ internal partial class Module1 {
     }
     /// <summary>
     /// Thread start routine with the Windows signature. The untyped parameter is the EALUDP_t; it
-    /// is passed to bui both typed and raw, and bui's result is returned.
+    /// is passed to RunUdpThread both typed and raw, and RunUdpThread's result is returned.
     /// </summary>
     internal static unsafe uint UdpThreadEntry(void* param) {
-        return bui((EAL.EALUDP_t*)param, param);
+        return RunUdpThread((EAL.EALUDP_t*)param, param);
     }
     /// <summary>
     /// Sends iStillToSend bytes from pBuffer to the destination stored in the UDP object, repeating
@@ -2059,9 +2062,9 @@ internal partial class Module1 {
         return totalSent;
     }
     /// <summary>
-    /// Encodes each byte of unencodedString through buq into encodedStringBuffer, appends a
-    /// terminator when room remains, and returns the space left in the buffer, not the length
-    /// written.
+    /// Encodes each byte of unencodedString through EncodeCharacter into encodedStringBuffer,
+    /// appends a terminator when room remains, and returns the space left in the buffer, not the
+    /// length written.
     /// </summary>
     internal static unsafe int EncodeStringToBuffer(sbyte* unencodedString, sbyte* encodedStringBuffer, uint bufferSize) {
         sbyte* source = unencodedString;
@@ -2069,18 +2072,18 @@ internal partial class Module1 {
         bool encoded = true;
         while (*source != 0) {
             // The loop stops at the source terminator, when the space reaches 0, or after a byte
-            // for which buq wrote nothing.
+            // for which EncodeCharacter wrote nothing.
             if (bufferSize == 0u || !encoded) {
                 break;
             }
             // Masking with 255 passes bytes above 127 as 128 to 255 instead of the negative value
             // an sbyte would sign-extend to, so -23 becomes 233.
-            int written = (int)buq((uint)(*source & 255), target, bufferSize);
+            int written = (int)EncodeCharacter((uint)(*source & 255), target, bufferSize);
             target = target + written;
             bufferSize = bufferSize - (uint)written;
             source++;
-            // A count of zero or less from buq ends the loop at the next check, though source has
-            // already moved past that byte.
+            // A count of zero or less from EncodeCharacter ends the loop at the next check, though
+            // source has already moved past that byte.
             encoded = written > 0;
         }
         // With bufferSize 10 and "ab" encoded at one byte each, 8 remains, so the terminator goes
