@@ -279,7 +279,7 @@ namespace PlantronicsDevice {
                     }
                     IDeviceEvents_SinkHelper element = new IDeviceEvents_SinkHelper();
                     this.m_ConnectionPoint.Advise(element, out element.m_dwCookie);
-                    // FlashPressed handlers receive the duration argument exactly as the component
+                    // FlashPressed handlers receive the button number exactly as the component
                     // passes it; the helper does not change it.
                     element.m_FlashPressedDelegate = value;
                     this.m_aEventSinkHelpers.Add(element);

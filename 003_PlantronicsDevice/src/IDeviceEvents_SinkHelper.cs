@@ -46,79 +46,79 @@ namespace PlantronicsDevice
             this.m_MuteChangedDelegate = null;
         }
 
-        public void AudioEnabledChanged(object ID, bool Enabled)
+        public void AudioEnabledChanged(object pSender, bool Enabled)
         {
             // The field is copied to a local before the null test, so the delegate cannot turn
             // null between the test and the call.
             IDeviceEvents_AudioEnabledChangedEventHandler handler = this.m_AudioEnabledChangedDelegate;
             if (handler != null)
             {
-                handler(ID, Enabled);
+                handler(pSender, Enabled);
             }
         }
 
-        public void ButtonPressed(object ID, Button key)
+        public void ButtonPressed(object pSender, Button key)
         {
             // A helper made for any other event has a null ButtonPressed field, so the Button
             // value goes nowhere from that helper.
             IDeviceEvents_ButtonPressedEventHandler handler = this.m_ButtonPressedDelegate;
             if (handler != null)
             {
-                handler(ID, key);
+                handler(pSender, key);
             }
         }
 
-        public void DeviceAttached(object ID)
+        public void DeviceAttached(object pSender)
         {
             IDeviceEvents_DeviceAttachedEventHandler handler = this.m_DeviceAttachedDelegate;
             if (handler != null)
             {
-                handler(ID);
+                handler(pSender);
             }
         }
 
-        public void DeviceDetached(object ID)
+        public void DeviceDetached(object pSender)
         {
             IDeviceEvents_DeviceDetachedEventHandler handler = this.m_DeviceDetachedDelegate;
             if (handler != null)
             {
-                handler(ID);
+                handler(pSender);
             }
         }
 
-        public void FlashPressed(object ID, int duration)
+        public void FlashPressed(object pSender, int nButton)
         {
             IDeviceEvents_FlashPressedEventHandler handler = this.m_FlashPressedDelegate;
             if (handler != null)
             {
-                handler(ID, duration);
+                handler(pSender, nButton);
             }
         }
 
-        public void MuteChanged(object ID, bool isMute)
+        public void MuteChanged(object pSender, bool isMute)
         {
             IDeviceEvents_MuteChangedEventHandler handler = this.m_MuteChangedDelegate;
             if (handler != null)
             {
-                handler(ID, isMute);
+                handler(pSender, isMute);
             }
         }
 
-        public void SmartPressed(object ID)
+        public void SmartPressed(object pSender)
         {
             IDeviceEvents_SmartPressedEventHandler handler = this.m_SmartPressedDelegate;
             if (handler != null)
             {
-                handler(ID);
+                handler(pSender);
             }
         }
 
-        public void TalkPressed(object ID)
+        public void TalkPressed(object pSender)
         {
             IDeviceEvents_TalkPressedEventHandler handler = this.m_TalkPressedDelegate;
             if (handler != null)
             {
-                handler(ID);
+                handler(pSender);
             }
         }
     }
