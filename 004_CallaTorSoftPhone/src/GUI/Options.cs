@@ -1396,7 +1396,7 @@ namespace CallaTor.SoftPhone.GUI
         	this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
         	this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         	this.Text = "CallaTor 8602 Options";
-        	this.Load += new System.EventHandler(this.Status_Load);
+        	this.Load += new System.EventHandler(this.Options_Load);
         	this.tabControl.ResumeLayout(false);
         	this.behavior_tab.ResumeLayout(false);
         	this.receiveCall_pnl.ResumeLayout(false);
@@ -1662,7 +1662,7 @@ namespace CallaTor.SoftPhone.GUI
             validate_audio_ddb(sender, errorMsg, ok);
         }
 
-        private void Status_Load(object sender, EventArgs e)
+        private void Options_Load(object sender, EventArgs e)
         {
             // Locks the minimum size to the designed size while leaving growth unlimited. The tab
             // control and panel are anchored top and bottom, so they stretch vertically.
