@@ -1903,7 +1903,7 @@ namespace CallaTor.SoftPhone.GUI
                     helpProvider.SetShowHelp(c, false); // turn-off the "..." button
                     // The box is resized after every added control, so its final height is ypos +
                     // 15 after the last one, e.g. 129 for three controls.
-                    gb.Size = new Size(XSIZE, ypos + 15);
+                    gb.Size = new Size(XSIZE, ypos + SPACE_BETWEEN_CC);
                     // Clearing c stops a following CODEC or unknown element from being treated as
                     // a new control.
                     c = null;
@@ -2126,7 +2126,7 @@ namespace CallaTor.SoftPhone.GUI
                 helpProvider.SetHelpKeyword(control, contextID);
             }
             helpProvider.SetShowHelp(control, false);
-            ypos = ypos + 32;
+            ypos = ypos + CC_HEIGHT;
         }
 
         private void setConfigControlProperties(IConfigControl iConfigControl, ConfigElement configElement)
