@@ -1830,7 +1830,7 @@ namespace CallaTor.SoftPhone.GUI
                         setBaseControlProperties(gtc, gtc.ParmContextID);
                         if (String.Compare(gtc.ParmID, "LOG_PATH") == 0)
                         {
-                            gtc.ToolTippy = gtc.ParmValue;
+                            gtc.ToolTipText = gtc.ParmValue;
                         }
                         break;
                     case "CHOICE":

@@ -55,7 +55,7 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 		private bool parmModifiable = false;
 		private string parmType;
 		private string parmSection;
-		private string toolTippy;
+		private string toolTipText;
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.ComponentModel.IContainer components;
 		#endregion
@@ -276,16 +276,16 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 				parmSection = value;
 			}
 		}
-		public String ToolTippy
+		public String ToolTipText
 		{
 			get
 			{
-				return toolTippy;
+				return toolTipText;
 			}
 			set
 			{
-				toolTippy = value;
-				this.toolTip1.SetToolTip (this.parmValue, this.toolTippy);
+				toolTipText = value;
+				this.toolTip1.SetToolTip (this.parmValue, this.toolTipText);
 			}
 		}
 		#endregion
