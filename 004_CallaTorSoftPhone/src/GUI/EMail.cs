@@ -163,16 +163,16 @@ public class EMail
 	/// </summary>
 	public void GenerateEmail()
 	{
-		bool BadDebugInfo = false;
+		bool debugInfoRequested = false;
 		if(ecpLink != null &&
 			ecpLink.Command != null &&
 			ecpLink.IsConnected)
 		{
 			ecpLink.Command("<get_debug_info/>");
-			BadDebugInfo = true;	// assume it worked
+			debugInfoRequested = true;	// assume it worked
 		}
 
-		if(BadDebugInfo == false)
+		if(debugInfoRequested == false)
 		{
 			// no configuration info, generate the email without it.
 			generateTechSupportEmail("");
