@@ -229,7 +229,7 @@ public class EMail
 		string address = appPref.techSupportEmail;
 		// A UTC time stamp down to milliseconds keeps the names of separate runs distinct.
 		string zipName = "IT8602freeze_" + DateTime.UtcNow.ToString("yyyyMMdd_HHmmss_fff") + ".zip.remove-this-part";
-		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		// Paths are joined with Path.Combine, so the folders are real ones under Mono too.
 		string zipPath = System.IO.Path.Combine(configDir, FREEZE_FOLDER, zipName);
 
 		MoveFilesForFreeze(configDir);
@@ -411,7 +411,7 @@ public class EMail
 	/// </summary>
 	private void MoveFilesForFreeze(string configDir)
 	{
-		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		// Paths are joined with Path.Combine, so the folders are real ones under Mono too.
 		string freezeDir = System.IO.Path.Combine(configDir, FREEZE_FOLDER);
 		string logDir = System.IO.Path.Combine(configDir, LOG_FOLDER);
 
