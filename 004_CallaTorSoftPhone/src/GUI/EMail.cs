@@ -43,7 +43,7 @@ public class EMail
 		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
 		public string AdapterDescription;
 		public UInt32 AddressLength;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_ADAPTER_ADDRESS_LENGTH)]
 		public byte[] Address;
 		public Int32 Index;
 		public UInt32 Type;
