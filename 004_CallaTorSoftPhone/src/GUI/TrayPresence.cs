@@ -375,7 +375,7 @@ namespace CallaTor.SoftPhone.GUI
             MenuItem menuItem = sender as MenuItem;
             if ( menuItem != null )
             {
-                Key dnd = new Key( "F7" );
+                Key dnd = new Key( KeyMap.DND );
                 if ( menuItem.Checked == false )
                 {
                     ni_DoubleClick( this, EventArgs.Empty );
