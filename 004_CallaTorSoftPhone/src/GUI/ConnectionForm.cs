@@ -538,10 +538,10 @@ namespace CallaTor.SoftPhone.GUI {
       if((helpID != null) && (helpID != ""))
       {
         try
-        {   UInt32 hhctxHandle;
+        {   UInt32 helpContextID;
 
-          hhctxHandle = UInt32.Parse(helpID);
-          CallaTor.Win32.HH1Interop.HtmlHelp_HelpContext(0, helpProvider.HelpNamespace, hhctxHandle);
+          helpContextID = UInt32.Parse(helpID);
+          CallaTor.Win32.HH1Interop.HtmlHelp_HelpContext(0, helpProvider.HelpNamespace, helpContextID);
         }
         catch(Exception)
         {
