@@ -2,7 +2,7 @@
  * Shows error text in a read-only box on a fixed dialog and lets the user save the same text to a
  * file. Both the shown and the saved text are built as messageHeader + exceptionMessage +
  * messageFooter, so a change to the header or footer affects both. The constructor and
- * addExceptionMessage set the message and ignore null, and Save Details writes the text through a
+ * setExceptionMessage set the message and ignore null, and Save Details writes the text through a
  * save dialog.
  */
 namespace CallaTor.SoftPhone.GUI
@@ -43,7 +43,7 @@ namespace CallaTor.SoftPhone.GUI
 		/// Replaces the stored message rather than adding to it, and refreshes the box at once;
 		/// null leaves both unchanged.
 		/// </summary>
-		public void addExceptionMessage(string newMessage)
+		public void setExceptionMessage(string newMessage)
 		{
 			if (newMessage != null)
 			{
