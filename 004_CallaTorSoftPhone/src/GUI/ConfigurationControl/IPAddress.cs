@@ -541,13 +541,13 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 		/// </param>
 		private void setIPAddress(string ipAddress)
 		{
-			string[] components = ipAddress.Split('.');
-			if (components.Length == 4)
+			string[] parts = ipAddress.Split('.');
+			if (parts.Length == 4)
 			{
-				serverIPAddr1_tbx.Text = components[0];
-				serverIPAddr2_tbx.Text = components[1];
-				serverIPAddr3_tbx.Text = components[2];
-				serverIPAddr4_tbx.Text = components[3];
+				serverIPAddr1_tbx.Text = parts[0];
+				serverIPAddr2_tbx.Text = parts[1];
+				serverIPAddr3_tbx.Text = parts[2];
+				serverIPAddr4_tbx.Text = parts[3];
 			}
 		}
 		/// <summary>
