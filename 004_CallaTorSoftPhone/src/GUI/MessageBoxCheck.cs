@@ -177,8 +177,7 @@ namespace CallaTor.SoftPhone.GUI
            // Runs on every close, whichever button or the window's close box ended it. Only a
            // checked box writes the suppression, and an unchecked box never clears an existing
            // one.
-           bool checkBoxState = checkBox1.Checked;
-           if (checkBoxState)
+           if (checkBox1.Checked)
            {
                 // The user name comes from the same WindowsIdentity source ShowDialog uses, so the
                 // stored key matches the later lookup.

@@ -2407,8 +2407,7 @@ namespace CallaTor.SoftPhone.GUI
 
             if (customedDlg != null)
             {
-                int rc = customedDlg.LoadAudioDevices();
-                if (rc != -1)
+                if (customedDlg.LoadAudioDevices() != -1)
                     customedDlg.ShowDialog();
                 else
                 {

@@ -122,22 +122,19 @@ namespace CallaTor.SoftPhone.GUI
 			setLabel.NewLabel.TextChanged += new EventHandler(NewLabel_TextChanged);
 			setLabel.NewLabel.Text = label;
             setLabel.TopMost = FindForm().TopMost;
-			DialogResult res = setLabel.ShowDialog(this.FindForm());
-			if (res == DialogResult.Cancel)
+			if (setLabel.ShowDialog(this.FindForm()) == DialogResult.Cancel)
 				Label = label;
 			setLabel.Dispose();
 		}
 
         private void Review_Click(object sender, EventArgs e)
         {
-            Key testKey = new Key(KeyMap.REVIEW);
-            testKey.PerformClick();
+            new Key(KeyMap.REVIEW).PerformClick();
         }
 
         private void Program_Click(object sender, EventArgs e)
         {
-            Key testKey = new Key(KeyMap.PROGRAM);
-            testKey.PerformClick();
+            new Key(KeyMap.PROGRAM).PerformClick();
         }
 
         protected override void OnSizeChanged(EventArgs e)

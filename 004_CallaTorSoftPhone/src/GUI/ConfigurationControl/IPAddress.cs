@@ -510,8 +510,7 @@ namespace CallaTor.SoftPhone.GUI.ConfigurationControl
 		{
 			if (saveHash.ContainsKey(this.parmID)) 
 				saveHash.Remove(this.parmID);
-			string s = ParmValue;
-			saveHash.Add(parmID, s); 
+			saveHash.Add(parmID, ParmValue); 
 		}
 		private void setModifiable()
 		{
