@@ -43,7 +43,7 @@ public class EMail
 		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
 		public string AdapterDescription;
 		public UInt32 AddressLength;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_ADAPTER_ADDRESS_LENGTH)]
 		public byte[] Address;
 		public Int32 Index;
 		public UInt32 Type;
@@ -163,16 +163,16 @@ public class EMail
 	/// </summary>
 	public void GenerateEmail()
 	{
-		bool BadDebugInfo = false;
+		bool debugInfoRequested = false;
 		if(ecpLink != null &&
 			ecpLink.Command != null &&
 			ecpLink.IsConnected)
 		{
 			ecpLink.Command("<get_debug_info/>");
-			BadDebugInfo = true;	// assume it worked
+			debugInfoRequested = true;	// assume it worked
 		}
 
-		if(BadDebugInfo == false)
+		if(debugInfoRequested == false)
 		{
 			// no configuration info, generate the email without it.
 			generateTechSupportEmail("");
@@ -229,7 +229,7 @@ public class EMail
 		string address = appPref.techSupportEmail;
 		// A UTC time stamp down to milliseconds keeps the names of separate runs distinct.
 		string zipName = "IT8602freeze_" + DateTime.UtcNow.ToString("yyyyMMdd_HHmmss_fff") + ".zip.remove-this-part";
-		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		// Paths are joined with Path.Combine, so the folders are real ones under Mono too.
 		string zipPath = System.IO.Path.Combine(configDir, FREEZE_FOLDER, zipName);
 
 		MoveFilesForFreeze(configDir);
@@ -411,7 +411,7 @@ public class EMail
 	/// </summary>
 	private void MoveFilesForFreeze(string configDir)
 	{
-		// Paths are joined with Path.Combine (were "\\"), so the folders are real ones under Mono too.
+		// Paths are joined with Path.Combine, so the folders are real ones under Mono too.
 		string freezeDir = System.IO.Path.Combine(configDir, FREEZE_FOLDER);
 		string logDir = System.IO.Path.Combine(configDir, LOG_FOLDER);
 

@@ -1396,7 +1396,7 @@ namespace CallaTor.SoftPhone.GUI
         	this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
         	this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         	this.Text = "CallaTor 8602 Options";
-        	this.Load += new System.EventHandler(this.Status_Load);
+        	this.Load += new System.EventHandler(this.Options_Load);
         	this.tabControl.ResumeLayout(false);
         	this.behavior_tab.ResumeLayout(false);
         	this.receiveCall_pnl.ResumeLayout(false);
@@ -1662,7 +1662,7 @@ namespace CallaTor.SoftPhone.GUI
             validate_audio_ddb(sender, errorMsg, ok);
         }
 
-        private void Status_Load(object sender, EventArgs e)
+        private void Options_Load(object sender, EventArgs e)
         {
             // Locks the minimum size to the designed size while leaving growth unlimited. The tab
             // control and panel are anchored top and bottom, so they stretch vertically.
@@ -1830,7 +1830,7 @@ namespace CallaTor.SoftPhone.GUI
                         setBaseControlProperties(gtc, gtc.ParmContextID);
                         if (String.Compare(gtc.ParmID, "LOG_PATH") == 0)
                         {
-                            gtc.ToolTippy = gtc.ParmValue;
+                            gtc.ToolTipText = gtc.ParmValue;
                         }
                         break;
                     case "CHOICE":
@@ -1903,7 +1903,7 @@ namespace CallaTor.SoftPhone.GUI
                     helpProvider.SetShowHelp(c, false); // turn-off the "..." button
                     // The box is resized after every added control, so its final height is ypos +
                     // 15 after the last one, e.g. 129 for three controls.
-                    gb.Size = new Size(XSIZE, ypos + 15);
+                    gb.Size = new Size(XSIZE, ypos + SPACE_BETWEEN_CC);
                     // Clearing c stops a following CODEC or unknown element from being treated as
                     // a new control.
                     c = null;
@@ -2126,7 +2126,7 @@ namespace CallaTor.SoftPhone.GUI
                 helpProvider.SetHelpKeyword(control, contextID);
             }
             helpProvider.SetShowHelp(control, false);
-            ypos = ypos + 32;
+            ypos = ypos + CC_HEIGHT;
         }
 
         private void setConfigControlProperties(IConfigControl iConfigControl, ConfigElement configElement)
@@ -2407,8 +2407,7 @@ namespace CallaTor.SoftPhone.GUI
 
             if (customedDlg != null)
             {
-                int rc = customedDlg.LoadAudioDevices();
-                if (rc != -1)
+                if (customedDlg.LoadAudioDevices() != -1)
                     customedDlg.ShowDialog();
                 else
                 {
